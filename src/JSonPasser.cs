@@ -1,0 +1,15 @@
+using UnityEngine;
+using System.Collections.Generic;
+using LitJson;
+
+public class JSonPasser
+{
+	/// <summary>
+	/// Accepts only a flat JSON object whose values map to strings; LitJson throws on other shapes.
+	/// </summary>
+	public static Dictionary<string, string> Passing(string data)
+	{
+		Dictionary<string, string> result = JsonMapper.ToObject<Dictionary<string,string>> (data);
+		return result;
+	}
+}

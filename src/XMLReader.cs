@@ -1,0 +1,52 @@
+using UnityEngine;
+using System;
+using System.Xml;
+
+public class XmlReader : MonoBehaviour
+{
+	private GUIText guiConsole;
+
+	void Start ()
+	{
+		guiConsole = GameObject.Find("GT_Notice").guiText;
+		// Reads the whole response synchronously inside Start, so the frame waits until the
+		// request completes.
+		XmlTextReader reader = new XmlTextReader("http://kr.open.gugi.yahoo.com/service/rgc.php?appid=YOUR_APP_ID&latitude=37.4997677193116&longitude=127.0294189453125&output=xml");
+		// External entities and DTDs are not resolved.
+		reader.XmlResolver = null;
+		
+		guiConsole.text = "START";
+		while(reader.Read())
+		{
+			if(reader.IsStartElement())
+			{
+				if(reader.IsEmptyElement)
+				{		
+					string msg = String.Format("<{0}/>", reader.Name);
+					ConsoleMessage(msg);
+				}
+				else
+				{		
+					string msg2 = String.Format("<{0}> ", reader.Name);
+					ConsoleMessage(msg2);	
+					// Steps into the element so that a nested start tag can be shown before the
+					// text is read.
+					reader.Read();
+					if(reader.IsStartElement())
+					{
+						string msg3 = String.Format("\r\n<{0}>", reader.Name);
+						ConsoleMessage(msg3);
+					}
+					ConsoleMessage(reader.ReadString());
+					
+				}
+			}	
+		}
+	}
+
+	void ConsoleMessage(string msg)
+	{
+		// Each message overwrites the last, so only the final message stays visible.
+		guiConsole.text = msg;
+	}
+}
