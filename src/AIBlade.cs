@@ -43,7 +43,6 @@ public class AIBlade : MonoBehaviour
 	
 	public GameObject _skillHitPrefab;
 	
-	EquipedSkillInfo	_equipedSkillInfo;
 	
 	/// <summary>
 	/// These are the cooldowns for skill slots 0 and 1. Any slot index other than 0 or 1 throws.

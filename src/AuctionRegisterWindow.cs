@@ -322,7 +322,7 @@ public class AuctionRegisterWindow : MonoBehaviour {
 		
 		for(int i=0;i<_itemInfoScript._itemInfo.Length;i++){
 			if(_itemInfoScript._itemInfo[i].UniqueID == itemUID){
-				if(_itemInfoScript._itemInfo[i].itemType == ItemType.Weapon){
+				if(_itemInfoScript._itemInfo[i].itemType == (int)ITEM.ITEMTYPE.WEAPON){
 					if(_itemInfoScript._itemInfo[i].attack > 0){
 						float attack = _itemInfoScript._itemInfo[i].attack + DBManager.instance.GetEnchantAttack(enchantLevel);
 						itemOption += Localization.WRD_ATTACKPOWER() + " " + attack + " ";

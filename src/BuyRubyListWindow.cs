@@ -18,19 +18,19 @@ public class BuyRubyListWindow : MonoBehaviour {
 	{	
         //2012.10.18 뷰티 로컬라이징 작업[1]
         //한국어 -> 한국어
-        if (Version.LANGUAGE_ID == (int)EnumLanguage.KR)
+        if (Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
         {
             // Only one branch runs. If LANGUAGE_ID matches none of the three languages, Open and
             // Close change nothing and the window stays as it was.
             this.OpenKR();
         }
         //일본어 버전이면 일본어창을 열기
-        else if (Version.LANGUAGE_ID == (int)EnumLanguage.JP)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
         {
             this.OpenJP();
         }
         //영어 버전이면 영어창을 열기
-        else if (Version.LANGUAGE_ID == (int)EnumLanguage.ENG)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
         {
             this.OpenENG();
         }
@@ -41,19 +41,19 @@ public class BuyRubyListWindow : MonoBehaviour {
 	{	
 		//2012.10.18 뷰티 로컬라이징 작업[2]
         //한국어 -> 한국어
-        if (Version.LANGUAGE_ID == (int)EnumLanguage.KR)
+        if (Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
         {
             // Close has to use the same language test as Open. Otherwise it would try to hide a
             // different set of children from the set that was shown.
             this.CloseKR();
         }
         //일본어 버전이면 일본어창을 닫기
-        else if (Version.LANGUAGE_ID == (int)EnumLanguage.JP)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
         {
             this.CloseJP();
         }
         //영어 버전이면 영어창을 닫기
-        else if (Version.LANGUAGE_ID == (int)EnumLanguage.ENG)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
         {
             this.CloseENG();
         }

@@ -65,7 +65,7 @@ public class CharacterScene : MonoBehaviour {
 		ActivePoint.Init();
 
 		// 캐시누우리 사용안하면 끄기
-		if(Version.LANGUAGE_ID != ((int)Localization.LANGUAGE_ID.KOR))
+		if(Version.LANGUAGE_ID != ((int)Version.eLanguage.KOREA))
 		{
 			GameObject.Find("btn_top_icon_cafe").transform.guiTexture.enabled = false;
 			MyGUIBtn quitBtnScirpt = GameObject.Find("btn_top_icon_cafe").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
@@ -498,11 +498,11 @@ public class CharacterScene : MonoBehaviour {
 			{
 				if(DBManager.instance.ApplyEventLv5(currentCharacterUID) == true)
 				{
-					if(Version.LANGUAGE_ID == ((int)Localization.LANGUAGE_ID.ENG)) {
+					if(Version.LANGUAGE_ID == ((int)Version.eLanguage.ENGLISH)) {
 						#if UNITY_ANDROID
 						Application.OpenURL("https://market.android.com/details?id=kr.co.galrizo.HS_IAP_ENG");
 						#endif										
-					}else if(Version.LANGUAGE_ID == ((int)Localization.LANGUAGE_ID.JPN)) {
+					}else if(Version.LANGUAGE_ID == ((int)Version.eLanguage.JAPAN)) {
 						#if UNITY_ANDROID
 						Application.OpenURL("https://market.android.com/details?id=kr.co.galrizo.HS_IAP_JP");
 						#endif
@@ -611,7 +611,7 @@ public class CharacterScene : MonoBehaviour {
 			{
 				MyAccountInfoWindowClose();
 				
-				if(Version.PLATFORM == "ZENDEVIA" && Version.MARKET == ((int)Version.ZENDEVIA_STORE_ID.TSTORE))
+				if(Version.PLATFORM == "ZENDEVIA" && Version.MARKET == ((int)Version.eMarket.TSTORE))
 				{
 					Application.OpenURL("tstore://PRODUCT_VIEW/0000304500/0");
 				}
@@ -621,14 +621,14 @@ public class CharacterScene : MonoBehaviour {
 					Application.OpenURL("https://market.android.com/details?id=kr.daum_mobage.am_db.g13000126");
 				}
 				
-				else if(Version.PLATFORM == "HS_MEMBER" && Version.MARKET == ((int)Version.HS_MEMBER_STORE_ID.GOOGLE))
+				else if(Version.PLATFORM == "HS_MEMBER" && Version.MARKET == ((int)Version.eMarket.GOOGLEPLAY))
 				{
 					// 해외 스토어 코드 구매 창으로 이동
-					if(Version.LANGUAGE_ID == ((int)Localization.LANGUAGE_ID.ENG)) {
+					if(Version.LANGUAGE_ID == ((int)Version.eLanguage.ENGLISH)) {
 						#if UNITY_ANDROID
 						Application.OpenURL("https://market.android.com/details?id=kr.co.galrizo.HS_IAP_ENG");
 						#endif
-					}else if(Version.LANGUAGE_ID == ((int)Localization.LANGUAGE_ID.JPN)) {
+					}else if(Version.LANGUAGE_ID == ((int)Version.eLanguage.JAPAN)) {
 						#if UNITY_ANDROID
 						Application.OpenURL("https://market.android.com/details?id=kr.co.galrizo.HS_IAP_JP");
 						#endif
@@ -701,7 +701,7 @@ public class CharacterScene : MonoBehaviour {
 		
 		else if(IsButtonName(name, "btn_shop_plus_ruby") == true)
 		{
-			if(currentLevel < 5 && Version.LANGUAGE_ID  == ((int)Localization.LANGUAGE_ID.ENG))
+			if(currentLevel < 5 && Version.LANGUAGE_ID  == ((int)Version.eLanguage.ENGLISH))
 			{
 				GameObject msgUI = GameObject.Find("NoticeConsole");
 				NoticeConsole msgScript = msgUI.transform.GetComponent("NoticeConsole") as NoticeConsole;
@@ -739,7 +739,7 @@ public class CharacterScene : MonoBehaviour {
 		}
 		else if(IsButtonName(name, "btn_top_icon_cafe") == true)
 		{
-			if( Version.LANGUAGE_ID == ((int)Localization.LANGUAGE_ID.KOR)) // 캐시 누우리 는 한국에서만 사용합니다
+			if( Version.LANGUAGE_ID == ((int)Version.eLanguage.KOREA)) // 캐시 누우리 는 한국에서만 사용합니다
 			{
 				Application.OpenURL("http://cafe.naver.com/nowcomgame");
 			}

@@ -38,7 +38,7 @@ public class ChatMiniWindow : MonoBehaviour
             {
                 switch (recivePacket.packetType)
                 {
-                    case (int)Packet.PacketType.SAN_CHATTING:
+                    case (int)Packet.ePacket.SC_Chatting:
                         OnRecivePacket((Packet.SC_ChatingPacket)recivePacket);
                         break;
                 }

@@ -20,7 +20,7 @@ public class ChattingNetworkClient : NetworkClient
     protected override PacketBase GetAlivePacket()
     {
         PacketBase packet = new PacketBase();
-        packet.packetType = (uint)PacketType.CAN_CHATTING;
+        packet.packetType = (uint)ePacket.CS_Chatting;
 
         byte[] buffer = new byte[1024];
         // GetBytes returns a fresh 8-byte array; the 1024-byte allocation is replaced, and the
@@ -64,7 +64,7 @@ public class ChattingNetworkClient : NetworkClient
         PacketDefault packet = null;
         switch (recvPacket.packetType)
         {
-            case (uint)PacketType.SAN_CHATTING:
+            case (uint)ePacket.SC_Chatting:
                 {
                     SC_ChatingPacket scpacket = new SC_ChatingPacket();
                     CopyDefaultPacketHeader(scpacket, recvPacket);

@@ -22,10 +22,10 @@ public class GameLogic  : MonoBehaviour
 			
 			switch (recivePacket.packetType)
 			{
-			case (int)Packet.PacketType.SAN_RESULT_BILLING_TRANSACTIONID:
+			case (int)Packet.ePacket.GC_BILLING_TRANSACTIONID:
                     OnRecivePacket((Packet.GC_RESULT_BILLING_TRANSACTIONID)recivePacket);
 				break;
-            case (int)Packet.PacketType.SAN_RESULT_CONFIRM_BILLING:
+            case (int)Packet.ePacket.GC_CONFIRM_BILLING:
                     OnRecivePacket((Packet.GC_RESULT_CONFIRM_BILLING)recivePacket);
                 break;
 			}

@@ -5,6 +5,19 @@ using UnityEngine;
 /// </summary>
 [System.Serializable]
 public class ITEM {
+	public enum ITEMTYPE
+	{
+		WEAPON = 0,
+		POTION = 2,
+		SEAL = 7
+	};
+	public enum WEAPONGRADE
+	{
+		NORMAL = 0,
+		RARE = 1,
+		CASH = 2
+	};
+
 	public string		name;
 	public string		nameKR;		// 한국어(2013-05-07 추가)
 	public string		nameJP;		// 일본어(2013-05-21 추가)

@@ -113,7 +113,7 @@ public class MonsterWalk : MonoBehaviour
 		}
 	}
 
-	public void OnDamage(float damage, GameObject effectPrefab, AudioClip damageAudio, GameObject attacker, bool isPhysicAttack, bool critical)
+	public void OnDamage(float damage, GameObject effectPrefab, AudioClip damageAudio, GameObject attacker, bool isPhysicAttack = false, bool critical = false)
 	{
 		if (damageAudio != null)
 		{

@@ -276,7 +276,7 @@ public class NetworkClient
             packet.packetSize = size;
             packet.packetType = BitConverter.ToUInt32(threadCommunicationData._readBuffer, 4);
 
-            if (packet.packetType == (uint)ePacket._CS_ALIVE)
+            if (packet.packetType == (uint)ePacket.None)
                 return true;
 
             int dataSize = (int)size - (int)Size.PACKET_HEADER_SIZE;

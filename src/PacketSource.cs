@@ -537,14 +537,14 @@ public class PacketSource : NetworkClient {
 
         switch (recvPacket.packetType)
         {
-		case (uint)Packet.ePacket._GC_RESULT_GET_CHARACTER:
+		case (uint)Packet.ePacket.GC_GET_CHARACTER:
 			Packet.GC_RESULT_GET_CHARACTER cg_Submit_Util_UseHeroMorpher_;
 			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher_);
 			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher_, recvPacket);
 			tempPacket = cg_Submit_Util_UseHeroMorpher_;
 			break;
 			
-		case (uint)Packet.ePacket._GC_RESULT_CREATE_TRANSACTIONID:
+		case (uint)Packet.ePacket.GC_CREATE_TRANSACTIONID:
 			Packet.GC_RESULT_CREATE_TRANSACTIONID cg_Submit_Util_UseHeroMorpher__;
 			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher__);
 			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher__, recvPacket);
@@ -552,28 +552,28 @@ public class PacketSource : NetworkClient {
 			break;
 				
 				
-		case (uint)Packet.ePacket._GC_RESULT_UPDATE_CHARACTERINFO:
+		case (uint)Packet.ePacket.GC_UPDATE_CHARACTERINFO:
 			Packet.GC_RESULT_UPDATE_CHARACTERINFO cg_Submit_Util_UseHeroMorpher___;
 			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher___);
 			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher___, recvPacket);
 			tempPacket = cg_Submit_Util_UseHeroMorpher___;
 			break;
 			
-		case (uint)Packet.ePacket._GC_RESULT_SET_STAGE_CLEAR:
+		case (uint)Packet.ePacket.GC_SET_STAGE_CLEAR:
 			Packet.GC_RESULT_SET_STAGE_CLEAR cg_Submit_Util_UseHeroMorpher____;
 			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher____);
 			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher____, recvPacket);
 			tempPacket = cg_Submit_Util_UseHeroMorpher____;
 			break;
 			
-		case (uint)Packet.ePacket._GC_RESULT_BILLING_TRANSACTIONID:
+		case (uint)Packet.ePacket.GC_BILLING_TRANSACTIONID:
 			Packet.GC_RESULT_BILLING_TRANSACTIONID cg_Submit_Util_UseHeroMorpher_____;
 			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher_____);
 			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher_____, recvPacket);
 			tempPacket = cg_Submit_Util_UseHeroMorpher_____;
 			break;
 			
-		case (uint)Packet.ePacket._GC_RESULT_CONFIRM_BILLING:
+		case (uint)Packet.ePacket.GC_CONFIRM_BILLING:
 			Packet.GC_RESULT_CONFIRM_BILLING cg_Submit_Util_UseHeroMorpher______;
 			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher______);
 			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher______, recvPacket);

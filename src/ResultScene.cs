@@ -110,9 +110,9 @@ public class ResultScene : MonoBehaviour {
 		// English, Thai and Philippine builds charge gold to double experience and use
 		// btn_exp_double_gold; every other language uses btn_exp_double priced from
 		// stageRubyForExp2times. Only one of the two buttons is ever enabled.
-		if (Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_ENGLISH
-		    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_THAI
-		    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_PHILHIPPINE ) // Mobage외의 환경이면
+		if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH
+		    || Version.LANGUAGE_ID == (int)Version.eLanguage.THAI
+		    || Version.LANGUAGE_ID == (int)Version.eLanguage.PHILHIPPINE ) // Mobage외의 환경이면
 		{
 			MyGUIBtn gui_btn_exp_double = GameObject.Find ("btn_exp_double").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
 			gui_btn_exp_double.SetBtnEnable (false);
@@ -135,9 +135,9 @@ public class ResultScene : MonoBehaviour {
 
 		if (IsMissionComplete == true)
 		{
-			if (Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_ENGLISH
-			    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_THAI
-			    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_PHILHIPPINE ) // Mobage외의 환경이면
+			if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH
+			    || Version.LANGUAGE_ID == (int)Version.eLanguage.THAI
+			    || Version.LANGUAGE_ID == (int)Version.eLanguage.PHILHIPPINE ) // Mobage외의 환경이면
 			{
 				// stageID is 1-based, so stage 1 reads element 0 of the price array; the array
 				// needs at least stageID entries.
@@ -153,9 +153,9 @@ public class ResultScene : MonoBehaviour {
 			// On failure the double button stays visible but disabled, showing the disabled
 			// texture instead of the price.
 			GameObject.Find ("GT_Exp2Times").guiText.enabled = false;
-			if (Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_ENGLISH
-			    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_THAI
-			    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_PHILHIPPINE ) // Mobage외의 환경이면
+			if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH
+			    || Version.LANGUAGE_ID == (int)Version.eLanguage.THAI
+			    || Version.LANGUAGE_ID == (int)Version.eLanguage.PHILHIPPINE ) // Mobage외의 환경이면
 			{
 				MyGUIBtn gui_btn_exp_double = GameObject.Find ("btn_exp_double_gold").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
 				gui_btn_exp_double.SetBtnEnable (false);
@@ -415,9 +415,9 @@ public class ResultScene : MonoBehaviour {
 			// Box 2 needs 2 premium-currency points in the English, Thai and Philippine builds and
 			// 5 elsewhere.
 			int vedio_opend_cash = 0;
-			if (Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_ENGLISH
-			    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_THAI
-			    || Version.LANGUAGE_ID == (int)Version.eLANGUAGE_ID.LANGUAGE_ID_PHILHIPPINE ) // Mobage외의 환경이면
+			if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH
+			    || Version.LANGUAGE_ID == (int)Version.eLanguage.THAI
+			    || Version.LANGUAGE_ID == (int)Version.eLanguage.PHILHIPPINE ) // Mobage외의 환경이면
 			{
 				vedio_opend_cash = 2; // 영어버전 무료상자 개방 최소 포인트
 			}
@@ -695,7 +695,7 @@ public class ResultScene : MonoBehaviour {
 			return;
 		// Only potions update inventory. If the owned list is empty it is loaded first, so the
 		// count includes the new chest item.
-		if( _itemInfoScript._itemInfo[item_index].itemType == (int)ItemInfo.eEquipedItemType.ITEM_POTION )
+		if( _itemInfoScript._itemInfo[item_index].itemType == (int)ITEM.ITEMTYPE.POTION )
 		{
 			// Item Count
 			if (DBManager.instance.MyOwnedItemList.Count <= 0)

@@ -44,7 +44,7 @@ public class SceneRoot : MonoBehaviour {
 	}
 
 	// 캐릭터 표시
-	public void SetDisplayCharacter(int classID, int selectedIndex, bool costumeView, GameObject custumePrefab){
+	public void SetDisplayCharacter(int classID, int selectedIndex, bool costumeView, GameObject custumePrefab = null){
 
 		// 기존 추가된 캐릭터 제거
 		Destroy(_classObject);

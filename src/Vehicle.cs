@@ -26,7 +26,7 @@ public class Vehicle : MonoBehaviour {
 		Packet.PacketDefault recivePacket;
 		if(Singleton<ChattingNetworkClient>.GetInstance().GetReciviePacket(out recivePacket))
 		{
-			if(recivePacket.packetType == (uint)Packet.PACKET_TYPE.PT_SC_CHATTING)
+			if(recivePacket.packetType == (uint)Packet.ePacket.SC_Chatting)
 			{
 				Packet.SC_ChatingPacket reciveChattingPacket = (Packet.SC_ChatingPacket)recivePacket;
 				_BasePacketParsing(reciveChattingPacket);
@@ -39,9 +39,9 @@ public class Vehicle : MonoBehaviour {
 	/// </summary>
 	bool _BasePacketParsing(Packet.PacketDefault recivePacket)
 	{
-		switch( (Packet.PACKET_TYPE)recivePacket.packetType )
+		switch( (Packet.ePacket)recivePacket.packetType )
 		{
-		case Packet.PACKET_TYPE.PT_SC_CHATING:
+		case Packet.ePacket.SC_Chatting:
 			{
 				OnRecivePacket( 
 					(Packet.SC_ChatingPacket)recivePacket );

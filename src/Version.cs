@@ -26,7 +26,9 @@ public class Version {
 		ENGLISH = 0,
 		KOREA = 1,
 		JAPAN = 2,
-		HK = 3
+		HK = 3,
+		THAI = 4,
+		PHILHIPPINE = 5
 	};
 }
 

@@ -5,6 +5,15 @@ using UnityEngine;
 /// </summary>
 public class ItemInfo : MonoBehaviour {
 	
+	/// <summary>
+	/// Potion slots, as ITEM.partsType of a potion: the character's own and the party's.
+	/// </summary>
+	public enum ePotionPart
+	{
+		POTION_PART = -1,
+		SECOND_POTION_PART = -2
+	};
+	
 	public ITEM[] _itemInfo;
 	
 	// Use this for initialization
@@ -31,7 +40,7 @@ public class ItemInfo : MonoBehaviour {
 		else if(Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH){
 			return _itemInfo[item_index].nameENG.ToString();
 		}
-		else if(Version.LANGUAGE_ID == (int)Version.eLanguage.CHINA){
+		else if(Version.LANGUAGE_ID == (int)Version.eLanguage.HK){
 			return _itemInfo[item_index].nameHK.ToString();
 		}
 		return _itemInfo[item_index].nameENG.ToString();	
@@ -48,7 +57,7 @@ public class ItemInfo : MonoBehaviour {
 		else if(Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH){
 			return _itemInfo[item_index].optionENG.ToString();
 		}
-		else if(Version.LANGUAGE_ID == (int)Version.eLanguage.CHINA){
+		else if(Version.LANGUAGE_ID == (int)Version.eLanguage.HK){
 			return _itemInfo[item_index].optionHK.ToString();
 		}
 		// The fallback here returns the English name, not an option string.

@@ -123,7 +123,7 @@ public class ItemList : MonoBehaviour {
 		return (GameObject)Instantiate(prefab, new Vector3(pos.x + offset.x, pos.y + offset.y, z), Quaternion.identity);
 	}
 
-	public void AddBtn(GameObject prefab, string btn_name, Vector3 basePos, Rect offset, Texture2D texture)
+	public void AddBtn(GameObject prefab, string btn_name, Vector3 basePos, Rect offset, Texture2D texture = null)
 	{
 		float factor = DBManager.instance.GetScreenPixelExpandRate();
 

@@ -129,9 +129,9 @@ public class test : MonoBehaviour
 		Packet.PacketDefault recivePacket;
 		if(Singleton<ChattingNetworkClient>.GetInstance().GetReciviePacket(out recivePacket))
 		{
-			switch((Packet.PACKET_TYPE)recivePacket.packetType)
+			switch((Packet.ePacket)recivePacket.packetType)
 			{
-			case Packet.PACKET_TYPE.PT_SC_CHATING:
+			case Packet.ePacket.SC_Chatting:
 				OnRecivePacket((Packet.SC_ChatingPacket)recivePacket);
 				break;
 			}

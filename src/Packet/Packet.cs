@@ -27,7 +27,7 @@ namespace Packet
 
         public CS_Request_Send_Chat()
         {
-            packetType = (uint)ePacket._CS_REQUEST_SEND_CHAT;
+            packetType = (uint)ePacket.CS_Send_Chat;
         }
     }
 
@@ -36,7 +36,7 @@ namespace Packet
         public String portalAccount;
         public CS_CreateTransactionID()
         {
-            packetType = (uint)ePacket._CS_REQUEST_CREATE_TRANSACTIONID;
+            packetType = (uint)ePacket.CG_CREATE_TRANSACTIONID;
         }
     }
 
@@ -49,7 +49,7 @@ namespace Packet
         long lastChatIndex = 0;
 
         public CS_ChatingPacket() {
-            packetType = (uint)ePacket._CS_CHATING;
+            packetType = (uint)ePacket.CS_Chatting;
         }
     }
 
@@ -63,7 +63,7 @@ namespace Packet
 
         public SC_ChatingPacket()
         {
-            packetType = (uint)ePacket._SC_CHATING;
+            packetType = (uint)ePacket.SC_Chatting;
         }
     }
 }

@@ -8,7 +8,7 @@ namespace Packet
         public String portalAccount;
         public CG_ASK_GET_CHARACTER()
         {
-            packetType = (uint)Packet.ePacket._CG_ASK_GET_CHARACTER;
+            packetType = (uint)Packet.ePacket.CG_GET_CHARACTER;
         }
     }
 
@@ -17,7 +17,7 @@ namespace Packet
         public String portalAccount;
         public CG_ASK_CREATE_TRANSACTIONID()
         {
-            packetType = (uint)Packet.ePacket._CG_ASK_CREATE_TRANSACTIONID;
+            packetType = (uint)Packet.ePacket.CG_CREATE_TRANSACTIONID;
         }
     }
 
@@ -40,7 +40,7 @@ namespace Packet
         public String md5;
         public CG_ASK_UPDATE_CHARACTERINFO()
         {
-            packetType = (uint)Packet.ePacket._CG_ASK_UPDATE_CHARACTERINFO;
+            packetType = (uint)Packet.ePacket.CG_UPDATE_CHARACTERINFO;
         }
     }
 
@@ -59,7 +59,7 @@ namespace Packet
         public String md5;
         public CG_ASK_SET_STAGE_CLEAR()
         {
-            packetType = (uint)Packet.ePacket._CG_ASK_SET_STAGE_CLEAR;
+            packetType = (uint)Packet.ePacket.CG_SET_STAGE_CLEAR;
         }
     }
 
@@ -71,7 +71,7 @@ namespace Packet
         public String itemID;
         public CG_ASK_BILLING_TRANSACTIONID()
         {
-            packetType = (uint)Packet.ePacket._CG_ASK_BILLING_TRANSACTIONID;
+            packetType = (uint)Packet.ePacket.CG_BILLING_TRANSACTIONID;
         }
     }
 
@@ -84,7 +84,7 @@ namespace Packet
         public String itemID;
         public CG_ASK_CONFIRM_BILLING()
         {
-            packetType = (uint)Packet.ePacket._CG_ASK_CONFIRM_BILLING;
+            packetType = (uint)Packet.ePacket.CG_CONFIRM_BILLING;
         }
     }
 

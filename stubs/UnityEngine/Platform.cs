@@ -1,0 +1,189 @@
+// Stand-in for the Unity engine: the phone's side. Input (touches and keys the player delivers),
+// Time (a fixed frame step), Screen (640 x 960), PlayerPrefs (kept in a file), Application,
+// Debug, SystemInfo, WWW and the inspector attributes.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public Vector2 deltaPosition;
+        public float deltaTime;
+        public int tapCount;
+        public TouchPhase phase;
+    }
+
+    public enum KeyCode { None = 0, Escape = 27, Return = 13, Space = 32, Menu = 319, Home = 278 }
+
+    public static class Input
+    {
+        internal static readonly List<Touch> touches = new List<Touch>();
+        internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
+        public static int touchCount { get { return touches.Count; } }
+        /// Unity's scripts read touch 0 without checking touchCount; with no finger down the
+        /// stand-in answers a touch that neither begins, moves nor ends.
+        public static Touch GetTouch(int index)
+        {
+            return index < touches.Count ? touches[index] : new Touch { phase = TouchPhase.Canceled };
+        }
+        public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return keysUp.Contains(key); }
+        public static bool GetKey(KeyCode key) { return false; }
+    }
+
+    public static class Time
+    {
+        /// Seconds of game time one frame takes at timeScale 1.
+        public const float FrameStep = 0.05f;
+        public static float timeScale = 1f;
+        public static float deltaTime { get; internal set; }
+        public static float fixedDeltaTime { get { return deltaTime; } }
+        public static float time { get; internal set; }
+        public static float realtimeSinceStartup { get; internal set; }
+        public static int frameCount { get; internal set; }
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+    public static class Screen
+    {
+        public static int width { get { return 640; } }
+        public static int height { get { return 960; } }
+        public static int sleepTimeout = SleepTimeout.SystemSetting;
+    }
+
+    /// Kept in a file (PlayerPrefs.txt in the working folder, or the file PLAYERPREFS names), so a
+    /// second start remembers the first, as a phone does.
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, string> values;
+        static string loadedFrom;
+        public static string FilePath
+        {
+            get { return Environment.GetEnvironmentVariable("PLAYERPREFS") ?? "PlayerPrefs.txt"; }
+        }
+
+        static Dictionary<string, string> Values
+        {
+            get
+            {
+                string path = Path.GetFullPath(FilePath);
+                if (values != null && loadedFrom == path) return values;
+                values = new Dictionary<string, string>();
+                loadedFrom = path;
+                if (File.Exists(path))
+                    foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
+                    {
+                        int tab = line.IndexOf('\t');
+                        if (tab > 0) values[line.Substring(0, tab)] = Unescape(line.Substring(tab + 1));
+                    }
+                return values;
+            }
+        }
+        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\n", "\\n").Replace("\t", "\\t"); }
+        static string Unescape(string s)
+        {
+            StringBuilder b = new StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] == '\\' && i + 1 < s.Length) { i++; b.Append(s[i] == 'n' ? '\n' : s[i] == 't' ? '\t' : s[i]); }
+                else b.Append(s[i]);
+            }
+            return b.ToString();
+        }
+        static void Set(string key, string value)
+        {
+            Values[key] = value;
+            Save();
+        }
+
+        public static void Save()
+        {
+            StringBuilder b = new StringBuilder();
+            foreach (KeyValuePair<string, string> kv in Values) b.Append(kv.Key).Append('\t').Append(Escape(kv.Value)).Append('\n');
+            File.WriteAllText(loadedFrom, b.ToString(), Encoding.UTF8);
+        }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
+        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
+        public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
+        public static void SetString(string key, string value) { Set(key, value ?? ""); }
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue)
+        {
+            string v; int i;
+            return Values.TryGetValue(key, out v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out i) ? i : defaultValue;
+        }
+        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key, float defaultValue)
+        {
+            string v; float f;
+            return Values.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
+        }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue)
+        {
+            string v;
+            return Values.TryGetValue(key, out v) ? v : defaultValue;
+        }
+    }
+
+    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+
+    public static class Application
+    {
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static string loadedLevelName { get { return Engine.SceneName; } }
+        public static bool isPlaying { get { return true; } }
+        public static void LoadLevel(string name) { Engine.RequestLevel(name); }
+        public static void Quit() { Engine.Quit(); }
+        public static void OpenURL(string url) { Engine.Print("OpenURL: " + url); }
+    }
+
+    public static class Debug
+    {
+        static string last;
+        public static void Log(object message)
+        {
+            string s = message == null ? "Null" : message.ToString();
+            if (s == last) return;
+            last = s;
+            Engine.Print("Debug.Log: " + s);
+        }
+        public static void LogWarning(object message) { Log(message); }
+        public static void LogError(object message) { Log(message); }
+    }
+
+    public static class SystemInfo
+    {
+        /// A phone's id, made once and kept with the PlayerPrefs, as the phone keeps its own.
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                if (!PlayerPrefs.HasKey("(device id)")) PlayerPrefs.SetString("(device id)", Guid.NewGuid().ToString("N"));
+                return PlayerPrefs.GetString("(device id)");
+            }
+        }
+    }
+
+    /// Nothing in the scripts loads through WWW (they make it with no address and leave it).
+    public class WWW
+    {
+        public string url, text = "", error;
+        public bool isDone = true;
+        public WWW(string url) { this.url = url; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
+}

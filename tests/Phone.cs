@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the game as the player program does, on a phone with empty PlayerPrefs, and returns what
+/// the screen printed.
+/// </summary>
+public static class Phone
+{
+    static StringWriter screen = new StringWriter();
+
+    public static void Start(string scene, bool keepPrefs = false)
+    {
+        string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".txt");
+        if (!keepPrefs && File.Exists(prefs)) File.Delete(prefs);
+        Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
+        screen = new StringWriter();
+        Engine.Out = screen;
+        Engine.Errors.Clear();
+        Time.timeScale = 1f;
+        Engine.Boot(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scenes.json"), scene);
+        Engine.Frame();
+    }
+
+    /// Runs the player's commands; returns what the screen printed meanwhile.
+    public static string Do(params string[] commands)
+    {
+        int mark = screen.GetStringBuilder().Length;
+        foreach (string c in commands) Assert.True(Player.Run(c), "not a command: " + c);
+        return screen.ToString().Substring(mark);
+    }
+
+    public static string Screen { get { return screen.ToString(); } }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void LogoLeavesForTheMobageSignInAfterASecond()
+    {
+        Phone.Start("Logo");
+        Phone.Do("wait 0.5");
+        Assert.Equal("Logo", Engine.SceneName);
+        Phone.Do("wait 1");
+        Assert.Equal("HelloMobage", Engine.SceneName);
+    }
+}
