@@ -51,7 +51,7 @@ public static class Player
                 if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) return false;
                 Engine.Wait(seconds);
                 return true;
-            case "quit": Engine.Print("Application.Quit"); Environment.Exit(0); return true;
+            case "quit": Application.Quit(); return true;
         }
         return false;
     }
@@ -61,7 +61,13 @@ public static class Player
         if (Engine.PressGuiButton(name)) return;
         SceneBase root = Engine.FindAll<SceneBase>().FirstOrDefault(s => !string.IsNullOrEmpty(s._sceneScriptName));
         if (root == null) { Engine.Print("(no scene root takes clicks here)"); return; }
-        root.OnSceneGUI(name);
+        try { root.OnSceneGUI(name); }
+        catch (Exception e)
+        {
+            Engine.Errors.Add(e);
+            Engine.Print("Exception in " + root._sceneScriptName + ".OnSceneGUI: " + e.GetType().Name + ": " + e.Message);
+            Console.Error.WriteLine(e);
+        }
         Engine.Frame();
     }
 }

@@ -73,6 +73,7 @@ namespace UnityEngine
                 try { a(); }
                 catch (Exception e) { Errors.Add(e); Print("Exception: " + e.GetType().Name + ": " + e.Message); Console.Error.WriteLine(e); }
             }
+            DestroyDue();
             foreach (MonoBehaviour b in Live()) if (!b.started) { b.started = true; Call(b, "Start"); }
             foreach (string step in new[] { "FixedUpdate", "Update", "LateUpdate" })
                 foreach (MonoBehaviour b in Live()) if (b.started) Call(b, step);
@@ -82,9 +83,14 @@ namespace UnityEngine
             guiObject = null;
             labelsShown = labels;
             labels = new HashSet<string>();
+            DestroyDue();
+            if (pendingLevel != null) LoadScene(pendingLevel);
+        }
+
+        static void DestroyDue()
+        {
             foreach (KeyValuePair<Object, float> d in doomed.ToArray())
                 if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
-            if (pendingLevel != null) LoadScene(pendingLevel);
         }
 
         /// Runs frames for the given seconds of the phone's time.
