@@ -218,6 +218,20 @@ public class AccountScene : MonoBehaviour {
 		// it.
 		if(_commandNextFrame == 1)
 		{
+			_commandNextFrame = 0;
+			string serverMsg = string.Empty;
+			if(DBManager.instance.AccountRegister(stringToEdit, pwStringToEdit, out serverMsg))
+			{
+				// 생성된 계정으로 로그인 (LoginScene과 같이)
+				DBManager.instance.SetPlayerID(stringToEdit);
+				DBManager.instance.SetPlayerPW(pwStringToEdit);
+				IntroScene._IsAutoLogin = true;
+				Application.LoadLevel("Intro");
+			}
+			else
+			{
+				GameObject.Find("GT_Notice").guiText.text = "Error: " + serverMsg;
+			}
 		}
 	}
 }

@@ -55,7 +55,7 @@ public class DBManager
 		MAX_LIMIT_EXP = ExpOfLevel(MAX_LIMIT_LEVEL);
 		for (int i = 0; i < maxGold.Length; i++)
 		{
-			maxGold[i] = 1000 + (i % 50) * 300;
+			maxGold[i] = 1000 + i * 300;
 		}
 	}
 
@@ -264,7 +264,11 @@ public class DBManager
 
 	public bool RequestLogin(string id, string pwd, out string serverMsg)
 	{
-		return Call("AccountLogin", out serverMsg, "id", id, "pwd", pwd) != null;
+		XmlElement e = Call("AccountLogin", out serverMsg, "id", id, "pwd", pwd);
+		if (e == null)
+			return false;
+		PlayerPrefs.SetString("loginKey", e.GetAttribute("loginKey"));
+		return true;
 	}
 
 	public bool AccountRegister(string id, string pwd, out string serverMsg)
@@ -890,7 +894,7 @@ public class DBManager
 
 	public int GetMaxEXP(int stageID)
 	{
-		return 400 + (stageID % 50) * 40;
+		return 400 + stageID * 40;
 	}
 
 	//------------------------------------------------------------------------------------------

@@ -26,9 +26,7 @@ public class FireBallMove : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Translate works in local space, so the direction is applied relative to the object's
-		// rotation.
-		transform.Translate(_curDir* _moveSpeed * Time.deltaTime);
+		transform.Translate(_curDir* _moveSpeed * Time.deltaTime, Space.World);
 		
 		float moveDist = Vector3.Distance(_startPos, transform.position);
 		

@@ -61,10 +61,25 @@ public class IntroScene : MonoBehaviour {
 	
 	void AutoLogin()
 	{
+		string serverMsg = string.Empty;
+		if(DBManager.instance.RequestLogin(DBManager.instance.GetPlayerID(), DBManager.instance.GetPlayerPW(), out serverMsg))
+		{
+			_moveScene = prevScene;
+		}
+		else
+		{
+			// 로그인 실패시 메세지 보여주고 로그인 화면으로
+			ConsoleMessage(serverMsg);
+			_moveScene = "Login";
+		}
+		_moveSceneTime = 1.0f;
 	}
 	
 	void ConsoleMessage(string msg)
 	{
+		GameObject noticeConsole = GameObject.Find("NoticeConsole");
+		NoticeConsole noticeConsoleScript = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
+		noticeConsoleScript.ShowMsg(msg);
 	}
 	
 	void GetXmlReader(){

@@ -24,7 +24,7 @@ public class MeteoMove : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.Translate(_curDir* _moveSpeed * Time.deltaTime);
+		transform.Translate(_curDir* _moveSpeed * Time.deltaTime, Space.World);
 		
 		if(transform.position.y <= 0.0f)
 		{

@@ -31,7 +31,7 @@ public class ScrewShot : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		transform.Translate(_curDir* _moveSpeed * Time.deltaTime);
+		transform.Translate(_curDir* _moveSpeed * Time.deltaTime, Space.World);
 		
 		float moveDist = Vector3.Distance(_startPos, transform.position);
 		

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net;
 using UnityEngine;
 using Xunit;
 
@@ -12,12 +13,28 @@ using Xunit;
 public static class Phone
 {
     static StringWriter screen = new StringWriter();
+    static GameServer server;
+
+    /// The game servers' stand-in, started once for the run on the scene table the game reads;
+    /// the code's fixed hosts reach it through the proxy setting, as the start command sets it.
+    public static GameServer Server
+    {
+        get
+        {
+            if (server != null) return server;
+            server = new GameServer(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scenes.json"));
+            server.Start(0);
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
+            return server;
+        }
+    }
 
     public static void Start(string scene, bool keepPrefs = false)
     {
         string prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Diagnostics.Process.GetCurrentProcess().Id + ".txt");
         if (!keepPrefs && File.Exists(prefs)) File.Delete(prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
+        if (!keepPrefs) PlayerPrefs.DeleteAll();
         screen = new StringWriter();
         Engine.Out = screen;
         Engine.Errors.Clear();

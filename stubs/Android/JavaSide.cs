@@ -21,6 +21,12 @@ namespace UnityEngine
         /// For a test only: the next store purchase answers as paid.
         public static void MarkNextPurchasePaid() { nextPaid = true; }
 
+        static string nextAuthAnswer, nextAuthArg;
+
+        /// For a test only: the next Zendevia sign-in answers with this message instead ("OnAuthGuest"
+        /// when the user chose to play as a guest, "OnError" with its code).
+        public static void AnswerNextAuth(string method, string arg) { nextAuthAnswer = method; nextAuthArg = arg; }
+
         /// A stand-in account of this phone, made once and kept with its PlayerPrefs.
         static string Account(string kind)
         {
@@ -52,6 +58,12 @@ namespace UnityEngine
         {
             if (target is AuthManager && method == "startAuth")
             {
+                if (nextAuthAnswer != null)
+                {
+                    Send((string)args[0], nextAuthAnswer, nextAuthArg);
+                    nextAuthAnswer = null;
+                    return;
+                }
                 string json = "{\"SERV_KIND_CD\":\"" + args[1] + "\",\"ACCT_NO\":\"" + Account("zendevia") + "\"}";
                 Engine.Print("Zendevia: signed in as account " + Account("zendevia"));
                 Send((string)args[0], "OnAuthResult", json);

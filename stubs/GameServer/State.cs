@@ -73,7 +73,7 @@ public class BillingTransaction
 /// <summary>An item table row (the fields of the game's ITEM that the server uses).</summary>
 public class Item
 {
-	public string name, nameKR, nameJP, nameENG, nameHK;
+	public string name = "", nameKR = "", nameJP = "", nameENG = "", nameHK = "";
 	public int UniqueID, prefabIndex, currencyType, price, level, itemType, partsType, classID, gender;
 	public float stat1;
 	public bool upgrade;

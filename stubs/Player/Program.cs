@@ -5,7 +5,12 @@
 //   type TEXT      text for the fields OnGUI draws; successive lines fill them in drawn order
 //   key escape     the phone's back key
 //   wait SECONDS   lets the game run
+//   touch AT       a finger taps the screen (down one frame, up the next)
+//   drag AT AT SECONDS  a finger goes down at the first point, moves to the second, stays there
+//                  for the seconds given and lifts (the battle HUD's stick)
 //   quit
+// AT is "X Y" in screen pixels (640 x 960, from the bottom left) or the name of an object drawn on
+// the screen (a GUITexture; "NAME(Clone)" answers to NAME), as the battle HUD's buttons.
 // What the screen shows is printed by the engine stand-in.
 using System;
 using System.IO;
@@ -26,7 +31,7 @@ public static class Player
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;
             if (Console.IsInputRedirected) Engine.Print("> " + line);
-            if (!Run(line)) Engine.Print("? commands: click NAME, type TEXT, key escape, wait SECONDS, quit");
+            if (!Run(line)) Engine.Print("? commands: click NAME, type TEXT, key escape, wait SECONDS, touch AT, drag AT AT SECONDS, quit");
         }
         return 0;
     }
@@ -51,9 +56,41 @@ public static class Player
                 if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) return false;
                 Engine.Wait(seconds);
                 return true;
+            case "touch":
+            case "drag":
+                string[] words = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                int at = 0;
+                Vector2? from = Point(words, ref at), to = verb == "drag" ? Point(words, ref at) : from;
+                float hold = 0f;
+                if (from == null || to == null || (verb == "drag" && (at != words.Length - 1 || !float.TryParse(words[at], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out hold))))
+                    return false;
+                Engine.Touch(TouchPhase.Began, from.Value);
+                if (verb == "drag") Engine.Touch(TouchPhase.Moved, to.Value);
+                for (float t = 0; t < hold && !Engine.QuitRequested; t += Time.FrameStep) Engine.Touch(TouchPhase.Stationary, to.Value);
+                Engine.Touch(TouchPhase.Ended, to.Value);
+                return true;
             case "quit": Application.Quit(); return true;
         }
         return false;
+    }
+
+    /// A point on the screen from words[at..]: two numbers, or the name of a drawn object.
+    static Vector2? Point(string[] words, ref int at)
+    {
+        float x, y;
+        System.Globalization.CultureInfo c = System.Globalization.CultureInfo.InvariantCulture;
+        if (at + 1 < words.Length && float.TryParse(words[at], System.Globalization.NumberStyles.Float, c, out x)
+            && float.TryParse(words[at + 1], System.Globalization.NumberStyles.Float, c, out y))
+        {
+            at += 2;
+            return new Vector2(x, y);
+        }
+        if (at >= words.Length) return null;
+        string name = words[at++];
+        GUITexture shown = Engine.FindAll<GUITexture>().LastOrDefault(g => g.gameObject.name == name || g.gameObject.name == name + "(Clone)");
+        if (shown == null) { Engine.Print("(nothing named " + name + " on the screen)"); return null; }
+        Vector3 p = shown.transform.position;
+        return new Vector2(p.x * Screen.width, p.y * Screen.height);
     }
 
     public static void Click(string name)
