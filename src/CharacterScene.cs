@@ -462,7 +462,7 @@ public class CharacterScene : MonoBehaviour {
 			}
 			else if(IsButtonName(name, "btn_menu_friends") == true)
 			{
-				RankingScene.prevScene = "Character";
+				FriendListScene.prevScene = "Character";
 				Application.LoadLevel("FriendList");
 			}
 			else if(IsButtonName(name, "btn_menu_stage") == true)

@@ -194,7 +194,7 @@ public class MailBoxScene : MonoBehaviour
                 if (IsButtonName (name, "btn_menu_close") == true) {
                     MainMenuWindowClose ();
                 } else if (IsButtonName (name, "btn_menu_shop") == true) {
-                    RankingScene.prevScene = "MailBox";	
+                    ShopScene.prevScene = "MailBox";	
                     Application.LoadLevel ("Shop");
                 } else if (IsButtonName (name, "btn_menu_option") == true) {	
                     MainMenuWindowClose ();

@@ -141,7 +141,7 @@ public class RankingScene : MonoBehaviour {
                 MainMenuWindowClose();
             }
             else if (IsButtonName(name, "btn_menu_shop")) {
-				prevScene = "Ranking";
+				ShopScene.prevScene = "Ranking";
 				Application.LoadLevel("Shop");
             }
 			else if (IsButtonName(name, "btn_menu_option")) {

@@ -430,7 +430,7 @@ public class ShopScene : SceneRoot {
     private void SetPotionOfLuckyBox(int itemUID, int add_count)
     {
         int itemListIndex = SearchItemInfoIndexByUID(itemUID);
-        if (_itemList[itemListIndex].itemType == 2)     //2:potion
+        if (itemListIndex != -1 && _itemList[itemListIndex].itemType == 2)     //2:potion
         {
             int owned_count = DBManager.instance.GetOwnedItemCount(itemUID);
             owned_count += add_count;
@@ -1031,6 +1031,7 @@ public class ShopScene : SceneRoot {
                 {
                     if (DBManager.instance.RequestChangeName(_characterUID, _currentName, stringToEdit, out rubyAfterPurchase, out errorMsg))
                     {
+                        _currentName = stringToEdit;
                         GameObject notice = GameObject.Find("NoticeConsole");
                         NoticeConsole console = notice.transform.GetComponent("NoticeConsole") as NoticeConsole;
                         console.ShowMsg(Localization.MSG_CHANGED_NAME_SUCCESS());

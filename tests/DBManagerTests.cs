@@ -34,7 +34,10 @@ public class DBManagerTests : IClassFixture<ServerFixture>
 	public DBManagerTests(ServerFixture fixture)
 	{
 		server = fixture.Server;
+		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
 		Version.URL_ROOT = "http://game.example/mobile/";
+		Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
+		db.SetSelectedCharacterIndex(0);
 	}
 
 	/// Signs in as a Zendevia build does; returns the reply (AccountCode, ...).

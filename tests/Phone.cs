@@ -35,10 +35,14 @@ public static class Phone
         if (!keepPrefs && File.Exists(prefs)) File.Delete(prefs);
         Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
         if (!keepPrefs) PlayerPrefs.DeleteAll();
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Server.HttpPort);
         screen = new StringWriter();
         Engine.Out = screen;
         Engine.Errors.Clear();
         Time.timeScale = 1f;
+        // The chat and billing servers' addresses come with the sign-in: on this machine, never the code's fixed ones.
+        ChatServer.IP = BillingServer.IP = "127.0.0.1";
+        if (server != null) { ChatServer.Port = server.ChatPort; BillingServer.Port = server.BillingPort; }
         Engine.Boot(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scenes.json"), scene);
         Engine.Frame();
     }

@@ -9,7 +9,6 @@ public class StartTests
         Phone.Start("Logo");
         Phone.Do("wait 0.5");
         Assert.Equal("Logo", Engine.SceneName);
-        Phone.Do("wait 1");
-        Assert.Equal("HelloMobage", Engine.SceneName);
+        Assert.Contains("Scene: HelloMobage", Phone.Do("wait 1"));
     }
 }

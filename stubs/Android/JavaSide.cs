@@ -2,7 +2,8 @@
 // billing, Memoriki sign-in) and Zendevia's AuthManager. It answers as Unity's UnitySendMessage
 // does, through GameObject.Find(name).SendMessage(method, arg), on the next frame. Ads do nothing;
 // a Google or T store purchase answers unpaid or cancelled, unless a test's own call
-// (MarkNextPurchasePaid) says the user paid. Sign-ins answer as a stand-in user of this phone.
+// (MarkNextPurchasePaid) says the user paid. Sign-ins answer as a stand-in user of this phone
+// (Zendevia's, as the setting ZENDEVIA_SIGNIN says: a user, a guest or an error).
 using System;
 using System.Collections.Generic;
 
@@ -20,12 +21,6 @@ namespace UnityEngine
 
         /// For a test only: the next store purchase answers as paid.
         public static void MarkNextPurchasePaid() { nextPaid = true; }
-
-        static string nextAuthAnswer, nextAuthArg;
-
-        /// For a test only: the next Zendevia sign-in answers with this message instead ("OnAuthGuest"
-        /// when the user chose to play as a guest, "OnError" with its code).
-        public static void AnswerNextAuth(string method, string arg) { nextAuthAnswer = method; nextAuthArg = arg; }
 
         /// A stand-in account of this phone, made once and kept with its PlayerPrefs.
         static string Account(string kind)
@@ -58,10 +53,13 @@ namespace UnityEngine
         {
             if (target is AuthManager && method == "startAuth")
             {
-                if (nextAuthAnswer != null)
+                // What the user does in the SDK's sign-in screen: the setting ZENDEVIA_SIGNIN is
+                // "guest" (play as a guest) or "error CODE" (the SDK fails); else the user signs in.
+                string choice = Environment.GetEnvironmentVariable("ZENDEVIA_SIGNIN") ?? "";
+                if (choice == "guest" || choice.StartsWith("error "))
                 {
-                    Send((string)args[0], nextAuthAnswer, nextAuthArg);
-                    nextAuthAnswer = null;
+                    Engine.Print("Zendevia: " + choice);
+                    Send((string)args[0], choice == "guest" ? "OnAuthGuest" : "OnError", choice == "guest" ? null : choice.Substring(6));
                     return;
                 }
                 string json = "{\"SERV_KIND_CD\":\"" + args[1] + "\",\"ACCT_NO\":\"" + Account("zendevia") + "\"}";

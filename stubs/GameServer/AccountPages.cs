@@ -22,6 +22,7 @@ public partial class GameServer
 		Character c;
 		if (!Characters.TryGetValue(r.I(key), out c) || c.account != a)
 			throw new Exception("No such character");
+		a.character = c;
 		return c;
 	}
 

@@ -254,6 +254,20 @@ public partial class GameServer
 		c.classID = classID;
 		c.gender = gender;
 		c.gold = 1000;
+		// A new character wears its class's first set (prefab 0 of each part, as the create
+		// screen shows it) and knows its class's first skill, in the first slot.
+		foreach (Item it in Items)
+		{
+			if (it.classID != classID)
+				continue;
+			if (it.itemType == 0 && it.prefabIndex == 0)
+				Give(c, it, 1).equiped = true;
+			else if (it.itemType == 1 && c.skills.Count == 0)
+			{
+				c.skills.Add(it.UniqueID);
+				c.equipedSkillID = it.prefabIndex;
+			}
+		}
 		a.characters.Add(c);
 		Characters[c.uID] = c;
 	}

@@ -2,7 +2,8 @@
 // login pages and DBManager's pages from state kept in memory for the run. The game's fixed
 // hosts reach it through http_proxy=http://127.0.0.1:PORT, so a request line carries an absolute
 // URI; only its path and query are read. Each reply is XML: <reply><result success="yes|no"
-// error="..." values.../>rows...</reply>.
+// error="..." values.../>rows...</reply>. Start also starts the chat and billing servers on TCP
+// (ChatServer.cs, BillingServer.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,10 +16,11 @@ using System.Threading;
 
 public partial class GameServer
 {
-	// Settings: the login reply gives these ports with 127.0.0.1 for the chat and billing servers.
+	// Settings: the login reply gives these ports with 127.0.0.1 for the chat and billing servers
+	// (0 = any free port, set when they start).
 	public int HttpPort;
-	public int ChatPort = 10808;
-	public int BillingPort = 10809;
+	public int ChatPort;
+	public int BillingPort;
 	public string RootURL = "http://game.example/mobile/";
 	public string BannerLinkURL = string.Empty;
 	public string NewVersionEventReward = string.Empty;
@@ -32,9 +34,12 @@ public partial class GameServer
 		LoadTables(tablePath);
 	}
 
-	/// <summary>Starts answering HTTP on 127.0.0.1:port (0 = any free port).</summary>
+	/// <summary>Starts answering HTTP on 127.0.0.1:port (0 = any free port), and the chat and
+	/// billing servers on ChatPort and BillingPort.</summary>
 	public void Start(int port)
 	{
+		StartChat();
+		StartBilling();
 		listener = new TcpListener(IPAddress.Loopback, port);
 		listener.Start();
 		HttpPort = ((IPEndPoint)listener.LocalEndpoint).Port;
@@ -46,6 +51,8 @@ public partial class GameServer
 	public void Stop()
 	{
 		listener.Stop();
+		chatListener.Stop();
+		billingListener.Stop();
 	}
 
 	static void Main(string[] args)

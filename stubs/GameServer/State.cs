@@ -13,6 +13,7 @@ public class Account
 	public bool regAccountCodeCompleted;
 	public string hireReward = string.Empty;
 	public List<Character> characters = new List<Character>();
+	public Character character;	// the one its last page named (the billing server's packets name none)
 }
 
 public class Character

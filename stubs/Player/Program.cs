@@ -22,6 +22,9 @@ public static class Player
     public static int Main(string[] args)
     {
         string first = args.Length > 0 ? args[0] : "Logo";
+        // The servers on this machine, for a start that skips the sign-in whose reply names them.
+        Setting("CHAT_SERVER", ref ChatServer.IP, ref ChatServer.Port);
+        Setting("BILLING_SERVER", ref BillingServer.IP, ref BillingServer.Port);
         string table = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "scenes.json");
         Engine.Boot(table, first);
         Engine.Frame();
@@ -34,6 +37,14 @@ public static class Player
             if (!Run(line)) Engine.Print("? commands: click NAME, type TEXT, key escape, wait SECONDS, touch AT, drag AT AT SECONDS, quit");
         }
         return 0;
+    }
+
+    static void Setting(string name, ref string ip, ref int port)
+    {
+        string v = Environment.GetEnvironmentVariable(name);
+        if (string.IsNullOrEmpty(v)) return;
+        ip = v.Substring(0, v.LastIndexOf(':'));
+        port = int.Parse(v.Substring(v.LastIndexOf(':') + 1));
     }
 
     /// Carries out one command; false when it is not one.
