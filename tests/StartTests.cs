@@ -11,4 +11,23 @@ public class StartTests
         Assert.Equal("Logo", Engine.SceneName);
         Assert.Contains("Scene: HelloMobage", Phone.Do("wait 1"));
     }
+
+    /// Every scene the code loads, and the entry scenes of the other builds, start from the player's
+    /// argument on a new phone without an exception.
+    [Fact]
+    public void EachSceneStartsWithoutAnException()
+    {
+        object server = Phone.Server;
+        foreach (string scene in new[] { "Logo", "HelloMobage", "ZendeviaIntro", "HSMemberIntro", "MemorikiIntro", "Intro", "Login",
+            "AccountRegister", "Prologue", "CreateCharacter", "Character", "WorldMap", "WorldMapHard", "Stage1", "Stage2", "Result",
+            "Shop", "Ranking", "FriendList", "MailBox", "Auction", "testChat", "Town" })
+        {
+            Version.PLATFORM = "ZENDEVIA";	// as a new start of the program has them
+            Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
+            Phone.Start(scene);
+            Phone.Do("wait 1.5");
+            Assert.Contains("Scene: " + scene + "\n", Phone.Screen);
+            Assert.True(Engine.Errors.Count == 0, Engine.Errors.Count == 0 ? "" : Phone.Screen + Engine.Errors[0]);
+        }
+    }
 }
