@@ -24,6 +24,7 @@ public class StartTests
         {
             Version.PLATFORM = "ZENDEVIA";	// as a new start of the program has them
             Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
+            ResultScene.IsMissionComplete = false;
             Phone.Start(scene);
             Phone.Do("wait 1.5");
             Assert.Contains("Scene: " + scene + "\n", Phone.Screen);
