@@ -25,6 +25,7 @@ public class StartTests
             Version.PLATFORM = "ZENDEVIA";	// as a new start of the program has them
             Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
             ResultScene.IsMissionComplete = false;
+            ShopScene.isOpenGoldBuyCategory = ShopScene.isOpenAPBuyCategory = ShopScene.isOpenBuyRubyListWindow = ShopScene.isOpenLuckyBoxCategory = false;
             Phone.Start(scene);
             Phone.Do("wait 1.5");
             Assert.Contains("Scene: " + scene + "\n", Phone.Screen);
