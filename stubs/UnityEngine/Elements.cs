@@ -5,15 +5,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Texture : Object { public int width, height; }
+    public class Texture : Object { }
     public class Texture2D : Texture { }
-    public class AudioClip : Object { public float length; }
+    public class AudioClip : Object { }
     public class Font : Object { }
     public class Material : Object
     {
-        public Color color = Color.white;
-        public Texture mainTexture;
-        public void SetTexture(string propertyName, Texture texture) { mainTexture = texture; }
+        readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
     }
 
     public class GUIElement : Behaviour { }
@@ -22,10 +21,7 @@ namespace UnityEngine
     {
         string _text = "";
         public Font font;
-        public Material material = new Material();
         public Vector2 pixelOffset;
-        public int fontSize;
-        public Color color = Color.white;
         public string text
         {
             get { return _text; }
@@ -42,77 +38,48 @@ namespace UnityEngine
     {
         public Texture texture;
         public Rect pixelInset;
-        public Color color = Color.gray;
     }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop, mute;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 
-    /// A blank clip still takes time: each clip plays for AnimationState.length seconds, so a
-    /// script that waits for "attack" or "damage" to end sees it end.
-    public class AnimationState
-    {
-        public string name;
-        public float length = 0.5f, speed = 1f, time;
-        public WrapMode wrapMode;
-    }
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-
+    /// A blank clip still takes time: each clip plays for ClipLength seconds, so a script that
+    /// waits for "attack" or "damage" to end sees it end.
     public class Animation : Behaviour
     {
-        readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+        public const float ClipLength = 0.5f;
         string playing;
         float until;
 
-        public AnimationState this[string name]
-        {
-            get
-            {
-                AnimationState s;
-                if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name };
-                return s;
-            }
-        }
-        public bool isPlaying { get { return playing != null && (Time.time < until || this[playing].wrapMode == WrapMode.Loop); } }
         public bool Play() { return Play("default"); }
         public bool Play(string animation)
         {
-            AnimationState s = this[animation];
             playing = animation;
-            until = Time.time + s.length / (s.speed == 0 ? 1 : s.speed);
+            until = Time.time + ClipLength;
             return true;
         }
-        public void CrossFade(string animation) { Play(animation); }
         public void Stop() { playing = null; }
-        public void Stop(string name) { if (playing == name) playing = null; }
-        public bool IsPlaying(string name) { return playing == name && isPlaying; }
+        public bool IsPlaying(string name) { return playing == name && Time.time < until; }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger = true;
         public float radius = 0.5f;
     }
     public class BoxCollider : Collider { }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material = new Material();
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
         public static Camera main
         {
             get { GameObject g = Engine.Find("Main Camera"); return g == null ? null : g.GetComponent<Camera>(); }
@@ -124,19 +91,12 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(0.5f + (p.x - c.x) / 10f, 0.5f + (p.y - c.y) / 10f, p.z - c.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            Vector3 v = WorldToViewportPoint(p);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
+
     }
 
     public static class Physics
@@ -154,7 +114,7 @@ namespace UnityEngine
                 if (along < 0 || along > best) continue;
                 if ((to - d * along).magnitude > c.radius) continue;
                 best = along;
-                hitInfo = new RaycastHit { collider = c, point = origin + d * along, distance = along };
+                hitInfo = new RaycastHit { collider = c };
             }
             return hitInfo.collider != null;
         }

@@ -21,7 +21,7 @@ namespace UnityEngine
         public static SceneTable Table;
 
         static readonly List<GameObject> objects = new List<GameObject>();
-        static readonly List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> doomed = new List<Object>();
         static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static string pendingLevel, pendingButton;
@@ -53,7 +53,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             foreach (GameObject go in objects.ToArray())
-                if (go.transform.parent == null && !go.keep) DestroyNow(go);
+                if (go.transform.parent == null) DestroyNow(go);
             pendingLevel = null;
             SceneName = name;
             Print("Scene: " + name);
@@ -65,8 +65,6 @@ namespace UnityEngine
         {
             Time.deltaTime = Time.FrameStep * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.realtimeSinceStartup += Time.FrameStep;
-            Time.frameCount++;
             foreach (Action a in posted.ToArray())
             {
                 posted.Remove(a);
@@ -89,8 +87,7 @@ namespace UnityEngine
 
         static void DestroyDue()
         {
-            foreach (KeyValuePair<Object, float> d in doomed.ToArray())
-                if (d.Value <= Time.time) { doomed.Remove(d); DestroyNow(d.Key); }
+            foreach (Object d in doomed.ToArray()) { doomed.Remove(d); DestroyNow(d); }
         }
 
         /// Runs frames for the given seconds of the phone's time.
@@ -144,7 +141,7 @@ namespace UnityEngine
         public static void Touch(TouchPhase phase, Vector2 position)
         {
             Input.touches.Clear();
-            Input.touches.Add(new Touch { phase = phase, position = position, tapCount = 1 });
+            Input.touches.Add(new Touch { phase = phase, position = position });
             Frame();
             Input.touches.Clear();
         }
@@ -253,10 +250,9 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(Object obj)
         {
-            if (obj == null) return;
-            doomed.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            if (obj != null) doomed.Add(obj);
         }
 
         static void DestroyNow(Object obj)
@@ -307,7 +303,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map, string name)
         {
-            GameObject go = new GameObject(name) { tag = source.tag, layer = source.layer };
+            GameObject go = new GameObject(name) { tag = source.tag };
             go.active = source.active;
             map[source] = go;
             map[source.transform] = go.transform;

@@ -30,26 +30,18 @@ namespace UnityEngine
         {
             return Engine.Instantiate(original, position, rotation);
         }
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keep = true;
-        }
+        public static void Destroy(Object obj) { Engine.Destroy(obj); }
+        public static void DestroyObject(Object obj) { Engine.Destroy(obj); }
     }
 
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keep, madeOnLookup, template;
+        internal bool madeOnLookup, template;
         bool _active = true;
 
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) { Init(name, true); }
         internal GameObject(string name, bool register) { Init(name, register); }
 
@@ -63,14 +55,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
         public Transform transform { get { return (Transform)components[0]; } }
-        public bool active { get { return _active; } set { _active = value; } }
-        public bool activeSelf { get { return _active; } }
-        public void SetActive(bool value) { _active = value; }
-        public void SetActiveRecursively(bool state)
-        {
-            _active = state;
-            foreach (Transform t in transform) t.gameObject.SetActiveRecursively(state);
-        }
+        internal bool active { get { return _active; } set { _active = value; } }
         internal bool activeInHierarchy
         {
             get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -85,7 +70,6 @@ namespace UnityEngine
             return c;
         }
 
-        public Component AddComponent(string className) { return AddComponent(Engine.TypeByName(className)); }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
@@ -111,7 +95,6 @@ namespace UnityEngine
         }
         public Component GetComponent(Type type) { return Find(type) ?? MakeOnLookup(type); }
         public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-        public Component[] GetComponents(Type type) { return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
         /// What the absent scene file held is made on first use: an engine component on any object;
         /// a script on an object that was itself made on lookup.
@@ -130,9 +113,7 @@ namespace UnityEngine
         public Animation animation { get { return GetComponent<Animation>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
-        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
@@ -140,7 +121,7 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour && !c.destroyed) received |= Engine.Message(c, methodName, value);
             if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
+                Engine.Print("SendMessage " + methodName + " has no receiver on " + name);
         }
     }
 
@@ -163,9 +144,6 @@ namespace UnityEngine
         public Animation animation { get { return gameObject.animation; } }
         public Collider collider { get { return gameObject.collider; } }
         public Renderer renderer { get { return gameObject.renderer; } }
-        public Camera camera { get { return gameObject.camera; } }
-
-        public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

@@ -13,15 +13,11 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
-        public float deltaTime;
-        public int tapCount;
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Return = 13, Space = 32, Menu = 319, Home = 278 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
@@ -35,8 +31,6 @@ namespace UnityEngine
             return index < touches.Count ? touches[index] : new Touch { phase = TouchPhase.Canceled };
         }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return keysUp.Contains(key); }
-        public static bool GetKey(KeyCode key) { return false; }
     }
 
     public static class Time
@@ -45,19 +39,16 @@ namespace UnityEngine
         public const float FrameStep = 0.05f;
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float fixedDeltaTime { get { return deltaTime; } }
-        public static float time { get; internal set; }
-        public static float realtimeSinceStartup { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static float time;
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
 
     public static class Screen
     {
         public static int width { get { return 640; } }
         public static int height { get { return 960; } }
-        public static int sleepTimeout = SleepTimeout.SystemSetting;
+        public static int sleepTimeout;
     }
 
     /// Kept in a file (PlayerPrefs.txt in the working folder, or the file PLAYERPREFS names), so a
@@ -137,13 +128,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static string loadedLevelName { get { return Engine.SceneName; } }
-        public static bool isPlaying { get { return true; } }
         public static void LoadLevel(string name) { Engine.RequestLevel(name); }
         public static void Quit() { Engine.Quit(); }
         public static void OpenURL(string url) { Engine.Print("OpenURL: " + url); }
@@ -159,8 +145,6 @@ namespace UnityEngine
             last = s;
             Engine.Print("Debug.Log: " + s);
         }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
     }
 
     public static class SystemInfo
@@ -179,11 +163,8 @@ namespace UnityEngine
     /// Nothing in the scripts loads through WWW (they make it with no address and leave it).
     public class WWW
     {
-        public string url, text = "", error;
-        public bool isDone = true;
-        public WWW(string url) { this.url = url; }
+        public WWW(string url) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 }

@@ -154,7 +154,7 @@ namespace UnityEngine
             List<FieldInfo> all = new List<FieldInfo>();
             for (Type b = t; b != null && b != typeof(MonoBehaviour) && b != typeof(object); b = b.BaseType)
                 all.AddRange(b.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(f => (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly));
+                    .Where(f => f.IsPublic && !f.IsNotSerialized && !f.IsInitOnly));
             return all;
         }
 
