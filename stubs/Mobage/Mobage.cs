@@ -6,12 +6,12 @@ using System.Collections.Generic;
 using UnityEngine;
 
 namespace Com.Mobage.Unity { internal static class Namespace { } }
-namespace Mobage.Common.Dialog { public enum DocumentType { USER_AGREEMENT = 1, HELP = 2 } }
+namespace Mobage.Common.Dialog { public enum DocumentType { HELP = 2 } }
 namespace Mobage.KR.Platform { internal static class Namespace { } }
 
 public class MobageError { public string description = ""; public int code; }
-public class MobageUser { public string id = "", displayName = ""; }
-public class MobageTransaction { public string id = ""; public string state = ""; }
+public class MobageUser { public string displayName = ""; }
+public class MobageTransaction { public string id = ""; }
 public class MobageItemData { public string id, name, description; public int price; }
 public class MobageBillingItem { public MobageItemData item; public int quantity; }
 
@@ -42,7 +42,7 @@ public class AddLoginCallBackLib
 public class DialogCompleteCallBackLib
 {
     public delegate void onDismiss();
-    public enum Type { USER_AGREEMENT = 1, HELP = 2 }
+    public enum Type { USER_AGREEMENT = 1 }
 }
 
 public static class MobagePlatform
@@ -69,7 +69,7 @@ public static class MobagePeople
 {
     public static void getCurrentUser(List<string> fields, PeopleUserCallBackLib.OnSuccess onSuccess, PeopleUserCallBackLib.OnError onError)
     {
-        Engine.Post(() => onSuccess(new MobageUser { id = MobagePlatform.UserID, displayName = MobagePlatform.UserID }));
+        Engine.Post(() => onSuccess(new MobageUser { displayName = MobagePlatform.UserID }));
     }
 }
 
@@ -140,18 +140,18 @@ public static class MobageBankDebit
     {
         bool paid = nextPaid;
         nextPaid = false;
-        MobageTransaction t = new MobageTransaction { id = "mbgtx" + (++next) + "_" + MobagePlatform.UserID, state = "new" };
+        MobageTransaction t = new MobageTransaction { id = "mbgtx" + (++next) + "_" + MobagePlatform.UserID };
         Engine.Print("Mobage: debit dialog for " + items[0].item.id + (paid ? ": paid" : ": cancelled, not paid"));
         if (paid) Engine.Post(() => onSuccess(t));
         else Engine.Post(() => onCancel());
     }
     public static void openTransaction(string transId, BankTranCmpCallBackLib.OnSuccess onSuccess, BankTranCmpCallBackLib.OnError onError)
     {
-        Engine.Post(() => onSuccess(new MobageTransaction { id = transId, state = "open" }));
+        Engine.Post(() => onSuccess(new MobageTransaction { id = transId }));
     }
     public static void closeTransaction(string transId, BankTranCmpCallBackLib.OnSuccess onSuccess, BankTranCmpCallBackLib.OnError onError)
     {
-        Engine.Post(() => onSuccess(new MobageTransaction { id = transId, state = "closed" }));
+        Engine.Post(() => onSuccess(new MobageTransaction { id = transId }));
     }
 }
 
