@@ -19,8 +19,12 @@ using UnityEngine;
 
 public static class Player
 {
+    /// Whether wait takes the clock's time (the program) or only runs the frames (the tests).
+    static bool RealTime;
+
     public static int Main(string[] args)
     {
+        RealTime = true;
         string first = args.Length > 0 ? args[0] : "Logo";
         // The servers on this machine, for a start that skips the sign-in whose reply names them.
         Setting("CHAT_SERVER", ref ChatServer.IP, ref ChatServer.Port);
@@ -65,7 +69,14 @@ public static class Player
             case "wait":
                 float seconds;
                 if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) return false;
-                Engine.Wait(seconds);
+                if (!RealTime) Engine.Wait(seconds);
+                // On the phone the game's time is the clock's: the network's threads and servers
+                // get the same seconds.
+                for (float t = 0; RealTime && t < seconds && !Engine.QuitRequested; t += Time.FrameStep)
+                {
+                    Engine.Frame();
+                    System.Threading.Thread.Sleep((int)(Time.FrameStep * 1000));
+                }
                 return true;
             case "touch":
             case "drag":
