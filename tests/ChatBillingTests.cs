@@ -14,11 +14,6 @@ public class ChatBillingTests : IDisposable
 	readonly GameServer server = Phone.Server;
 	static int next;
 
-	public ChatBillingTests()
-	{
-		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
-	}
-
 	public void Dispose()
 	{
 		Version.PLATFORM = "ZENDEVIA";

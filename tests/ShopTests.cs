@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -17,12 +16,6 @@ public class ShopTests : IDisposable
 		readonly int n;
 		public Draw(int n) { this.n = n; }
 		public override int Next(int max) { return n % max; }
-	}
-
-	public ShopTests()
-	{
-		// Another class's fixture may have pointed the requests at its own server.
-		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
 	}
 
 	public void Dispose()

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
 using UnityEngine;
 using Xunit;
 
@@ -9,11 +8,6 @@ public class SocialTests
 {
 	readonly GameServer server = Phone.Server;
 	static int next;
-
-	public SocialTests()
-	{
-		WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + server.HttpPort);
-	}
 
 	/// A Mobage user's phone signs in, skips the prologue and comes to the lobby (or to CreateCharacter).
 	static void SignIn(string user)

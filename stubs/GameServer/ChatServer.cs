@@ -10,7 +10,6 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 
 public partial class GameServer
 {
@@ -69,24 +68,7 @@ public partial class GameServer
 	/// packet's type and payload, or null to close without one.</summary>
 	TcpListener ListenPackets(int port, Func<uint, byte[], byte[]> answer)
 	{
-		TcpListener l = new TcpListener(IPAddress.Loopback, port);
-		l.Start();
-		Thread thread = new Thread(delegate ()
-		{
-			while (true)
-			{
-				TcpClient client;
-				try { client = l.AcceptTcpClient(); }
-				catch (SocketException) { return; }
-				catch (ObjectDisposedException) { return; }
-				Thread serve = new Thread(delegate () { ServePacket(client, answer); });
-				serve.IsBackground = true;
-				serve.Start();
-			}
-		});
-		thread.IsBackground = true;
-		thread.Start();
-		return l;
+		return Listen(port, delegate (TcpClient client) { ServePacket(client, answer); });
 	}
 
 	void ServePacket(TcpClient client, Func<uint, byte[], byte[]> answer)

@@ -40,12 +40,30 @@ public partial class GameServer
 	{
 		StartChat();
 		StartBilling();
-		listener = new TcpListener(IPAddress.Loopback, port);
-		listener.Start();
+		listener = Listen(port, Serve);
 		HttpPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-		Thread thread = new Thread(Accept);
+	}
+
+	/// <summary>Listens on 127.0.0.1:port (0 = any free port) and serves each connection on a
+	/// thread of its own.</summary>
+	static TcpListener Listen(int port, Action<TcpClient> serve)
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, port);
+		l.Start();
+		Thread thread = new Thread(delegate ()
+		{
+			while (true)
+			{
+				TcpClient client;
+				try { client = l.AcceptTcpClient(); }
+				catch (SocketException) { return; }
+				catch (ObjectDisposedException) { return; }
+				ThreadPool.QueueUserWorkItem(delegate { serve(client); });
+			}
+		});
 		thread.IsBackground = true;
 		thread.Start();
+		return l;
 	}
 
 	public void Stop()
@@ -75,18 +93,6 @@ public partial class GameServer
 		server.Start(port);
 		Console.WriteLine("GameServer http " + server.HttpPort + " chat " + server.ChatPort + " billing " + server.BillingPort);
 		Thread.Sleep(Timeout.Infinite);
-	}
-
-	void Accept()
-	{
-		while (true)
-		{
-			TcpClient client;
-			try { client = listener.AcceptTcpClient(); }
-			catch (SocketException) { return; }
-			catch (ObjectDisposedException) { return; }
-			ThreadPool.QueueUserWorkItem(delegate { Serve(client); });
-		}
 	}
 
 	void Serve(TcpClient client)

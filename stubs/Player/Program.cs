@@ -69,13 +69,12 @@ public static class Player
             case "wait":
                 float seconds;
                 if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds)) return false;
-                if (!RealTime) Engine.Wait(seconds);
                 // On the phone the game's time is the clock's: the network's threads and servers
                 // get the same seconds.
-                for (float t = 0; RealTime && t < seconds && !Engine.QuitRequested; t += Time.FrameStep)
+                for (float t = 0; t < seconds && !Engine.QuitRequested; t += Time.FrameStep)
                 {
                     Engine.Frame();
-                    System.Threading.Thread.Sleep((int)(Time.FrameStep * 1000));
+                    if (RealTime) System.Threading.Thread.Sleep((int)(Time.FrameStep * 1000));
                 }
                 return true;
             case "touch":

@@ -90,12 +90,6 @@ namespace UnityEngine
             foreach (Object d in doomed.ToArray()) { doomed.Remove(d); DestroyNow(d); }
         }
 
-        /// Runs frames for the given seconds of the phone's time.
-        public static void Wait(float seconds)
-        {
-            for (float t = 0; t < seconds && !QuitRequested; t += Time.FrameStep) Frame();
-        }
-
         /// Text for the fields OnGUI draws, in the order drawn: the n-th call since EndTyping fills
         /// the n-th field.
         public static void TypeText(string text) { typed.Add(text); Frame(); }

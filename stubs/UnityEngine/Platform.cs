@@ -93,18 +93,21 @@ namespace UnityEngine
         static void Set(string key, string value)
         {
             Values[key] = value;
-            Save();
+            Write();
         }
 
-        public static void Save()
+        /// Every change is written at once, so there is nothing left for Save to do.
+        public static void Save() { }
+
+        static void Write()
         {
             StringBuilder b = new StringBuilder();
             foreach (KeyValuePair<string, string> kv in Values) b.Append(kv.Key).Append('\t').Append(Escape(kv.Value)).Append('\n');
             File.WriteAllText(loadedFrom, b.ToString(), Encoding.UTF8);
         }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void DeleteKey(string key) { Values.Remove(key); Write(); }
+        public static void DeleteAll() { Values.Clear(); Write(); }
         public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
         public static void SetFloat(string key, float value) { Set(key, value.ToString("R", CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
