@@ -643,13 +643,23 @@ public class DBManager
 		return Call("PurchaseSkill", "charUID", charUID, "itemUID", itemUID) != null;
 	}
 
-	// 구입 후 소유한 포션 개수, 실패하면 -1
+	// 구입 후 소유한 포션 개수, 실패하면 -1. 소유 목록의 행을 그 개수로 맞추고, 행이 없으면 목록을 다시 읽는다
 	public int PurchasePotion(int charUID, int itemUID)
 	{
 		XmlElement e = Call("PurchasePotion", "charUID", charUID, "itemUID", itemUID);
 		if (e == null)
 			return -1;
-		return Int(e, "count");
+		int count = Int(e, "count");
+		foreach (OwnedItemInfo item in MyOwnedItemList)
+		{
+			if (item.itemUID == itemUID)
+			{
+				item.remainCount = count;
+				return count;
+			}
+		}
+		LoadOwnedItemList(charUID);
+		return count;
 	}
 
 	public bool RequestEquip(int ownedUID)
@@ -679,6 +689,7 @@ public class DBManager
 		if (e == null)
 			return false;
 		ruby = Int(e, "cash");
+		Selected().cash = ruby;
 		newMax = Int(e, "inven");
 		return true;
 	}
@@ -690,6 +701,7 @@ public class DBManager
 		if (e == null)
 			return false;
 		ruby = Int(e, "cash");
+		Selected().cash = ruby;
 		return true;
 	}
 
@@ -700,6 +712,7 @@ public class DBManager
 		if (e == null)
 			return false;
 		ruby = Int(e, "cash");
+		Selected().cash = ruby;
 		return true;
 	}
 

@@ -9,7 +9,8 @@ public class ShopItemList : MonoBehaviour {
 	public SHOPITEM[] _shopItemList;
 
 	/// <summary>
-	/// Returns the row's price for Version.LANGUAGE_ID, or 0 when the item has no row.
+	/// Returns the row's price for Version.LANGUAGE_ID, or 0 when the item has no row; an item's price
+	/// (skill false) asked for an id with no item row is the skill row's.
 	/// </summary>
 	public int GetItemPrice(int uID, bool skill)
 	{
@@ -26,7 +27,7 @@ public class ShopItemList : MonoBehaviour {
 				return _shopItemList[i].price;
 			}
 		}
-		return 0;
+		return skill ? 0 : GetItemPrice(uID, true);
 	}
 
 	/// <summary>

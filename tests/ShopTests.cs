@@ -97,8 +97,11 @@ public class ShopTests : IDisposable
 		Assert.Contains("GT_Gold: 300", Phone.Do("click btn_costume", "click btn_item_buy0"));
 		Assert.Contains("GT_Gold: 100", Phone.Do("click btn_skill", "click btn_item_buy1"));
 		Assert.True(GameObject.Find("SelectSkillSlotWindow").guiTexture.enabled);
-		Assert.Contains("GT_Gold: 50", Phone.Do("click btn_cancel_select_skillslot", "click btn_potion", "click btn_item_buy0"));
-		Assert.Equal(50, c.gold);
+		string seen = Phone.Do("click btn_cancel_select_skillslot", "click btn_potion", "click btn_item_buy0");
+		Assert.Contains("GT_Gold: 50", seen);
+		Assert.Contains("GT_ItemStatus: " + Localization.WRD_EQUIPED() + " (1)", seen);
+		Assert.Contains("GT_ItemStatus: " + Localization.WRD_EQUIPED() + " (2)", Phone.Do("click btn_item_buy0"));
+		Assert.Equal(0, c.gold);
 		Assert.True(c.items.Find(o => o.item.UniqueID == 101).equiped);
 		Assert.True(c.items.Find(o => o.item.UniqueID == 2000).equiped);
 		Assert.Contains(1200, Bag(c));
@@ -119,6 +122,9 @@ public class ShopTests : IDisposable
 		Assert.DoesNotContain("GT_Gold", Phone.Do("click btn_costume", "click btn_item_buy0"));
 		Assert.Equal(1000, c.gold);
 		Assert.DoesNotContain(2000, Bag(c));
+		c.gold = 100;		// below the skill's 200
+		Phone.Start("Shop", keepPrefs: true);
+		Assert.Contains(Notice(Localization.MSG_NOT_ENOUGH_GOLD()), Phone.Do("wait 2.5", "click btn_skill", "click btn_item_buy1"));
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -156,9 +162,12 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void WithoutRubyTheShopOffersRubiesFromLevelFive()
 	{
-		Character c = Shopper(1000, 0);
-		Assert.Contains(Notice(Localization.WIN_BUY_RUBY()), Phone.Do("click btn_etc", "click btn_item_buy1"));
+		Character c = Shopper(1000, 15);
+		Phone.Do("click btn_etc", "click btn_item_buy0", "type Spent" + (++next), "click btn_change_name_confirm");	// 5 ruby left
+		Assert.Contains(Notice(Localization.WIN_BUY_RUBY()), Phone.Do("click btn_item_buy1"));
 		Assert.Contains(Notice("Under lv.5 can't purchase rubies"), Phone.Do("click msg_btn_buy_ruby_yes"));
+		Phone.Do("click btn_item_buy2", "click msg_btn_expand_inven_yes");	// none left
+		Assert.Contains(Notice(Localization.WIN_BUY_RUBY()), Phone.Do("click btn_sub_gold", "click btn_item_buy0"));
 		c.exp = 50 * 5 * 4;
 		Phone.Start("Shop", keepPrefs: true);
 		Phone.Do("wait 2.5", "click btn_etc", "click btn_item_buy1", "click msg_btn_buy_ruby_yes");
