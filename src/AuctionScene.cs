@@ -265,10 +265,11 @@ public class AuctionScene : MonoBehaviour
         else if( IsButtonName(name, "btn_search_auction") )
         {
           // The search terms are copied from the search window's static fields and persist for
-          // later page moves and refreshes. The page number is not reset, so results load from the
-          // current page.
+          // later page moves and refreshes. Results load from page 1.
           _searchItemName = AuctionSearchWindow._itemName;
           _searchSeller   = AuctionSearchWindow._seller;
+          _page = 1;
+          GameObject.Find("GT_Page_Auction").guiText.text = _page.ToString() + " / " + _max_page.ToString();
           LoadAuction();
           SetList();
           AuctionSearchWindowClose();
@@ -288,8 +289,7 @@ public class AuctionScene : MonoBehaviour
           GameObject regWin = GameObject.Find("AuctionRegisterWindow");
           AuctionRegisterWindow regiWin = regWin.transform.GetComponent("AuctionRegisterWindow") as AuctionRegisterWindow;
           regiWin.SetSelectBtn(regiWin.GetSelectedButtonIndex(name));
-          // The duration is in days and is not reset when the register window opens, so the last
-          // choice carries over to the next registration. It starts at 1.
+          // The duration is in days; it is reset to 1 when the register window opens.
           _regItemEndDate = 1;
         }
         // 등록 기간
@@ -622,6 +622,7 @@ public class AuctionScene : MonoBehaviour
     AuctionRegisterWindow _aucRegisterWin = aucRegisterWin.transform.GetComponent("AuctionRegisterWindow") as AuctionRegisterWindow;
 
     _aucRegisterWin.Open(itemName, ownedUID, itemUID);
+    _regItemEndDate = 1;
     SetOnlyMsgToPopupWindow(true, "AuctionRegisterWindow");
   }
 

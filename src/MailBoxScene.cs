@@ -15,7 +15,8 @@ public class MailBoxScene : MonoBehaviour
 
     /// <summary>
     /// Row index on the current page of the last mail opened, 0 to 7. Reply, collect and delete all
-    /// act on this row. It is not cleared when the page changes or the list reloads.
+    /// act on this row. SetList clears it and closes the read window when the page changes or the
+    /// list reloads.
     /// </summary>
     private int _selectedMailIndex = -1;
 
@@ -618,6 +619,8 @@ public class MailBoxScene : MonoBehaviour
     /// </summary>
     private void SetList ()
     {
+        ReadMailWindowClose ();
+        _selectedMailIndex = -1;
         MyGUIBtn myGUIBtn = null;
         for (int i=0; i<8; i++) {
             GameObject.Find ("MailList" + i.ToString ()).transform.FindChild ("btn_read").guiTexture.enabled = false;

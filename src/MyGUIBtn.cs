@@ -147,13 +147,11 @@ public class MyGUIBtn : MonoBehaviour {
 			touch.y < tranByPixelY + touchOffsetY &&
 			_touchBegin)
 		{
-			// 버튼원래상태로 pixelInset 원상복구
-			guiTexture.pixelInset = _pixelInset;
-			
-			// A release outside the area leaves the shrunken image in place until the next press
-			// on the button ends inside it.
 			OnSceneGUI(_name);
 		}	
+		
+		// 버튼원래상태로 pixelInset 원상복구
+		guiTexture.pixelInset = _pixelInset;
 		
 		// Cleared on every Ended, hit or miss, so a later release cannot fire without a new press.
 		_touchBegin = false;						

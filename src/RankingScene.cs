@@ -411,8 +411,7 @@ public class RankingScene : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Clears all 8 rows first, then fills every row. An empty row is therefore never left hidden
-	/// by this method.
+	/// Clears all 8 rows first, then fills only the rows that were loaded.
 	/// </summary>
 	private void SetList() {
 		for (int i=0; i<8; i++) {
@@ -427,7 +426,7 @@ public class RankingScene : MonoBehaviour {
 			script.SetBtnEnable(false);
 		}
 		
-		for (int i=0; i<8; i++) {
+		for (int i=0; i<DBManager.instance.GetCharacterLoadedCount(); i++) {
 			// 표기
 			GameObject.Find("RankList"+i.ToString()).guiTexture.texture = texture[DBManager.instance.GetClassID(i)];
 

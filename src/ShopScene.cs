@@ -3690,7 +3690,7 @@ public class ShopScene : SceneRoot {
         {
             noticeWindow = GameObject.Find("BuyRubyListWindowJP");
         }
-        else if (Version.LANGUAGE_ID == 0)
+        else
         {
             noticeWindow = GameObject.Find("BuyRubyListWindowENG");
         }
@@ -3718,7 +3718,7 @@ public class ShopScene : SceneRoot {
         {
             ctrl_win = GameObject.Find("BuyRubyListWindowJP");
         }
-        else if (Version.LANGUAGE_ID == 0)
+        else
         {
             ctrl_win = GameObject.Find("BuyRubyListWindowENG");
         }

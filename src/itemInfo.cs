@@ -60,8 +60,7 @@ public class ItemInfo : MonoBehaviour {
 		else if(Version.LANGUAGE_ID == (int)Version.eLanguage.HK){
 			return _itemInfo[item_index].optionHK.ToString();
 		}
-		// The fallback here returns the English name, not an option string.
-		return _itemInfo[item_index].nameENG.ToString();
+		return _itemInfo[item_index].optionENG.ToString();
 	}
 
 	/// <summary>

@@ -61,9 +61,8 @@ public class test : MonoBehaviour
 				}
 			}
 
-			// Only the exact strings of one or three spaces are rejected; other all-space strings
-			// are sent.
-			if(stringToEdit != string.Empty && stringToEdit != " " && stringToEdit != "   " 
+			// Empty and all-space strings are rejected.
+			if(stringToEdit.Trim() != string.Empty 
 				&& CheckValidChat(stringToEdit))
 			{
 				Packet.CS_Request_Send_Chat sendPacket = new Packet.CS_Request_Send_Chat();
@@ -158,8 +157,7 @@ public class test : MonoBehaviour
 
 		if (axis > 0.1f) {
 			// Resetting the start point makes each further tenth of the screen scroll one more
-			// entry; the downward branch does not reset it, so it keeps stepping every frame while
-			// the touch is held.
+			// entry.
 			TouchBegan = TouchMoved;
 
 			_chatListIndex ++;
@@ -167,6 +165,7 @@ public class test : MonoBehaviour
 		}
 		
 		if (axis < -0.1f) {
+			TouchBegan = TouchMoved;
 	
 			_chatListIndex --;
 			SetChatList();

@@ -82,9 +82,14 @@ public class ChatBillingTests : IDisposable
 		Until(": Rival : hi Knight7");
 		other.Release();
 		Assert.Contains(": Knight7 : hello all", Phone.Screen);
+		for (int i = 0; i < 10; i++) server.ChatLines.Add("Rival : " + i);
+		Until(": Rival : 9");
+		string seen = Phone.Do("drag 320 600 320 400 0.5");	// a held swipe down a fifth of the screen: one line back
+		Assert.Contains("GT_ChatList0: Rival : hi Knight7", seen);
+		Assert.DoesNotContain("hello all", seen);
 
 		int lines = server.ChatLines.Count;
-		Assert.Contains("GT_Notice: " + Localization.MSG_INVALID_CHAT(), Phone.Do("click send"));
+		Assert.Contains("GT_Notice: " + Localization.MSG_INVALID_CHAT(), Phone.Do("type " + new string(' ', 2), "click send"));
 		Phone.Do("type " + new string('가', 51), "click send");	// "Knight7 : " and 153 bytes
 		Version.LANGUAGE_ID = (int)Version.eLanguage.ENGLISH;
 		Assert.Contains("GT_Notice: Please use only English", Phone.Do("type 안녕", "click send"));

@@ -150,6 +150,7 @@ public class LobbyTests
 		Phone.Do("wait 0.2");
 		Assert.Contains("Memoriki: signed in as", Phone.Screen);
 		Assert.Equal("Prologue", Engine.SceneName);
+		Phone.Start("Shop", keepPrefs: true);	// in the build's language
 		Assert.Empty(Engine.Errors);
 	}
 

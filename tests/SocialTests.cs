@@ -52,6 +52,7 @@ public class SocialTests
 		Assert.Contains("GT_Page: 1 / 100", Phone.Do("click btn_class_sort_all"));
 		Assert.Contains("GT_Page: 2 / 100", Phone.Do("click page_next"));
 		Assert.Contains("GT_Page: 1 / 100", Phone.Do("click page_prev"));
+		Assert.DoesNotContain("GT_Rank: 0", Phone.Do(Enumerable.Repeat("click page_next", 99).ToArray()));	// short and empty pages
 		Assert.Contains("GT_Name: " + other.name, Phone.Do("click btn_popular"));
 		Phone.Do("click character_info1");
 		Assert.Contains("GT_NameSelected: " + other.name, Phone.Do("click character_info0"));
@@ -161,7 +162,7 @@ public class SocialTests
 		Assert.Contains(Notice(Localization.MSG_MAIL_DELETE_SUCCESS()), Phone.Do("click btn_read0", "click btn_delete_read_window"));
 		Assert.Single(server.Mails, m => m.to == other);
 
-		Assert.Contains("GT_Page_MailBox: 2 / 20", Phone.Do("click page_next"));
+		Assert.Contains("GT_Page_MailBox: 2 / 20", Phone.Do("click btn_read0", "click page_next", "click btn_reply_read_window"));
 		Assert.Equal(0, DBManager.instance.GetMyMailBoxCount());
 		Assert.Contains("GT_Title: A gift", Phone.Do("click page_prev"));
 		Assert.Empty(Engine.Errors);
@@ -195,16 +196,19 @@ public class SocialTests
 		Assert.Equal(new[] { 500, 700 }, server.Auctions.Where(a => a.seller == seller).Select(a => a.price));
 		Assert.Equal(30, (int)Math.Round((server.Auctions.Last(a => a.seller == seller).end - DateTime.Now).TotalDays));
 		Assert.DoesNotContain(seller.items, o => o.item.UniqueID == 2001);
+		GiveSuit(seller);
+		Phone.Do("click btn_registration", "click btn_select0", "type 900", "click btn_confirm");	// 1 day, as checked
 
 		Character buyer = NewPlayer();
 		Phone.Do("click btn_menu", "click btn_menu_auction", "wait 0.1");
 		Assert.Contains("GT_Page_Auction: 2 / 100", Phone.Do("click page_next"));
 		Assert.Contains("GT_Page_Auction: 1 / 100", Phone.Do("click page_prev"));
-		Assert.Contains("GT_Name: Knight Costume Suit", Phone.Do("click btn_search", "type", "type costume suit", "click btn_search_auction"));
+		Assert.Contains("GT_Name: Knight Costume Suit", Phone.Do("click page_next", "click btn_search", "type", "type costume suit", "click btn_search_auction"));
 		string seen = Phone.Do("click btn_search", "type " + seller.name, "type", "click btn_search_auction");
 		Assert.Contains("GT_RegChar: " + seller.name, seen);
 		Assert.Contains("GT_BuyPrice: 500", seen);
 		Assert.Contains("GT_Dday: D-10", seen);
+		Assert.Contains("GT_Dday: D-1\n", seen);
 		seen = Phone.Do("click btn_info0", "click btn_buy_now");
 		Assert.Contains(Notice(Localization.MSG_BUY_AUCTION_SUCCESS()), seen);
 		Assert.Contains("GT_CurrentGold: 500", seen);
