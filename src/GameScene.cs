@@ -253,9 +253,9 @@ public class GameScene : MonoBehaviour {
 		Vector3 pos = new Vector3(0,0,0);
 		for(int i=0; i < _killCountOfGoal; i++){
 			pos = GameObject.Find(spawnHardMode[i]).transform.position;	
-			// Uses the normal-mode prefab list at the hard-mode spawn index, so _monsterPrefab
+			// Uses the hard-mode prefab list at the hard-mode spawn index, so _monsterPrefabHardMode
 			// needs at least spawnHardMode.Length entries.
-			GameObject monsterObject = (GameObject)Instantiate(_monsterPrefab[i], pos, Quaternion.identity);
+			GameObject monsterObject = (GameObject)Instantiate(_monsterPrefabHardMode[i], pos, Quaternion.identity);
 			
 			MonsterWalk monsterWalk = monsterObject.GetComponent("MonsterWalk") as MonsterWalk;			
 			monsterWalk.SetLevelDesign(stageLevel, 1);

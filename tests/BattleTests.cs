@@ -81,6 +81,7 @@ public class BattleTests
 		Assert.Equal("WorldMap", Engine.SceneName);
 		Phone.Do("wait 2", "click btn_change_mode", "wait 2", "click stage1", "click btn_stage_enter", "wait 0.2");
 		Assert.Equal(51, Stage.stageID);
+		Assert.Equal(Stage._monsterPrefabHardMode.Select(p => p.name + "(Clone)"), Stage.MonsterObjectDic.Values.Select(m => m.name));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -178,8 +178,9 @@ public class ChatBillingTests : IDisposable
 		Assert.Contains("Google Play: purchase of ruby1_jp: not paid", seen);
 		Assert.Contains("GT_Notice: IAP Failed:USER_CANCELED", seen);
 
-		// The Korean T store build.
+		// The Korean Google Play and T store builds.
 		Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
+		Assert.Contains("Google Play: purchase of rubi40: not paid", Phone.Do("click btn_buy_2", "wait 0.1"));
 		Version.MARKET = (int)Version.eMarket.TSTORE;
 		Assert.Contains("T store: purchase of 0900626495: cancelled", Phone.Do("click btn_buy_2", "click btn_buy_confirm_ruby", "wait 0.1"));
 

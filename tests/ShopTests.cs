@@ -237,7 +237,8 @@ public class ShopTests : IDisposable
 		Phone.Do("click btn_item_equip" + Inventory(c, 100));	// the rare sword comes off
 		Owned rare = c.items.First(o => o.item.UniqueID == 101);
 		rare.enchantLevel = 3;
-		string seen = Phone.Do("click btn_left_menu_upgrade", "click btn_item_enchant0");
+		string seen = Phone.Do("click btn_item_use" + Inventory(c, 1300), "click btn_item_enchant0");
+		Assert.Contains("GT_ItemCount: " + Localization.WRD_COUNT() + " (2)", Phone.Screen);
 		Assert.Contains("GT_ItemName: Knight Rare Sword +3", seen);
 		Assert.Contains("GT_StoneCount: " + Localization.WRD_UPGRADE() + " " + Localization.WRD_COUNT() + " 2" + Localization.WRD_EA(), seen);
 		server.Random = new Draw(0);
@@ -272,7 +273,8 @@ public class ShopTests : IDisposable
 
 		Phone.Do("click btn_lbr_confirm", "click btn_sub_luckybox_coupon", "click btn_item_buy0", "click msg_btn_buy_lucky_coupon_yes");
 		server.Random = new Draw(4);
-		seen = Phone.Do("click btn_sub_luckybox", "click btn_item_luckybox0", "click btn_get_luckybox_item");
+		seen = Phone.Do("click btn_item_use" + Inventory(c, 1260), "click btn_item_luckybox0", "click btn_get_luckybox_item");
+		Assert.Contains("GT_ItemCount: " + Localization.WRD_COUNT() + " (1)", Phone.Screen);
 		Assert.Contains("GT_LBR_Result: Knight Rare Sword 1" + Localization.WRD_EA(), seen);
 		Assert.Contains("GT_CouponCount: 0", seen);
 		Assert.True(Told(Localization.WRD_CHAT_NOTICE() + " " + c.name + " " + Localization.MSG_GET_RARE_LUCKYBOX()));

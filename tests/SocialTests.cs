@@ -175,9 +175,8 @@ public class SocialTests
 		Phone.Do("click btn_menu", "click btn_menu_mailbox", "wait 0.1");
 		Assert.DoesNotContain(Localization.MSG_MAIL_SEND_SUCCESS(),
 			Phone.Do("click btn_mail", "type Hello there", "type Hi", "type Nobody", "click btn_send_write_window"));
-		Assert.Contains(Notice("Message Length Error(22)!"),
-			Phone.Do("type This body is longer than the limit", "type Hi", "type " + me.name, "click btn_send_write_window"));
-		Assert.DoesNotContain(server.Mails, m => m.fromName == me.name);
+		Phone.Do("type This body is longer than the limit", "type Hi", "type " + me.name, "click btn_send_write_window");
+		Assert.Equal("This body is longer th", server.Mails.Single(m => m.fromName == me.name).message);	// the field takes 22
 	}
 
 	// ---- auction ----

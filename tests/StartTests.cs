@@ -18,7 +18,7 @@ public class StartTests
     public void EachSceneStartsWithoutAnException()
     {
         object server = Phone.Server;
-        foreach (string scene in new[] { "Logo", "HelloMobage", "ZendeviaIntro", "HSMemberIntro", "MemorikiIntro", "Intro", "Login",
+        foreach (string scene in new[] { "Logo", "HelloMobage", "ZendeviaIntro", "ZendeviaGoogleIntro", "HSMemberIntro", "HSMemberJapanIntro", "MemorikiIntro", "Intro", "Login",
             "AccountRegister", "Prologue", "CreateCharacter", "Character", "WorldMap", "WorldMapHard", "Stage1", "Stage2", "Result",
             "Shop", "Ranking", "FriendList", "MailBox", "Auction", "testChat", "Town" })
         {
