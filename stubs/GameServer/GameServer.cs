@@ -90,6 +90,14 @@ public partial class GameServer
 			server.ChatPort = int.Parse(options["--chat-port"]);
 		if (options.ContainsKey("--billing-port"))
 			server.BillingPort = int.Parse(options["--billing-port"]);
+		if (options.ContainsKey("--notice-title"))
+			server.NoticeTitle = options["--notice-title"];
+		if (options.ContainsKey("--notice-text"))
+			server.NoticeText = options["--notice-text"];
+		if (options.ContainsKey("--banner-url"))
+			server.BannerLinkURL = options["--banner-url"];
+		if (options.ContainsKey("--event-reward"))
+			server.NewVersionEventReward = options["--event-reward"];
 		server.Start(port);
 		Console.WriteLine("GameServer http " + server.HttpPort + " chat " + server.ChatPort + " billing " + server.BillingPort);
 		Thread.Sleep(Timeout.Infinite);

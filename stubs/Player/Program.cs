@@ -1,7 +1,8 @@
 // Stand-in for the Unity player on the phone: the program's start. It loads the first scene
 // (its argument, default Logo) and reads the player's commands, one a line:
 //   click NAME     a button pressed and released (a GUI.Button with that text, else the current
-//                  scene's SceneBase.OnSceneGUI(NAME), the path every touch button ends in)
+//                  scene's SceneBase.OnSceneGUI(NAME), the path every touch button ends in;
+//                  not when the MyGUIBtns of that name are all turned off)
 //   type TEXT      text for the fields OnGUI draws; successive lines fill them in drawn order
 //   key escape     the phone's back key
 //   wait SECONDS   lets the game run
@@ -116,6 +117,11 @@ public static class Player
 
     public static void Click(string name)
     {
+        // A MyGUIBtn turned off (SetBtnEnable(false), or the component disabled) ignores the finger.
+        System.Reflection.FieldInfo enabled = typeof(MyGUIBtn).GetField("_enabled", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        MyGUIBtn[] buttons = Engine.FindAll<MyGUIBtn>().Where(b => b._name == name).ToArray();
+        if (buttons.Length > 0 && !buttons.Any(b => b.enabled && (bool)enabled.GetValue(b)))
+        { Engine.Print("(button " + name + " is not there)"); return; }
         if (Engine.PressGuiButton(name)) return;
         SceneBase root = Engine.FindAll<SceneBase>().FirstOrDefault(s => !string.IsNullOrEmpty(s._sceneScriptName));
         if (root == null) { Engine.Print("(no scene root takes clicks here)"); return; }

@@ -60,6 +60,7 @@ namespace UnityEngine
         {
             playing = animation;
             until = Time.time + ClipLength;
+            Engine.Animated(transform);
             return true;
         }
         public void Stop() { playing = null; }

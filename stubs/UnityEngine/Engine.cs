@@ -31,6 +31,7 @@ namespace UnityEngine
         static int fieldIndex;
         static HashSet<string> labels = new HashSet<string>(), labelsShown = new HashSet<string>();
         static HashSet<string> touching = new HashSet<string>();
+        static readonly HashSet<Collider> swung = new HashSet<Collider>();
         static readonly List<Action> posted = new List<Action>();
 
         /// Runs an answer from outside (an SDK, the phone) at the start of the next frame, as a
@@ -168,6 +169,15 @@ namespace UnityEngine
                 .OfType<Collider>().Where(c => !c.destroyed && c.enabled).ToList();
         }
 
+        /// An animation played on an object moves the bones below it: the colliders they carry (a
+        /// held weapon's) enter again, in the next trigger pass, what they still overlap.
+        internal static void Animated(Transform holder)
+        {
+            foreach (Collider c in Colliders())
+                for (Transform t = c.transform.parent; t != null; t = t.parent)
+                    if (t == holder) swung.Add(c);
+        }
+
         /// Colliders are spheres; two that come to overlap send OnTriggerEnter to each other.
         static void Triggers()
         {
@@ -181,11 +191,12 @@ namespace UnityEngine
                     if (Vector3.Distance(a.transform.position, b.transform.position) > a.radius + b.radius) continue;
                     string key = a.GetHashCode() + "/" + b.GetHashCode();
                     now.Add(key);
-                    if (touching.Contains(key)) continue;
+                    if (touching.Contains(key) && !swung.Contains(a) && !swung.Contains(b)) continue;
                     a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
                     b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
                 }
             touching = now;
+            swung.Clear();
         }
 
         internal static Type TypeByName(string name)
