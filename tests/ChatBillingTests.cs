@@ -177,6 +177,10 @@ public class ChatBillingTests : IDisposable
 		string seen = Phone.Do("click btn_buy_1", "wait 0.1");
 		Assert.Contains("Google Play: purchase of ruby1_jp: not paid", seen);
 		Assert.Contains("GT_Notice: IAP Failed:USER_CANCELED", seen);
+		// Paid: the store reports the next transaction paid, and the game server credits it.
+		server.MarkPaid("google" + (int.Parse(TstoreTransaction.transactionID.Substring(6)) + 1));
+		JavaSide.MarkNextPurchasePaid();
+		Assert.Contains("GT_Cash: 10", Phone.Do("click btn_buy_1", "wait 0.1", "click btn_shop_plus_ruby"));
 
 		// The Korean Google Play and T store builds.
 		Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
@@ -187,14 +191,14 @@ public class ChatBillingTests : IDisposable
 		// The Mobage build: not paid, then paid.
 		Version.PLATFORM = "MOBAGE";
 		Assert.Contains("Mobage: debit dialog for mobage_ruby10: cancelled, not paid", Phone.Do("click btn_shop_plus_ruby", "click btn_buy_1", "wait 0.1"));
-		Assert.Equal(0, c.cash);
+		Assert.Equal(10, c.cash);
 		MobageBankDebit.MarkNextDebitPaid();
 		Phone.Do("click btn_buy_1");
 		server.MarkPaid(Engine.FindAll<ShopScene>().First().lastTrans.id);	// the bank reports it before the debit closes
 		seen = Phone.Do("wait 0.1");
 		Assert.Contains("GT_Notice: " + Localization.MSG_BUYRUBY_SUCCESSFULL(), seen);
-		Assert.Contains("GT_Cash: 10", seen);
-		Assert.Equal(10, c.cash);
+		Assert.Contains("GT_Cash: 20", seen);
+		Assert.Equal(20, c.cash);
 		Assert.Empty(Engine.Errors);
 	}
 
