@@ -184,10 +184,7 @@ public class AIBlade : MonoBehaviour
 					// 현재 공격중이면...
 					if(cw.IsMode_Attack())
 					{
-						// The skill's attackPower is added to damage, and this sum carries over to
-						// the next monster in the loop.
-						damage += _equipSkill[_equipedSkillIndex].attackPower;
-						mw.OnDamage(damage, _skillHitPrefab, null , gameObject, true, false);
+						mw.OnDamage(damage + _equipSkill[_equipedSkillIndex].attackPower, _skillHitPrefab, null , gameObject, true, false);
 					}
 				}
 			}
@@ -248,8 +245,7 @@ public class AIBlade : MonoBehaviour
 					// 현재 공격중이면...
 					if(cw.IsMode_Attack())
 					{
-						damage += _equipSkill[skillIndex].attackPower;
-						mw.OnDamage(damage, _skillHitPrefab, null, gameObject, true, false);
+						mw.OnDamage(damage + _equipSkill[skillIndex].attackPower, _skillHitPrefab, null, gameObject, true, false);
 					}
 				}
 			}
@@ -364,6 +360,7 @@ public class AIBlade : MonoBehaviour
 		
 		SetHitTime(AttackSkill[_currentBasicSkill].hitTime);
 		SetMoveTime(AttackSkill[_currentBasicSkill].moveTime);
+		_currentSkillDamage = AttackSkill[_currentBasicSkill].attackPower;
 	
 		// After the last step the index wraps to 0 and the combo flag is cleared.
 		++_currentBasicSkill;
@@ -372,9 +369,6 @@ public class AIBlade : MonoBehaviour
 			_currentBasicSkill = 0;
 			cw.SetComboAttack(false);
 		}
-		
-		// This reads the entry after the increment, so it holds the power of the next combo step.
-		_currentSkillDamage = AttackSkill[_currentBasicSkill].attackPower;
 	}
 	
 	public void FixedUpdate_AttackMode(Vector3 dir)

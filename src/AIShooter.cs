@@ -309,10 +309,7 @@ public class AIShooter : MonoBehaviour
 							CharacterWalk charWalk = transform.GetComponent("CharacterWalk") as CharacterWalk;
 							if(charWalk.IsMode_Attack())
 							{
-								// damage accumulates across monsters, so each later monster hit
-								// takes more than the one before.
-								damage += _equipSkill[_equipedSkillIndex].attackPower;
-								monsterWalk.OnDamage(damage, _equipSkill[_equipedSkillIndex]._fireBallPrefab, null, this.gameObject);
+								monsterWalk.OnDamage(damage + _equipSkill[_equipedSkillIndex].attackPower, _equipSkill[_equipedSkillIndex]._fireBallPrefab, null, this.gameObject);
 							}
 						}
 						

@@ -26,6 +26,7 @@ public class ActivePoint : MonoBehaviour
 		else
 		{
 			int point = PlayerPrefs.GetInt("ActivePoint");
+			currentActivePoint = point;
 			// Assumes SavedTime exists whenever ActivePoint does; SaveActivePoint always writes
 			// both, so a first run never reaches this parse.
 			Int64 savedTime = Int64.Parse(PlayerPrefs.GetString("SavedTime"));
@@ -47,13 +48,10 @@ public class ActivePoint : MonoBehaviour
 				{
 					newPoint = _MAX_ACTIVE_POINT;
 				}
+				_restTimeSec %= _RECHARGE_TIME_SEC;
 				// Saving here stamps the current time, so the offline gap is not counted again
 				// next launch.
 				SaveActivePoint((int)newPoint);
-				// The remainder is kept only above one full period; at exactly 600 the value stays
-				// and the next frame grants the point.
-				if (_restTimeSec > _RECHARGE_TIME_SEC)
-					_restTimeSec %= _RECHARGE_TIME_SEC;
 			}
 		}
 	}
@@ -102,13 +100,13 @@ public class ActivePoint : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Always spends one point whatever amount is passed, and resets the partial recharge.
+	/// Spends the amount passed when that many points are left, and resets the partial recharge.
 	/// </summary>
 	public static void UsePoint(int amount = 1)
 	{
-		if (currentActivePoint > 0)
+		if (currentActivePoint >= amount)
 		{
-			currentActivePoint--;
+			currentActivePoint -= amount;
 			_restTimeSec = 0;
 			SaveActivePoint(currentActivePoint);
 		}

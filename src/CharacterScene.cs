@@ -63,6 +63,7 @@ public class CharacterScene : MonoBehaviour {
 		SetSoundBtnTexture();
 		
 		ActivePoint.Init();
+		ShopScene.prevScene = "Character";
 
 		// 캐시누우리 사용안하면 끄기
 		if(Version.LANGUAGE_ID != ((int)Version.eLanguage.KOREA))

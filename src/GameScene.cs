@@ -111,9 +111,7 @@ public class GameScene : MonoBehaviour {
 		
 		// BGM Play
 		BGMInfo bgmInfo = GameObject.Find("BGMInfo").GetComponent("BGMInfo") as BGMInfo;
-		// Random.Range with int arguments excludes the upper bound, so the last clip is never
-		// picked, and a one-clip list yields Range(0,0), which returns 0.
-		audio.clip = bgmInfo._bgmInfo[Random.Range(0, bgmInfo._bgmInfo.Length-1)];
+		audio.clip = bgmInfo._bgmInfo[Random.Range(0, bgmInfo._bgmInfo.Length)];
 		audio.Play();
 	}
 

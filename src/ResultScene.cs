@@ -260,10 +260,8 @@ public class ResultScene : MonoBehaviour {
 		else if (name == "btn_exp_double")
 		{
 			int currentCharacterIndex = DBManager.instance.GetSelectedCharacterIndex ();
-			int currentGold = DBManager.instance.GetCurrentGold(currentCharacterIndex);
-			// The gold balance is compared with the ruby price array here, although this button is
-			// the one used outside the gold-priced languages.
-			if (currentGold < stageRubyForExp2times[stageID - 1])
+			int currentCash = DBManager.instance.GetCurrentCash(currentCharacterIndex);
+			if (currentCash < stageRubyForExp2times[stageID - 1])
 			{
 				GameObject.Find ("GT_MainNotice").guiText.text = Localization.MSG302();
 				return;
@@ -313,8 +311,7 @@ public class ResultScene : MonoBehaviour {
 
 			_boxRewardGold [boxIndex] = 0;
 			// The return value is both the gold shown for the chest and the test for whether a
-			// reward was granted; zero skips the top-bar and potion updates. Box 0 gold is never
-			// added to _totalBoxRewardGold.
+			// reward was granted; zero skips the top-bar and potion updates.
 			_boxRewardGold [boxIndex] = DBManager.instance.openRewardGoldBox (stageTransID, stageID, rank, out obtainGold, out obtainItemUID, out itemIconName, out itemName);
 			
 			_boxOpened[boxIndex] = true;
@@ -327,6 +324,7 @@ public class ResultScene : MonoBehaviour {
 			}
 			
 				
+			_totalBoxRewardGold += _boxRewardGold[boxIndex];
 			ResultText();
 			
 			AudioPlay(_boxOpenAudio);
@@ -379,7 +377,6 @@ public class ResultScene : MonoBehaviour {
 					SetLuckyBoxPotion(obtainItemUID, 1);
 				}
 				
-				// Only boxes 1 and 2 add to the gold total shown by ResultText.
 				_totalBoxRewardGold += _boxRewardGold[boxIndex];
 				ResultText();
 				AudioPlay(_boxOpenAudio);
@@ -542,7 +539,7 @@ public class ResultScene : MonoBehaviour {
 
 	/// <summary>
 	/// The _requestedSaveStageResult flag makes the save request go out once. If it fails, the step
-	/// stays at SS_WAIT_RESPONSE and nothing retries it.
+	/// goes to SS_ERROR and confirm is unlocked, so the next confirm reports it and leaves.
 	/// </summary>
 	private void SaveStageResult()
 	{
@@ -563,6 +560,11 @@ public class ResultScene : MonoBehaviour {
 				GameObject.Find("GT_MainNotice").guiText.text = Localization.MSG_SAVE_RESULT_SUCCESS();
 				_sceneStep = (int)eSceneStep.SS_LOADLEVEL;
 
+			}
+			else
+			{
+				_sceneStep = (int)eSceneStep.SS_ERROR;
+				_btn_confirm_lock = false;
 			}
 		}
 	}

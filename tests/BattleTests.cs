@@ -173,6 +173,26 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ComboStepsHitWithTheirOwnPowerAndWhirlwindHitsEachMonsterAlike()
+	{
+		NewPlayer("knight_man");
+		EnterStage1();
+		GameObject player = Stage.playerObject;
+		GameObject[] monsters = Stage.MonsterObjectDic.Values.ToArray();
+		HealthBarScript[] bars = monsters.Select(m => m.GetComponent<HealthBarScript>()).ToArray();
+		foreach (HealthBarScript bar in bars) { bar.maxHealth = 1000; bar.Reset(); }
+		Phone.Do("touch btn_attack");
+		foreach (GameObject m in monsters) m.transform.position = Engine.FindAll<Weapon>().First(w => w.transform.root == player.transform).transform.position;
+		Phone.Do("wait 0.1");
+		float hit = player.GetComponent<CharacterBase>().CalcAttackDamage() + player.GetComponent<AIBlade>().AttackSkill[0].attackPower - monsters[0].GetComponent<MonsterWalk>().defense;
+		Assert.Equal(1000 - hit, bars[0]._GetCurrentHP());
+		foreach (GameObject m in monsters) m.transform.position = player.transform.position + 2 * Vector3.right;
+		Phone.Do("wait 1", "touch btn_skill_2", "wait 1");
+		Assert.True(bars[0]._GetCurrentHP() < 1000 - hit);
+		Assert.Equal(bars[0]._GetCurrentHP(), bars[1]._GetCurrentHP());
+	}
+
+	[Fact]
 	public void LosingByDeathOrByTimeGoesToResultAfterThreeSeconds()
 	{
 		NewPlayer();
@@ -212,10 +232,11 @@ public class BattleTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	/// A won stage 1, left at its result.
-	Character WinStage1()
+	/// A won stage 1 (by a character with this ruby), left at its result.
+	Character WinStage1(int ruby = 0)
 	{
 		Character c = NewPlayer();
+		c.cash = ruby;
 		Equip(c, 110, 210);
 		EnterStage1();
 		FightToTheEnd();
@@ -228,12 +249,13 @@ public class BattleTests
 	public void ResultOpensTheChestsOnceEachAndSavesIntoTheLobby()
 	{
 		Character c = WinStage1();
-		int gold = c.gold;
+		int gold = c.gold, start = gold;
 		Phone.Do("click treasure_box_slot0");
 		Assert.True(c.gold > gold);
 		gold = c.gold;
 		Phone.Do("click treasure_box_slot0", "click treasure_box_slot1");
 		Assert.True(c.gold > gold);
+		Assert.Contains(Localization.WRD_GOLD() + " : " + (ResultScene.obtainedGold + c.gold - start) + " ", Phone.Screen);
 		Assert.Contains(Localization.MSG301(), Phone.Do("click treasure_box_slot2"));
 		gold = c.gold;
 		Assert.Contains("Scene: Character", Phone.Do("click btn_confirm", "wait 1"));
@@ -246,16 +268,26 @@ public class BattleTests
 	public void ExpDoubleCostsRubyAndEscapeGivesUpWithoutSaving()
 	{
 		Character c = WinStage1();
-		Phone.Do("click btn_exp_double", "click msg_btn_exp_double_no", "key escape", "click msg_btn_giveup_yes");
+		Assert.Contains(Localization.MSG302(), Phone.Do("click btn_exp_double"));
+		Phone.Do("key escape", "click msg_btn_giveup_yes");
 		Assert.Equal("Character", Engine.SceneName);
 		Assert.Equal(0, c.exp);
-		c = WinStage1();
-		c.cash = 10;
+		c = WinStage1(10);
 		Phone.Do("click btn_exp_double", "click msg_btn_exp_double_yes", "wait 1");
 		Assert.Equal("Character", Engine.SceneName);
 		Assert.Equal(2 * ResultScene.obtainedExp, c.exp);
 		Assert.Equal(9, c.cash);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ARefusedSaveIsToldOnTheNextConfirmWhichGoesToTheLobby()
+	{
+		WinStage1();
+		server.StageTransactions[ResultScene.stageTransID].saved = true;
+		Phone.Do("click btn_confirm", "wait 1");
+		Assert.Contains(Localization.MSG_SAVE_RESULT_FAILED(), Phone.Do("click btn_confirm"));
+		Assert.Equal("Character", Engine.SceneName);
 	}
 
 	[Fact]

@@ -383,7 +383,13 @@ public class LobbyTests
 		PlayerPrefs.SetFloat("SavedRestTime", 590f);
 		Phone.Start("Character", keepPrefs: true);
 		Assert.Contains(" 39/40", Phone.Do("wait 1"));
+		Phone.Start("Character", keepPrefs: true);	// a scene change: the time away is not counted again
+		Assert.Contains(" 39/40", Phone.Do("wait 1"));
 		Assert.Contains("GT_AP:  40/40", Phone.Do("wait 10"));
+		PlayerPrefs.SetInt("ActivePoint", 7);
+		PlayerPrefs.SetString("SavedTime", (DateTime.Now.Ticks / TimeSpan.TicksPerSecond + 60).ToString());	// a clock set back
+		Phone.Start("Character", keepPrefs: true);
+		Assert.Contains(" 7/40", Phone.Do("wait 1"));
 	}
 
 	[Fact]

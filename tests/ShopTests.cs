@@ -301,6 +301,8 @@ public class ShopTests : IDisposable
 		}
 		Phone.Do("wait 1.5", "click btn_top_icon_shop", "wait 2.5", "click btn_menu", "click btn_menu_main");
 		Assert.Equal("Character", Engine.SceneName);
+		Phone.Do("wait 1.5", "click btn_top_icon_shop", "wait 2.5", "click btn_back");
+		Assert.Equal("Character", Engine.SceneName);
 		Assert.Empty(Engine.Errors);
 	}
 }
