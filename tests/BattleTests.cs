@@ -186,6 +186,9 @@ public class BattleTests
 		Phone.Do("wait 0.1");
 		float hit = player.GetComponent<CharacterBase>().CalcAttackDamage() + player.GetComponent<AIBlade>().AttackSkill[0].attackPower - monsters[0].GetComponent<MonsterWalk>().defense;
 		Assert.Equal(1000 - hit, bars[0]._GetCurrentHP());
+		Phone.Do("touch btn_attack", "wait 1");	// the next step swings again at the monster still against the sword
+		hit += player.GetComponent<CharacterBase>().CalcAttackDamage() + player.GetComponent<AIBlade>().AttackSkill[1].attackPower - monsters[0].GetComponent<MonsterWalk>().defense;
+		Assert.Equal(1000 - hit, bars[0]._GetCurrentHP());
 		foreach (GameObject m in monsters) m.transform.position = player.transform.position + 2 * Vector3.right;
 		Phone.Do("wait 1", "touch btn_skill_2", "wait 1");
 		Assert.True(bars[0]._GetCurrentHP() < 1000 - hit);
