@@ -178,6 +178,7 @@ public class BattleTests
 		NewPlayer("knight_man");
 		EnterStage1();
 		GameObject player = Stage.playerObject;
+		player.GetComponent<CharacterBase>()._critical = 0;	// no random critical triples a hit
 		GameObject[] monsters = Stage.MonsterObjectDic.Values.ToArray();
 		HealthBarScript[] bars = monsters.Select(m => m.GetComponent<HealthBarScript>()).ToArray();
 		foreach (HealthBarScript bar in bars) { bar.maxHealth = 1000; bar.Reset(); }

@@ -73,6 +73,7 @@ public class ChatBillingTests : IDisposable
 		Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
 		Phone.Start("testChat");
 		Phone.Do("wait 0.1", "type hello all", "click send");
+		Until(": Knight7 : hello all");	// sent before the other phone's line
 
 		// Another player's phone, through the game's chat client.
 		ChattingNetworkClient other = new ChattingNetworkClient();
@@ -81,8 +82,7 @@ public class ChatBillingTests : IDisposable
 		other.SendPacket(new CS_Request_Send_Chat { chatData = "Rival : hi Knight7" });
 		Until(": Rival : hi Knight7");
 		other.Release();
-		Assert.Contains(": Knight7 : hello all", Phone.Screen);
-		for (int i = 0; i < 10; i++) server.ChatLines.Add("Rival : " + i);
+		lock (server) for (int i = 0; i < 10; i++) server.ChatLines.Add("Rival : " + i);	// as the server adds them
 		Until(": Rival : 9");
 		string seen = Phone.Do("drag 320 600 320 400 0.5");	// a held swipe down a fifth of the screen: one line back
 		Assert.Contains("GT_ChatList0: Rival : hi Knight7", seen);

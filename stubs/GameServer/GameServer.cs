@@ -58,7 +58,7 @@ public partial class GameServer
 				try { client = l.AcceptTcpClient(); }
 				catch (SocketException) { return; }
 				catch (ObjectDisposedException) { return; }
-				ThreadPool.QueueUserWorkItem(delegate { serve(client); });
+				new Thread(delegate () { serve(client); }) { IsBackground = true }.Start();	// a thread each: a busy pool delays no reply
 			}
 		});
 		thread.IsBackground = true;
