@@ -458,12 +458,6 @@ public class MailBoxScene : MonoBehaviour
         } else if (IsButtonName (name, "btn_cancel_write_window") == true) {
             WriteMailWindowClose ();
         } else if (IsButtonName (name, "btn_send_write_window") == true) {
-            // A reply hides the recipient field, so the recipient is taken again from the selected
-            // mail at send time.
-            if (_enableInput_ToName == false) {
-                stringToEdit_ToName = DBManager.instance.GetMailFromName (_selectedMailIndex);
-            }
-			
             //제목확인
             if (stringToEdit_Title == string.Empty) {
                 GameObject noticeConsole = GameObject.Find ("NoticeConsole");
@@ -846,6 +840,7 @@ public class MailBoxScene : MonoBehaviour
 
         writeMailWindow.transform.FindChild ("GT_To").guiText.enabled = true;
         writeMailWindow.transform.FindChild ("GT_To").guiText.text = toName;
+        stringToEdit_ToName = toName;
         writeMailWindow.transform.FindChild ("GT_Item").guiText.enabled = true;
         writeMailWindow.transform.FindChild ("GT_Item").guiText.text = string.Empty;
 		

@@ -162,6 +162,8 @@ public class SocialTests
 		Assert.Contains(Notice(Localization.MSG_MAIL_DELETE_SUCCESS()), Phone.Do("click btn_read0", "click btn_delete_read_window"));
 		Assert.Single(server.Mails, m => m.to == other);
 
+		Phone.Do("click btn_read0", "click btn_reply_read_window", "click page_next", "type Thanks", "type Re", "click btn_send_write_window", "click page_prev");
+		Assert.Equal("Re", server.Mails.Single(m => m.to == me).title);	// the reply keeps its sender after paging
 		Assert.Contains("GT_Page_MailBox: 2 / 20", Phone.Do("click btn_read0", "click page_next", "click btn_reply_read_window"));
 		Assert.Equal(0, DBManager.instance.GetMyMailBoxCount());
 		Assert.Contains("GT_Title: A gift", Phone.Do("click page_prev"));
