@@ -40,6 +40,7 @@ public class AIBlade : MonoBehaviour
 	// _equipSkill[0]:자유1, [1]:자유2, [2]:광역, [3]:전방몹, [4]:EX
 	public BladeSkill[] _equipSkill;
 	int 	_equipedSkillIndex 		= 0;
+	bool	_basicAttack			= false;	// the pending hit is a basic attack's, not _equipSkill's
 	
 	public GameObject _skillHitPrefab;
 	
@@ -149,7 +150,7 @@ public class AIBlade : MonoBehaviour
 	public void OnCheckHitTime(Vector3 curDir, float damage)
 	{
 		// 기본공격
-		if(_equipSkill[_equipedSkillIndex].skillType == (int)eSkillType.ST_BASIC)
+		if(_basicAttack || _equipSkill[_equipedSkillIndex].skillType == (int)eSkillType.ST_BASIC)
 		{
 			SetHitTime(0.0f);
 			return;
@@ -317,6 +318,7 @@ public class AIBlade : MonoBehaviour
 		// This index is recorded so that OnCheckHitTime later knows which skill's type, range and
 		// power to apply.
 		_equipedSkillIndex = index;
+		_basicAttack = false;
 		
 		CharacterWalk cw = (CharacterWalk)transform.GetComponent("CharacterWalk");
 
@@ -361,6 +363,7 @@ public class AIBlade : MonoBehaviour
 		SetHitTime(AttackSkill[_currentBasicSkill].hitTime);
 		SetMoveTime(AttackSkill[_currentBasicSkill].moveTime);
 		_currentSkillDamage = AttackSkill[_currentBasicSkill].attackPower;
+		_basicAttack = true;
 	
 		// After the last step the index wraps to 0 and the combo flag is cleared.
 		++_currentBasicSkill;

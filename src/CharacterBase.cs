@@ -17,11 +17,16 @@ public class CharacterBase : MonoBehaviour {
     public float _critical;
 
     /// <summary>
-    /// These are the equipment bonus totals, kept apart from the base stats. Weapon, sub weapon and
-    /// head subtract their share when replaced.
+    /// These are the equipment bonus totals, kept apart from the base stats. Each part subtracts
+    /// its share, enchant included, when replaced.
     /// </summary>
     private float _attackPowerAdded;
     private float _defenseAdded;
+    private float _weaponEnchantAttack;
+    private float _headEnchantDefense;
+    private Weapon _headWeapon; // the fitted head's stats, kept while a costume head is shown in its place
+    private int[] _armorIndex = { -1, -1, -1, -1, -1, -1 }; // armour row and enchant fitted, by part type
+    private int[] _armorEnchant = new int[6];
 
     public int _classID;
     public int _gender;
@@ -207,7 +212,8 @@ public class CharacterBase : MonoBehaviour {
             Weapon tDelWeapon = CurrentWeaponObject.GetComponent("Weapon") as Weapon;
             // The old weapon's bonuses are subtracted before the new ones are added, so swapping
             // weapons repeatedly does not stack their damage, defence or health.
-            _attackPowerAdded -= tDelWeapon.CalcDamage();
+            _attackPowerAdded -= tDelWeapon.CalcDamage() + _weaponEnchantAttack;
+            _weaponEnchantAttack = 0;
             // The running bonus is clamped at zero. For example, 5 added minus a weapon worth 8
             // gives 0, not -3.
             if (_attackPowerAdded <= 0)
@@ -263,10 +269,10 @@ public class CharacterBase : MonoBehaviour {
 
         if (weaponEnchant > 0)
         {
-            // The enchant bonus goes into the shared attack total, not onto the weapon. A later
-            // SetWeapon subtracts only the weapon's own CalcDamage, so this amount stays in the
-            // total.
-            _attackPowerAdded += DBManager.instance.GetEnchantAttack(weaponEnchant);
+            // The enchant bonus goes into the shared attack total, not onto the weapon; a later
+            // SetWeapon subtracts it with the weapon's own CalcDamage.
+            _weaponEnchantAttack = DBManager.instance.GetEnchantAttack(weaponEnchant);
+            _attackPowerAdded += _weaponEnchantAttack;
         }
     }
 
@@ -332,8 +338,9 @@ public class CharacterBase : MonoBehaviour {
         if (headEnchant > 0)
         {
             // Head enchant raises defence only. Like the weapon enchant, it is added after SetHead
-            // and is not removed when the head is swapped.
-            _defenseAdded += DBManager.instance.GetEnchantDefense(headEnchant);
+            // and removed by the next SetHead.
+            _headEnchantDefense = DBManager.instance.GetEnchantDefense(headEnchant);
+            _defenseAdded += _headEnchantDefense;
         }
     }
 
@@ -346,9 +353,9 @@ public class CharacterBase : MonoBehaviour {
 
         if (CurrentHeadObject != null)
         {
-            Weapon tDelWeapon = CurrentHeadObject.GetComponent("Weapon") as Weapon;
-            // The head object may be a costume with no Weapon component (see SetCostumeHead), so
-            // its bonuses are removed only when that component exists.
+            Weapon tDelWeapon = _headWeapon;
+            // The head object may be a costume (see SetCostumeHead), so the bonuses removed are
+            // those of the head last fitted here, if any.
             if (tDelWeapon != null)
             {
                 _attackPowerAdded -= tDelWeapon.CalcDamage();
@@ -356,7 +363,8 @@ public class CharacterBase : MonoBehaviour {
                 {
                     _attackPowerAdded = 0;
                 }
-                _defenseAdded -= tDelWeapon.CalcDefense();
+                _defenseAdded -= tDelWeapon.CalcDefense() + _headEnchantDefense;
+                _headEnchantDefense = 0;
                 if (_defenseAdded <= 0)
                 {
                     _defenseAdded = 0;
@@ -378,6 +386,7 @@ public class CharacterBase : MonoBehaviour {
         CurrentHeadObject = (GameObject)Instantiate(prefab, head.position, head.rotation);
         CurrentHeadObject.transform.parent = head;
         Weapon tNewWeapon = CurrentHeadObject.GetComponent("Weapon") as Weapon;
+        _headWeapon = prefab.GetComponent("Weapon") as Weapon;
         _attackPowerAdded += tNewWeapon.CalcDamage();
         _defenseAdded += tNewWeapon.CalcDefense();
         if (_hpScript)
@@ -397,12 +406,16 @@ public class CharacterBase : MonoBehaviour {
     public void SetBodyStat(int prefabIndex, int bodyEnchant = 0)
     {
         // The armour table is keyed by class, gender, part type and prefab index; 3 is the body
-        // part type. The returned row index is used directly, and the lookup gives -1 when no row
-        // matches.
+        // part type. The lookup gives -1 when no row matches, and then nothing changes.
         int tIndex = GetArmorIndex(prefabIndex, _classID , _gender, 3);
+        if (tIndex == -1)
+        {
+            return;
+        }
 
-        // Armour stats are only ever added here, never subtracted, so each call stacks onto the
-        // totals. option1 and option2 are scaled by 10: an option1 of 2 adds 20 attack.
+        // The part's previous armour comes off first, so each call replaces it. option1 and
+        // option2 are scaled by 10: an option1 of 2 adds 20 attack.
+        TakeOffArmor(3, tIndex, bodyEnchant);
         _defenseAdded += _armorInfoScript._armorInfo[tIndex].defense;
         _attackPowerAdded += (_armorInfoScript._armorInfo[tIndex].option1 * 10f );
 
@@ -426,6 +439,11 @@ public class CharacterBase : MonoBehaviour {
     public void SetHandStat(int prefabIndex, int handEnchant = 0)
     {
         int tIndex = GetArmorIndex(prefabIndex, _classID, _gender, 4);
+        if (tIndex == -1)
+        {
+            return;
+        }
+        TakeOffArmor(4, tIndex, handEnchant);
 
         _defenseAdded += _armorInfoScript._armorInfo[tIndex].defense;
         _attackPowerAdded += (_armorInfoScript._armorInfo[tIndex].option1 * 10f);
@@ -450,6 +468,11 @@ public class CharacterBase : MonoBehaviour {
     public void SetShoesStat(int prefabIndex, int shoesEnchant = 0)
     {
         int tIndex = GetArmorIndex(prefabIndex, _classID, _gender, 5);
+        if (tIndex == -1)
+        {
+            return;
+        }
+        TakeOffArmor(5, tIndex, shoesEnchant);
 
         _defenseAdded += _armorInfoScript._armorInfo[tIndex].defense;
         _attackPowerAdded += (_armorInfoScript._armorInfo[tIndex].option1 * 10f);
@@ -465,12 +488,35 @@ public class CharacterBase : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// Subtracts the bonuses of the armour row and enchant last fitted to this part type, and
+    /// records the new ones.
+    /// </summary>
+    void TakeOffArmor(int partsType, int tIndex, int enchant)
+    {
+        int oldIndex = _armorIndex[partsType];
+        if (oldIndex != -1)
+        {
+            _defenseAdded -= _armorInfoScript._armorInfo[oldIndex].defense;
+            _attackPowerAdded -= (_armorInfoScript._armorInfo[oldIndex].option1 * 10f);
+            if (_hpScript)
+            {
+                _hpScript.maxHealth -= (_armorInfoScript._armorInfo[oldIndex].option2 * 10f);
+            }
+            if (_armorEnchant[partsType] > 0)
+            {
+                _defenseAdded -= DBManager.instance.GetEnchantDefense(_armorEnchant[partsType]);
+            }
+        }
+        _armorIndex[partsType] = tIndex;
+        _armorEnchant[partsType] = enchant;
+    }
+
     public void SetCostumeHead(GameObject prefab)
     {
         Transform head = GetTransform(gameObject, _classID, "head");
         // The costume head is swapped in without touching the bonus totals. Stats from a
-        // previously fitted head stay in place, and the next SetHead finds no Weapon component to
-        // subtract.
+        // previously fitted head stay in place, and the next SetHead subtracts them.
         Destroy(CurrentHeadObject);
         CurrentHeadObject = (GameObject)Instantiate(prefab, head.position, head.rotation);
         CurrentHeadObject.transform.parent = head;

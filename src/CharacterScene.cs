@@ -131,7 +131,7 @@ public class CharacterScene : MonoBehaviour {
 			TouchMoved = Input.GetTouch(0).position;
 		}
 
-		if(Input.GetTouch(0).phase == TouchPhase.Moved)
+		if(Input.GetTouch(0).phase == TouchPhase.Moved && _classObjectSelected != null)
 		{
        		float vecA = TouchMoved.x;
 			float vecB = Input.GetTouch(0).position.x;
@@ -361,7 +361,7 @@ public class CharacterScene : MonoBehaviour {
 		{
 			DBManager.instance.RemoveCharacter();
 			
-			prevLevel[_selectedIndex] = 0; 
+			Array.Clear(prevLevel, 0, prevLevel.Length);	// the characters after it move up a slot
 			
 			if(DBManager.instance.GetCharacterCount() > 0)
 			{

@@ -411,6 +411,7 @@ public class MonsterWalk : MonoBehaviour
 	{
 		animation.Play("damage");
 		_mode = (int)eMonState.DAMAGE;
+		SetHitTime(0f);	// a stagger cancels the attack's pending hit
 	}
 	
 	bool IsMode_Damage()
@@ -422,6 +423,7 @@ public class MonsterWalk : MonoBehaviour
 	{
 		animation.Play("die");
 		_mode = (int)eMonState.DIE;
+		SetHitTime(0f);
 		
 		// 2 s of death animation pass before the effects, gold drop and removal. The collider is
 		// turned off so the corpse no longer blocks or takes hits.

@@ -190,10 +190,31 @@ public class BattleTests
 		Phone.Do("touch btn_attack", "wait 1");	// the next step swings again at the monster still against the sword
 		hit += player.GetComponent<CharacterBase>().CalcAttackDamage() + player.GetComponent<AIBlade>().AttackSkill[1].attackPower - monsters[0].GetComponent<MonsterWalk>().defense;
 		Assert.Equal(1000 - hit, bars[0]._GetCurrentHP());
-		foreach (GameObject m in monsters) m.transform.position = player.transform.position + 2 * Vector3.right;
+		foreach (GameObject m in monsters) { m.transform.position = player.transform.position + 2 * Vector3.right; m.GetComponent<MonsterWalk>()._moveSpeed = 0; }
 		Phone.Do("wait 1", "touch btn_skill_2", "wait 1");
 		Assert.True(bars[0]._GetCurrentHP() < 1000 - hit);
 		Assert.Equal(bars[0]._GetCurrentHP(), bars[1]._GetCurrentHP());
+		float left = bars[0]._GetCurrentHP();
+		Phone.Do("touch btn_attack", "wait 1");	// a basic attack after the skill hits with the sword alone
+		Assert.Equal(left, bars[0]._GetCurrentHP());
+	}
+
+	[Fact]
+	public void AnArcherStaggeredOrKilledInItsAttackLoosesNoShot()
+	{
+		Character c = NewPlayer();
+		c.completedStageID = 1;
+		c.exp = 100;
+		Phone.Do("click start", "wait 2", "click stage2", "click btn_stage_enter", "wait 0.2");
+		MonsterWalk archer = Stage.MonsterObjectDic.Values.Select(m => m.GetComponent<MonsterWalk>()).Single(m => m.skill.type == 1);
+		foreach (float damage in new[] { 0f, 100000f })
+		{
+			for (int i = 0; i < 400 && !archer.animation.IsPlaying("attack"); i++) Phone.Do("wait 0.05");
+			archer.OnDamage(damage, new GameObject("hit"), null, Stage.playerObject);
+			Phone.Do("wait 0.3");
+			Assert.Empty(Engine.FindAll<FireBallMove>());
+		}
+		Assert.True(archer.IsDead());
 	}
 
 	[Fact]

@@ -278,8 +278,32 @@ public class LobbyTests
 		Assert.Equal("CreateCharacter", Engine.SceneName);
 		Assert.Equal(3, DBManager.instance.GetCharacterCount());
 
-		Phone.Do("key escape", "wait 1.5", "click start");
+		server.Characters[DBManager.instance.GetCharacterUID(2)].exp = 100;	// the last one is level 2
+		Phone.Do("key escape", "wait 5", "click character_slot1", "click character_slot0", "click del", "click msg_btn_char_del_yes");
+		Assert.DoesNotContain(Localization.MSG_LEVELUP(), Phone.Do("click character_slot1"));	// the level 2 one moved up to slot 1: no level-up
+		Phone.Do("click start");
 		Assert.Equal("WorldMap", Engine.SceneName);
+	}
+
+	[Fact]
+	public void RefittingAPartReplacesItsStatsAndArmourWithNoRowIsSkipped()
+	{
+		SignUp();
+		Create();
+		CharacterBase fitted = null;
+		foreach (CharacterBase cb in Engine.FindAll<CharacterBase>()) fitted = cb;	// refitted as the shop refits the shown character
+		float attack = fitted.CalcAttackDamage(), defense = fitted.CalcDefense();
+		fitted.SetWeapon_Enchant(0, 3);
+		fitted.SetParts(0, 0, false);
+		fitted.SetHead_Enchant(0, 3);
+		fitted.SetCostumeHead(new GameObject("costume head"));
+		fitted.SetParts(0, 2, false);
+		fitted.SetBody(0, 3);
+		fitted.SetParts(0, 3, false);
+		fitted.SetParts(0, 4, true);
+		fitted.SetParts(9, 5, false);
+		Assert.Equal(attack, fitted.CalcAttackDamage());
+		Assert.Equal(defense, fitted.CalcDefense());
 	}
 
 	[Fact]
