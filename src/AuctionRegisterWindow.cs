@@ -71,8 +71,8 @@ public class AuctionRegisterWindow : MonoBehaviour {
 	/// </summary>
 	public void Open(string itemName, int ownedUID, int itemUID){
 
-		// Input is switched on and the statics are set before the inventory check, so when the
-		// early return below is taken the price field still draws over a hidden dialog.
+		// Input is switched on and the statics are set before the inventory check; the early
+		// return below switches the price field off again.
 		_enableInput = true;
 		stringToEdit = "0";
 
@@ -85,6 +85,7 @@ public class AuctionRegisterWindow : MonoBehaviour {
 		//아이템이 인벤토리에 존재하는지 검색
 		int index = GetOwnedItemIndex(ownedUID);
 		if(index == -1){
+			_enableInput = false;
 			return;
 		}
 		OwnedItemInfo ownedItemInfo = (OwnedItemInfo)DBManager.instance.MyOwnedItemList[index];

@@ -418,7 +418,7 @@ public class AuctionScene : MonoBehaviour
     // 마을
     else if( IsButtonName(name, "btn_back") )
     {
-      Application.LoadLevel("Shop");
+      Application.LoadLevel("Character");
     }
 
     // 번호별로 OTHERS일때, 나와 일치할때 분기

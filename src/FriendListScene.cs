@@ -20,7 +20,7 @@ public class FriendListScene : MonoBehaviour
 	
 	// Virtual page
 	private int _page = 1;
-	private int _max_page = 1;
+	private int _max_page = 100;
 	private int _listType = 2;
 	
 	private bool _popupWindow;
@@ -124,7 +124,8 @@ public class FriendListScene : MonoBehaviour
 	        float cameraPosition =  Input.GetTouch(0).position.x;
 			float subValue = eventPosition - cameraPosition;
 
-	        _classObject.transform.Rotate(Vector3.up * subValue * 30 * Time.deltaTime);
+	        if(_classObject != null)
+	        	_classObject.transform.Rotate(Vector3.up * subValue * 30 * Time.deltaTime);
 	        TouchMoved = Input.GetTouch(0).position;
 		}	
 	}
@@ -438,7 +439,9 @@ public class FriendListScene : MonoBehaviour
 		}
 		else if(IsButtonName(name, "btn_invite_party"))
 		{
-			FellowWindowOpen();
+			// -1 means no row of the list shown is selected.
+			if(_selectedCharacterIndex != -1)
+				FellowWindowOpen();
 		}
 		else if(IsButtonName(name, "tap_friend"))
 		{
@@ -693,6 +696,8 @@ public class FriendListScene : MonoBehaviour
 	/// </summary>
 	private void SetList()
 	{
+		// A new list leaves no row selected: the old index would point at another character.
+		_selectedCharacterIndex = -1;
 		MyGUIBtn script = null;
 		
 		// Initialize List Info

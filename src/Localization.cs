@@ -798,7 +798,7 @@ public class Localization : MonoBehaviour
 
         if (Version.LANGUAGE_ID == 0)
         {
-            result = "Will you purchase this item?\n(US$ " + price + "will be charged)";
+            result = "Will you purchase this item?\n(US$ " + price + " will be charged)";
         }
         else if (Version.LANGUAGE_ID == 1)
         {
@@ -1242,7 +1242,7 @@ public class Localization : MonoBehaviour
         }
         else if (Version.LANGUAGE_ID == 3)
         {
-            result = "獲得[" + exp.ToString() + "*2]和額外經驗值嗎？";
+            result = "獲得[" + (exp * 2).ToString() + "]和額外經驗值嗎？";
         }
 
         // This is empty for a LANGUAGE_ID outside 0 to 3.
@@ -1268,8 +1268,7 @@ public class Localization : MonoBehaviour
     /// </summary>
     public static string MSG_SHOULD_CHECK_CLAUSE()
     {
-        // Slots 0 and 3 return the identifier text itself, not a sentence.
-        string[] ms = { "MSG_SHOULD_CHECK_CLAUSE", "이용약관을 반드시 동의하시고 이용해주세요", "利用規約に必ず同意頂き、ご利用ください.", "MSG_SHOULD_CHECK_CLAUSE" };
+        string[] ms = { "Please agree to the terms of use", "이용약관을 반드시 동의하시고 이용해주세요", "利用規約に必ず同意頂き、ご利用ください.", "Please agree to the terms of use" };
         return ms[Version.LANGUAGE_ID];
     }
 

@@ -160,6 +160,7 @@ public class LuckyBoxWindow : MonoBehaviour
 		}
 		else	// no item in lucky box item list
 		{
+			_boxID = 0;
 
 			GameObject noticeConsole = GameObject.Find("NoticeConsole");
 			NoticeConsole noticeConsoleScript = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;

@@ -123,7 +123,8 @@ public class MailBoxScene : MonoBehaviour
         _inputBox_ToName = new Rect (_inputBox_ToName.x, _inputBox_ToName.y, _inputBox_ToName.width * rate, _inputBox_ToName.height * rate);
         
         //캐릭터 UID 정리
-        _myCharacterUID = CharacterScene.currentCharacterUID;
+        if (CharacterScene.currentCharacterUID != -1)
+            _myCharacterUID = CharacterScene.currentCharacterUID;
         
         // The two highest expand levels get the large font so text fills the scaled boxes.
         if (rate == DBManager.instance.pixelExpandLvl3 || rate == DBManager.instance.pixelExpandLvl4) {

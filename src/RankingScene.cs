@@ -257,6 +257,7 @@ public class RankingScene : MonoBehaviour {
 			// when the tab is chosen.
 			if (_page < _max_page) {
 				_page++;			
+				_selectedCharacterIndex = -1;
 				if (_listType == (int)eListType.WEEK_RANKING) {			
 					DBManager.instance.LoadRanking_Week(_page);
 				} 
@@ -272,6 +273,7 @@ public class RankingScene : MonoBehaviour {
 		else if (IsButtonName(name, "page_prev")) {
 			if (_page > 1) {
 				_page--;			
+				_selectedCharacterIndex = -1;
 				if (_listType == (int)eListType.WEEK_RANKING) {			
 					DBManager.instance.LoadRanking_Week(_page);
 				} 
@@ -286,7 +288,8 @@ public class RankingScene : MonoBehaviour {
 			NoticeWindowOpen("NW_AddFriend", Localization.WIN_ADD_FRIEND());			
 		}
 		else if (IsButtonName(name, "btn_invite_party")) {
-			// -1 means no character is selected. After Start, row 0 is already selected.
+			// -1 means no character is selected, as after a page or tab change until a row is
+			// tapped. After Start, row 0 is already selected.
 			if (_selectedCharacterIndex != -1) {			
 				FellowWindowOpen();
 				
@@ -298,6 +301,7 @@ public class RankingScene : MonoBehaviour {
 			// Switching tab resets to page 1 so the page stays inside the new _max_page range.
 			_listType = (int)eListType.WEEK_RANKING;
 			_page = 1;
+			_selectedCharacterIndex = -1;
 			_max_page = 50;			
 			DBManager.instance.LoadRanking_Week(_page);			
 			GameObject.Find("GT_Page").guiText.text = _page.ToString() + " / " + _max_page.ToString();				
@@ -308,6 +312,7 @@ public class RankingScene : MonoBehaviour {
 			_classIDforSort = -1;
 			_max_page = 100;
 			_page = 1;	
+			_selectedCharacterIndex = -1;
 			_hireList = false;
 			DBManager.instance.LoadRanking(_page, _levelRange, _classIDforSort, _hireList);
 			GameObject.Find("GT_Page").guiText.text = _page.ToString() + " / " + _max_page.ToString();				
@@ -317,6 +322,7 @@ public class RankingScene : MonoBehaviour {
 			_listType = (int)eListType.POPULARITY;
 			_classIDforSort = -1;
 			_page = 1;
+			_selectedCharacterIndex = -1;
 			_max_page = 100;
 			// Popularity reuses LoadRanking and differs from total ranking only in _hireList being
 			// true.

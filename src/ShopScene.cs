@@ -1979,6 +1979,10 @@ public class ShopScene : SceneRoot {
             int itemIndex = SearchItemIndex(i);
             if (name == _itemPos[i].iconBtnName && name != "empty")
             {
+                if (itemIndex == -1)
+                {
+                    continue;
+                }
                 GameObject notice = GameObject.Find("NoticeConsole");
                 NoticeConsole console = notice.transform.GetComponent("NoticeConsole") as NoticeConsole;
                 if (IsMatchClass(_currentClassID, _itemList[itemIndex].classID) == false)
@@ -1988,10 +1992,6 @@ public class ShopScene : SceneRoot {
                 }
 
                 CharacterBase classBase = GetClassObject().GetComponent("CharacterBase") as CharacterBase;
-                if (itemIndex == -1)
-                {
-                    continue;
-                }
                 if (_itemList[itemIndex].itemType == 7)
                 {
 

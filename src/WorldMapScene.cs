@@ -89,8 +89,9 @@ public class WorldMapScene : MonoBehaviour
 				Application.LoadLevel("Character");
 			}
 
-			// With no touch there is nothing to scroll. Escape has already been checked above.
-			if (Input.touchCount == 0) {
+			// With no touch, or no map after a failed load, there is nothing to scroll. Escape has
+			// already been checked above.
+			if (Input.touchCount == 0 || _worldMapBG == null) {
 				return;
 			}
 

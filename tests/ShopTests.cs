@@ -237,7 +237,7 @@ public class ShopTests : IDisposable
 		Phone.Do("click btn_item_equip" + Inventory(c, 100));	// the rare sword comes off
 		Owned rare = c.items.First(o => o.item.UniqueID == 101);
 		rare.enchantLevel = 3;
-		string seen = Phone.Do("click btn_item_use" + Inventory(c, 1300), "click btn_item_enchant0");
+		string seen = Phone.Do("click btn_item_use" + Inventory(c, 1300), "click btn_item_icon0", "click btn_item_enchant0");
 		Assert.Contains("GT_ItemCount: " + Localization.WRD_COUNT() + " (2)", Phone.Screen);
 		Assert.Contains("GT_ItemName: Knight Rare Sword +3", seen);
 		Assert.Contains("GT_StoneCount: " + Localization.WRD_UPGRADE() + " " + Localization.WRD_COUNT() + " 2" + Localization.WRD_EA(), seen);

@@ -52,6 +52,8 @@ public class SocialTests
 		Assert.Contains("GT_Page: 1 / 100", Phone.Do("click btn_class_sort_all"));
 		Assert.Contains("GT_Page: 2 / 100", Phone.Do("click page_next"));
 		Assert.Contains("GT_Page: 1 / 100", Phone.Do("click page_prev"));
+		Phone.Do("click btn_invite_party");
+		Assert.False(GameObject.Find("FellowWindow").guiTexture.enabled);	// the tab and pages changed: no row is selected
 		Assert.DoesNotContain("GT_Rank: 0", Phone.Do(Enumerable.Repeat("click page_next", 99).ToArray()));	// short and empty pages
 		Assert.Contains("GT_Name: " + other.name, Phone.Do("click btn_popular"));
 		Phone.Do("click character_info1");
@@ -91,12 +93,14 @@ public class SocialTests
 		Character other = NewPlayer();
 		Character me = NewPlayer();
 		other.requested.Add(me.uID);	// the other player asks to be friends
-		Phone.Do("click btn_menu", "click btn_menu_friends", "wait 0.1");
+		Phone.Do("click btn_menu", "click btn_menu_friends", "wait 0.1", "drag 300 500 400 500 0.2", "click btn_invite_party");
+		Assert.False(GameObject.Find("FellowWindow").guiTexture.enabled);	// no row selected, no preview to turn
 		Assert.Contains("GT_Name: " + other.name, Phone.Do("click tap_friend_received"));
 		Assert.Contains(Notice(Localization.MSG_REJECT_REQ_FRIEND()), Phone.Do("click btn_friend_reject0"));
 		Assert.Empty(other.requested);
 
-		Phone.Do("click tap_friend_recommend");
+		Assert.Contains("GT_Page: 2 / 100", Phone.Do("click tap_friend_recommend", "click page_next"));
+		Phone.Do("click page_prev");
 		int asked = DBManager.instance.GetCharacterUID(0);
 		Assert.Contains(Notice(Localization.MSG_SENT_REQ_FRIEND()), Phone.Do("click btn_friend_request0"));
 		Assert.Contains(asked, me.requested);
@@ -181,6 +185,16 @@ public class SocialTests
 		Assert.Equal("This body is longer th", server.Mails.Single(m => m.fromName == me.name).message);	// the field takes 22
 	}
 
+	[Fact]
+	public void MailBoxStartedWithNoCharacterChosenActsForTheSelectedOne()
+	{
+		Character me = NewPlayer();
+		CharacterScene.currentCharacterUID = -1;
+		Phone.Start("MailBox", keepPrefs: true);
+		Phone.Do("wait 0.1", "click btn_mail", "type Hello me", "type Hi", "type " + me.name, "click btn_send_write_window");
+		Assert.Equal(me, server.Mails.Single(m => m.fromName == me.name).to);
+	}
+
 	// ---- auction ----
 
 	[Fact]
@@ -260,7 +274,7 @@ public class SocialTests
 		Phone.Do("wait 1.5", "click btn_close_reg_code", "click btn_menu", "click btn_menu_auction", "key escape");
 		Assert.Equal("Character", Engine.SceneName);
 		Phone.Do("wait 1.5", "click btn_close_reg_code", "click btn_menu", "click btn_menu_auction", "click btn_back");
-		Assert.Equal("Shop", Engine.SceneName);
+		Assert.Equal("Character", Engine.SceneName);
 		Assert.Empty(Engine.Errors);
 	}
 
