@@ -46,7 +46,7 @@ public class ChatMiniWindow : MonoBehaviour
         }
 
         // A print time of 0 means nothing is on screen, so the hide timer is idle.
-        if (_chatPrintTime != 0.0f &&  _chatEnable == true)
+        if (_chatPrintTime != 0.0f)
         {
             _accumTime += Time.deltaTime;
             if (_chatPrintTime < _accumTime)

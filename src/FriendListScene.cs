@@ -111,6 +111,9 @@ public class FriendListScene : MonoBehaviour
 		
 		// 배경 회전 시점
 		
+		if(Input.touchCount <= 0)
+			return;
+		
 		if(Input.GetTouch(0).phase == TouchPhase.Began)
 	    {
 			TouchMoved = Input.GetTouch(0).position;

@@ -48,19 +48,21 @@ public class MyGUIBtn : MonoBehaviour {
 		guiTexture.pixelInset = new Rect(guiTexture.pixelInset.x * pixelRate, 
 										guiTexture.pixelInset.y * pixelRate,
 										guiTexture.pixelInset.width * pixelRate, 
-										guiTexture.pixelInset.width * pixelRate);
+										guiTexture.pixelInset.height * pixelRate);
 		
 		// 로드시 버튼영역 저장해둠
 		_pixelInset = guiTexture.pixelInset;								
 	}
 	
 	/// <summary>
-	/// Only the first touch is read, and Input.GetTouch(0) is called with no check on
-	/// Input.touchCount.
+	/// Only the first touch is read, and only while a finger is down.
 	/// </summary>
 	private void Update() 
 	{
 		if(!_enabled)
+			return;
+		
+		if(Input.touchCount <= 0)
 			return;
 		
 		// Began only arms the press and shrinks the image; the click itself fires on Ended.
@@ -77,6 +79,12 @@ public class MyGUIBtn : MonoBehaviour {
 		{
 			TouchEnded = Input.GetTouch (0).position;
 			CheckButtonEnded(TouchEnded);
+		}
+		// A touch the system cancels fires nothing; the button only gets its image back.
+		if(Input.GetTouch(0).phase == TouchPhase.Canceled) 
+		{
+			_touchBegin = false;
+			CheckButtonEnded(Input.GetTouch (0).position);
 		}
 		
 	}

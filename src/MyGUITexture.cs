@@ -23,7 +23,7 @@ public class MyGUITexture : MonoBehaviour {
 		guiTexture.pixelInset = new Rect(guiTexture.pixelInset.x * pixelRate, 
 										guiTexture.pixelInset.y * pixelRate,
 										guiTexture.pixelInset.width * pixelRate, 
-										guiTexture.pixelInset.width * pixelRate);
+										guiTexture.pixelInset.height * pixelRate);
 	}
 	
 	private void Start()

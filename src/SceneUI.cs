@@ -97,6 +97,13 @@ public class SceneUI : MonoBehaviour {
 			TouchEnded = Input.GetTouch(0).position;
 			CheckButtonEnded(TouchEnded);
 		}
+
+		// A touch the system cancels fires nothing; the pressed buttons get their images back.
+		if (touchEnd.phase == TouchPhase.Canceled)
+		{
+			_touchBeginBtnIdx = -1;
+			CheckButtonEnded(Input.GetTouch(0).position);
+		}
 	}
 
 	// 버튼 누르고 있는동안 인션 크기 변하는 처리 부분.
@@ -125,7 +132,7 @@ public class SceneUI : MonoBehaviour {
 					                                                   , btn.ImgObject.guiTexture.pixelInset.width+sc
 					                                                   , btn.ImgObject.guiTexture.pixelInset.height+sc);
 					// If hit boxes overlap, every hit button shrinks but only the last index is
-					// kept, so only that one is restored later.
+					// kept, so only that one fires.
 					_touchBeginBtnIdx = i;
 				}
 			}
@@ -156,8 +163,9 @@ public class SceneUI : MonoBehaviour {
 		}
 
 		// 크기를 원래대로 해준다.
-		if(_touchBeginBtnIdx != -1)
-			((MyGUIButton)_myButtons[_touchBeginBtnIdx]).ImgObject.guiTexture.pixelInset = ((MyGUIButton)_myButtons[_touchBeginBtnIdx]).pixelInset;
+		// Every button hit at touch begin shrank, overlapping ones too, so each gets its image back.
+		for(int i = 0 ; i < _myButtons.Count ; i++)
+			((MyGUIButton)_myButtons[i]).ImgObject.guiTexture.pixelInset = ((MyGUIButton)_myButtons[i]).pixelInset;
 		// Reset so the next touch begins without a pressed button.
 		_touchBeginBtnIdx = -1;
 	}

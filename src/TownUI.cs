@@ -74,8 +74,11 @@ public class TownUI : MonoBehaviour {
 
 	void Update () {
 		UpdateButtonStaus();
-		// Input.GetTouch throws when the index is not below Input.touchCount, so this needs at
-		// least one touch on every frame, and the touch-1 block needs two.
+		// Input.GetTouch throws when the index is not below Input.touchCount, so touch 0 is read
+		// only with a finger down, and touch 1 only with two.
+		if(Input.touchCount <= 0) {
+			return;
+		}
 		if(Input.GetTouch(0).phase == TouchPhase.Began) {
 			touchBegan = Input.GetTouch(0).position;
 			_touch0    = Input.GetTouch(0).position;
@@ -104,6 +107,9 @@ public class TownUI : MonoBehaviour {
 		}
 
 
+		if(Input.touchCount <= 1) {
+			return;
+		}
 		if (Input.GetTouch(1).phase == TouchPhase.Began) {
 			touchAttack = Input.GetTouch(1).position;
 			_touch1 = Input.GetTouch(1).position;
@@ -140,6 +146,11 @@ public class TownUI : MonoBehaviour {
 		} else if (Input.GetTouch(1).phase == TouchPhase.Ended) {
 			if (_stickBegan1) {
 				(_stickBtnObject.guiTexture).transform.position = new Vector3(_stickInitX, _stickInitY, 0f);
+				//プレイヤーを止める。
+				CharacterWalk	script	= GetCharacterWalkScript();
+				if(script.IsMode_RunFront()) {
+					script.SetMode_Idle();
+				}
 			}
 			_zoomBegan = false;
 			_stickBegan1 = false;

@@ -80,8 +80,15 @@ public class UI : MonoBehaviour
 	
 	void Awake()
 	{
-		_scriptGameScene = GetGameScene();
-		_scriptTownScene = GetTownScene();
+		// Only the scene of this mode is there to be found.
+		if(_mode==0)
+		{
+			_scriptGameScene = GetGameScene();
+		}
+		else if(_mode==1)
+		{
+			_scriptTownScene = GetTownScene();
+		}
 	}
 	
 	// Use this for initialization
@@ -118,8 +125,12 @@ public class UI : MonoBehaviour
 		
 		// Skill button
 		GameObject skillBtnPrefab = SearchSkillBtnPrefab(playerScriptBase._classID, _skillID);
-		// SearchSkillBtnPrefab returns null when no entry matches class and skill, and the first
-		// skill slot has no -1 guard here, unlike the second slot.
+		// SearchSkillBtnPrefab returns null when no entry matches class and skill; the empty
+		// button is shown then.
+		if(skillBtnPrefab==null)
+		{
+			skillBtnPrefab = _skillEmptyBtnPrefab;
+		}
 		_skillBtnObject = (GameObject)Instantiate(skillBtnPrefab, new Vector3(0.77f, 0.14f, 0.0f), Quaternion.identity);
 		_skillBtnObject.guiTexture.pixelInset = new Rect(_skillBtnObject.guiTexture.pixelInset.x*pixelExpand, 
 														 _skillBtnObject.guiTexture.pixelInset.y*pixelExpand,
@@ -143,6 +154,10 @@ public class UI : MonoBehaviour
 		if(_skillID2!=-1)
 		{
 			skillBtnPrefab2 = SearchSkillBtnPrefab(playerScriptBase._classID, _skillID2);
+			if(skillBtnPrefab2==null)
+			{
+				skillBtnPrefab2 = _skillEmptyBtnPrefab;
+			}
 			
 			// Skill coolTime blind 2
 			_skillCoolTimeBlindObject2 = (GameObject)Instantiate(_skillCoolTimeBlindPrefab2, new Vector3(0.66f, 0.14f, 3.0f), Quaternion.identity);
@@ -176,6 +191,12 @@ public class UI : MonoBehaviour
 		
 		
 		// 스틱 및 공격버튼 처리
+		// Input.GetTouch throws when the index is not below Input.touchCount, so touch 0 is read
+		// only with a finger down, and touch 1 only with two.
+		if(Input.touchCount <= 0)
+		{
+			return;
+		}
 		Touch touch = Input.GetTouch(0);
 		// Only touch 0 is tracked for the stick and buttons on this branch; touch 1 follows the
 		// same pattern below and also drives zoom.
@@ -227,6 +248,10 @@ public class UI : MonoBehaviour
 		
 		
 		// 카메라 확대축소 and 스틱 및 공격버튼 처리
+		if(Input.touchCount <= 1)
+		{
+			return;
+		}
 		Touch touch01 = Input.GetTouch(1);
 		// The starting distance between the fingers is stored so that each Moved frame zooms by
 		// the change, not by the absolute distance.
@@ -287,6 +312,13 @@ public class UI : MonoBehaviour
 			{
 				// fold stick
 				_stickBtnObject.guiTexture.transform.position = new Vector3(_stickInitX, _stickInitY, 0.0f);
+				
+				// stop move
+				CharacterWalk _scriptCharacterWalk = GetCharacterWalkScript();
+				if(_scriptCharacterWalk.IsMode_RunFront())
+				{
+					_scriptCharacterWalk.SetMode_Idle();
+				}
 			}
 			
 			_zoomBegan = false;

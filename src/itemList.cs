@@ -34,6 +34,10 @@ public class ItemList : MonoBehaviour {
 		}else if (touch.phase == TouchPhase.Ended) {
 			TouchEnded = Input.GetTouch(0).position;
 			CheckButtonEnded(TouchEnded);
+		}else if (touch.phase == TouchPhase.Canceled) {
+			// A touch the system cancels fires nothing; the pressed buttons get their images back.
+			_touchBeginBtnIdx = -1;
+			CheckButtonEnded(Input.GetTouch(0).position);
 		}
 	}
 	
@@ -65,7 +69,7 @@ public class ItemList : MonoBehaviour {
 				            btnobj.ImgObject.guiTexture.pixelInset.height + magnification);
 
 				// If buttons overlap, the last one hit in list order wins, but every hit button is
-				// shrunk.
+				// shrunk (and restored when the touch ends).
 				_touchBeginBtnIdx = i;
 			}
 		}
@@ -91,11 +95,11 @@ public class ItemList : MonoBehaviour {
 			}
 		}
 
-		// Restores only the recorded button, so other overlapping buttons shrunk on touch begin
-		// keep the smaller inset.
-		if (_touchBeginBtnIdx != -1)
+		// Restores every button, so overlapping buttons shrunk together on touch begin all get
+		// their image back.
+		for (int i = 0; i < _myButtonList.Count; i++)
 		{
-			MyGUIButton btnobj = _myButtonList[_touchBeginBtnIdx] as MyGUIButton;
+			MyGUIButton btnobj = _myButtonList[i] as MyGUIButton;
 			btnobj.ImgObject.guiTexture.pixelInset = btnobj.pixelInset;
 		}
 		_touchBeginBtnIdx = -1;

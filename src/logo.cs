@@ -18,7 +18,7 @@ public class logo : MonoBehaviour {
 		guiTexture.pixelInset = new Rect(guiTexture.pixelInset.x * screenPixelExpandRate,
 										 guiTexture.pixelInset.y * screenPixelExpandRate,
 										 guiTexture.pixelInset.width * screenPixelExpandRate,
-										 guiTexture.pixelInset.width * screenPixelExpandRate);
+										 guiTexture.pixelInset.height * screenPixelExpandRate);
 	}
 	
 	// Update is called once per frame

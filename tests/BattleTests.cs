@@ -341,4 +341,29 @@ public class BattleTests
 		Assert.Contains("Scene: Character", Phone.Do("key escape"));
 		Assert.Empty(Engine.Errors);
 	}
+
+	/// Finger 0 rests off the buttons while finger 1 drags the stick up and lifts: the player stops,
+	/// in a stage and in the town.
+	[Fact]
+	public void ASecondFingerOnTheStickStopsThePlayerWhenItLifts()
+	{
+		NewPlayer();
+		EnterStage1();
+		Assert.False(SecondFingerRuns(Stage.playerObject));
+		Phone.Start("Town", true);
+		Assert.False(SecondFingerRuns(Engine.FindAll<TownScene>().First().playerObject));
+		Assert.Empty(Engine.Errors);
+	}
+
+	static bool SecondFingerRuns(GameObject player)
+	{
+		Touch rest = new Touch { phase = TouchPhase.Stationary, position = new Vector2(320, 700) };
+		Engine.Touch(new Touch { phase = TouchPhase.Began, position = rest.position });
+		Engine.Touch(rest, new Touch { phase = TouchPhase.Began, position = new Vector2(76.8f, 192) });
+		Engine.Touch(rest, new Touch { phase = TouchPhase.Moved, position = new Vector2(76.8f, 250) });
+		Assert.True(player.GetComponent<CharacterWalk>().IsMode_RunFront());
+		Engine.Touch(rest, new Touch { phase = TouchPhase.Ended, position = new Vector2(76.8f, 250) });
+		Engine.Touch(rest);
+		return player.GetComponent<CharacterWalk>().IsMode_RunFront();
+	}
 }

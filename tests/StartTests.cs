@@ -32,4 +32,18 @@ public class StartTests
             Assert.True(Engine.Errors.Count == 0, Engine.Errors.Count == 0 ? "" : Phone.Screen + Engine.Errors[0]);
         }
     }
+
+    /// A button, picture or logo whose image is not square keeps its shape as it is scaled.
+    [Fact]
+    public void AnImageThatIsNotSquareKeepsItsShape()
+    {
+        Phone.Start("Logo");
+        GameObject wide = new GameObject("wide");
+        wide.AddComponent<GUITexture>().pixelInset = new Rect(-50, -20, 100, 40);
+        wide.AddComponent<MyGUITexture>();
+        wide.AddComponent<MyGUIBtn>();
+        wide.AddComponent<logo>();
+        Phone.Do("wait 0.1");
+        Assert.Equal(new Rect(-50, -20, 100, 40), wide.guiTexture.pixelInset);
+    }
 }

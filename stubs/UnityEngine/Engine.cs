@@ -135,8 +135,14 @@ namespace UnityEngine
         /// A finger's touch for one frame, at a point in screen pixels.
         public static void Touch(TouchPhase phase, Vector2 position)
         {
+            Touch(new Touch { phase = phase, position = position });
+        }
+
+        /// The fingers' touches for one frame, touch 0 first.
+        public static void Touch(params Touch[] fingers)
+        {
             Input.touches.Clear();
-            Input.touches.Add(new Touch { phase = phase, position = position });
+            Input.touches.AddRange(fingers);
             Frame();
             Input.touches.Clear();
         }

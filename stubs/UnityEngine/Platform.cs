@@ -24,11 +24,11 @@ namespace UnityEngine
         internal static readonly List<Touch> touches = new List<Touch>();
         internal static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
         public static int touchCount { get { return touches.Count; } }
-        /// Unity's scripts read touch 0 without checking touchCount; with no finger down the
-        /// stand-in answers a touch that neither begins, moves nor ends.
+        /// As Unity's: an index not below touchCount throws.
         public static Touch GetTouch(int index)
         {
-            return index < touches.Count ? touches[index] : new Touch { phase = TouchPhase.Canceled };
+            if (index < 0 || index >= touches.Count) throw new ArgumentException("Index out of bounds.");
+            return touches[index];
         }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
     }
