@@ -74,7 +74,11 @@ public class CallJavaCode : MonoBehaviour
         nint srvCode = JNI.NewStringUTF(serviceCode);
         nint srvKey = JNI.NewStringUTF(secretKey);
 
-        ret = JNI.CallIntMethod(m_AuthManager, m_nStartAuth, unitoj, srvKind, srvCode, srvKey);
+        JNI.CallVoidMethod(m_AuthManager, m_nStartAuth, unitoj, srvKind, srvCode, srvKey);
+        JNI.DeleteLocalRef(unitoj);
+        JNI.DeleteLocalRef(srvKind);
+        JNI.DeleteLocalRef(srvCode);
+        JNI.DeleteLocalRef(srvKey);
         Debug.Log("startAuth result = " + ret);
 
         return ret;

@@ -86,7 +86,17 @@ public class MemorikiIntroScene : MonoBehaviour {
 		
 		XmlDocument xmlDoc = new XmlDocument();
 		
-		xmlDoc.Load(requestURL_IP);
+		try
+		{
+			xmlDoc.Load(requestURL_IP);
+		}
+		catch (System.Exception)
+		{
+			GameObject noticeConsole = GameObject.Find("NoticeConsole");
+			NoticeConsole nc = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
+			nc.ShowMsg(Localization.MSG_NETWORK_ERROR());
+			return string.Empty;
+		}
 		XmlElement xmlroot = xmlDoc.DocumentElement;
 		
 		XmlElement xElem =  (XmlElement)xmlroot.FirstChild;
@@ -123,7 +133,17 @@ public class MemorikiIntroScene : MonoBehaviour {
 
 		XmlDocument xmlDoc = new XmlDocument();
 		
-		xmlDoc.Load(requestURL_Login);
+		try
+		{
+			xmlDoc.Load(requestURL_Login);
+		}
+		catch (System.Exception)
+		{
+			GameObject noticeConsole = GameObject.Find("NoticeConsole");
+			NoticeConsole nc = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
+			nc.ShowMsg(Localization.MSG_NETWORK_ERROR());
+			return;
+		}
 		XmlElement xmlroot = xmlDoc.DocumentElement;
 		XmlElement xElem =  (XmlElement)xmlroot.FirstChild;
 		

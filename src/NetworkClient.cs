@@ -182,6 +182,11 @@ public class NetworkClient
                 threadCommunicationData.DebugMessage = ex.ToString();
                 threadCommunicationData._networkState = eNetworkState.unstable;
             }
+            finally
+            {
+                if (null != client)
+                    client.Close();
+            }
         }
         threadCommunicationData._networkState = eNetworkState.none;
 
@@ -199,7 +204,7 @@ public class NetworkClient
     {
         uint size = 0;
         int recvTotal = 0;
-        int i = 1;
+        int i = 5;
         int nBytes = 0;
         
         while (i > 0)
@@ -214,8 +219,10 @@ public class NetworkClient
                     break;
                 }
                 ns.ReadTimeout = threadCommunicationData._readTimeOut;
-                nBytes = ns.Read(threadCommunicationData._readBuffer, recvTotal, Size.MAX_PACKET_SIZE);
+                nBytes = ns.Read(threadCommunicationData._readBuffer, recvTotal, Size.MAX_PACKET_SIZE - recvTotal);
                 recvTotal += nBytes;
+                if (nBytes > 0)
+                    i++;
             }
             catch (SocketException e)
             {
@@ -356,7 +363,7 @@ public class NetworkClient
 
     public bool SendPacket(PacketBase packet)
     {
-        if (packet.data.Length > Size.MAX_PACKET_DATA_SIZE)
+        if (null != packet.data && packet.data.Length > Size.MAX_PACKET_DATA_SIZE)
         {
             return false;
         }

@@ -16,7 +16,7 @@ public class XmlReader : MonoBehaviour
 		reader.XmlResolver = null;
 		
 		guiConsole.text = "START";
-		while(reader.Read())
+		while(reader.IsStartElement() || reader.Read())
 		{
 			if(reader.IsStartElement())
 			{
@@ -24,6 +24,7 @@ public class XmlReader : MonoBehaviour
 				{		
 					string msg = String.Format("<{0}/>", reader.Name);
 					ConsoleMessage(msg);
+					reader.Read();
 				}
 				else
 				{		
@@ -32,7 +33,7 @@ public class XmlReader : MonoBehaviour
 					// Steps into the element so that a nested start tag can be shown before the
 					// text is read.
 					reader.Read();
-					if(reader.IsStartElement())
+					if(reader.IsStartElement() && !reader.IsEmptyElement)
 					{
 						string msg3 = String.Format("\r\n<{0}>", reader.Name);
 						ConsoleMessage(msg3);
@@ -42,6 +43,7 @@ public class XmlReader : MonoBehaviour
 				}
 			}	
 		}
+		reader.Close();
 	}
 
 	void ConsoleMessage(string msg)

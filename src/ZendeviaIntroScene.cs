@@ -326,7 +326,7 @@ public class ZendeviaIntroScene : MonoBehaviour
 		IntPtr param_serviceCode = JNI.NewStringUTF(serviceCode);
 		IntPtr param_secretKey = JNI.NewStringUTF(secretKey);
 		
-		result = JNI.CallIntMethod(m_AuthManager, m_nStartAuth, param_unityObject, param_serviceKind, param_serviceCode, param_secretKey);
+		JNI.CallVoidMethod(m_AuthManager, m_nStartAuth, param_unityObject, param_serviceKind, param_serviceCode, param_secretKey);
 		Debug.Log("startAuth result = "+result);
 		
 		return result;
@@ -416,7 +416,17 @@ public class ZendeviaIntroScene : MonoBehaviour
 		
 		XmlDocument xmlResponse = new XmlDocument();
 		xmlResponse.XmlResolver = null;
-		xmlResponse.Load(_urlGetGameServerIP);			
+		try
+		{
+			xmlResponse.Load(_urlGetGameServerIP);
+		}
+		catch(Exception)
+		{
+			GameObject noticeConsoleObj = GameObject.Find("NoticeConsole");
+			NoticeConsole console = noticeConsoleObj.transform.GetComponent("NoticeConsole") as NoticeConsole;
+			console.ShowMsg(Localization.MSG_NETWORK_ERROR());
+			return string.Empty;
+		}
 	
 		XmlElement rootOfResponse = xmlResponse.DocumentElement;
 		XmlElement e = (XmlElement)rootOfResponse.FirstChild;	//account
@@ -457,7 +467,17 @@ public class ZendeviaIntroScene : MonoBehaviour
 		
 		XmlDocument xmlResponse = new XmlDocument();
 		xmlResponse.XmlResolver = null;
-		xmlResponse.Load(_url);			
+		try
+		{
+			xmlResponse.Load(_url);
+		}
+		catch(Exception)
+		{
+			GameObject noticeConsoleObj = GameObject.Find("NoticeConsole");
+			NoticeConsole console = noticeConsoleObj.transform.GetComponent("NoticeConsole") as NoticeConsole;
+			console.ShowMsg(Localization.MSG_NETWORK_ERROR());
+			return;
+		}
 	
 		XmlElement rootOfResponse = xmlResponse.DocumentElement;
 		XmlElement e = (XmlElement)rootOfResponse.FirstChild;	//account

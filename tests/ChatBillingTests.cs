@@ -211,6 +211,7 @@ public class ChatBillingTests : IDisposable
 		fake.Start();
 		int port = ((IPEndPoint)fake.LocalEndpoint).Port;
 		byte[] good = Frame(20, 5, 20), reply = good;	// an SC_Chatting of no lines
+		int split = 0;	// a reply written in two parts, the second this many ms later
 		Thread serve = new Thread(delegate ()
 		{
 			try
@@ -219,7 +220,9 @@ public class ChatBillingTests : IDisposable
 					using (TcpClient peer = fake.AcceptTcpClient())
 					{
 						peer.GetStream().Read(new byte[18432], 0, 18432);
-						peer.GetStream().Write(reply, 0, reply.Length);
+						peer.GetStream().Write(reply, 0, split > 0 ? 6 : reply.Length);
+						Thread.Sleep(split);
+						if (split > 0) peer.GetStream().Write(reply, 6, reply.Length - 6);
 					}
 			}
 			catch (Exception) { }
@@ -246,6 +249,14 @@ public class ChatBillingTests : IDisposable
 			reply = good;
 			State(chat, NetworkClient.eNetworkState.stable);
 		}
+		// a reply that comes in two reads, a read timing out between them, is one packet
+		reply = Frame(4, 5, 8);
+		State(chat, NetworkClient.eNetworkState.unstable);
+		chat.SetNetworkReciveTimeOut(200);
+		split = 500;
+		reply = good;
+		State(chat, NetworkClient.eNetworkState.stable);
+		split = 0;
 		chat.Release();
 
 		// a billing reply whose cash is not a number
@@ -257,6 +268,7 @@ public class ChatBillingTests : IDisposable
 		billing.Begin();
 		billing.SendPacket(new CG_ASK_CONFIRM_BILLING { portalAccount = "a", loginKey = "k", payload = "p", itemID = "ruby150_eng" });
 		State(billing, NetworkClient.eNetworkState.unstable);
+		Assert.True(billing.SendPacket(new PacketBase { packetType = (uint)ePacket.CG_GET_CHARACTER }));	// no payload
 		billing.Release();
 		fake.Stop();
 	}

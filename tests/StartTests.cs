@@ -1,3 +1,4 @@
+using System.Net;
 using UnityEngine;
 using Xunit;
 
@@ -45,5 +46,16 @@ public class StartTests
         wide.AddComponent<logo>();
         Phone.Do("wait 0.1");
         Assert.Equal(new Rect(-50, -20, 100, 40), wide.guiTexture.pixelInset);
+    }
+
+    /// Without a network, signing in says so instead of failing in an exception.
+    [Fact]
+    public void SignInWithoutANetworkSaysSo()
+    {
+        Phone.Start("HSMemberIntro");
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");    // nothing answers there
+        string seen = Phone.Do("type robin@mail.example", "type secret1", "click btn_signin");
+        Assert.Contains("GT_Notice: " + Localization.MSG_NETWORK_ERROR(), seen);
+        Assert.Empty(Engine.Errors);
     }
 }

@@ -53,10 +53,10 @@ namespace UnityEngine
         }
         public static IntPtr NewGlobalRef(IntPtr obj) { return obj; }
         public static IntPtr NewStringUTF(string s) { return Handle(s); }
-        public static int CallIntMethod(IntPtr obj, int methodID, params IntPtr[] args)
+        public static void CallVoidMethod(IntPtr obj, int methodID, params IntPtr[] args)
         {
             JavaSide.Call(Of(obj), ids[methodID], Array.ConvertAll(args, Of));
-            return 0;
         }
+        public static void DeleteLocalRef(IntPtr obj) { handles[obj.ToInt32()] = null; }
     }
 }
