@@ -274,7 +274,17 @@ public class MobageIntroScene : MonoBehaviour {
 		string requestURL_IP = getGameServerIP + "?" + "userID=" + userID + "&platform=mobage";	
 		
 		XmlDocument xmlDoc = new XmlDocument();
-		xmlDoc.Load(requestURL_IP);
+		try
+		{
+			xmlDoc.Load(requestURL_IP);
+		}
+		catch (System.Exception)
+		{
+			GameObject noticeConsole = GameObject.Find("NoticeConsole");
+			NoticeConsole nc = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
+			nc.ShowMsg(Localization.MSG_NETWORK_ERROR());
+			return string.Empty;
+		}
 		XmlElement xmlroot = xmlDoc.DocumentElement;
 		
 		XmlElement xElem =  (XmlElement)xmlroot.FirstChild;
@@ -311,7 +321,17 @@ public class MobageIntroScene : MonoBehaviour {
 
 		XmlDocument xmlDoc = new XmlDocument();
 		
-		xmlDoc.Load(requestURL_Login);
+		try
+		{
+			xmlDoc.Load(requestURL_Login);
+		}
+		catch (System.Exception)
+		{
+			GameObject noticeConsole = GameObject.Find("NoticeConsole");
+			NoticeConsole nc = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
+			nc.ShowMsg(Localization.MSG_NETWORK_ERROR());
+			return;
+		}
 		XmlElement xmlroot = xmlDoc.DocumentElement;
 		XmlElement xElem =  (XmlElement)xmlroot.FirstChild;
 		

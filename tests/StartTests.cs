@@ -57,5 +57,9 @@ public class StartTests
         string seen = Phone.Do("type robin@mail.example", "type secret1", "click btn_signin");
         Assert.Contains("GT_Notice: " + Localization.MSG_NETWORK_ERROR(), seen);
         Assert.Empty(Engine.Errors);
+        Phone.Start("Logo");
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+        Assert.Contains("GT_Notice: " + Localization.MSG_NETWORK_ERROR(), Phone.Do("wait 2"));
+        Assert.Empty(Engine.Errors);
     }
 }
