@@ -352,11 +352,11 @@ public class ZendeviaIntroScene : MonoBehaviour
 	{
 		Debug.Log("OnAuthResult");
 		Dictionary<string,string> passedStrings = JSonPasser.Passing(message);
-		this.onLoginComplete(passedStrings["SERV_KIND_CD"]+"_"+passedStrings["ACCT_NO"]);
 		
 		GameObject noticeConsoleObj = GameObject.Find("NoticeConsole");
 		NoticeConsole console = noticeConsoleObj.transform.GetComponent("NoticeConsole") as NoticeConsole;
 		console.ShowMsg("Login...");
+		this.onLoginComplete(passedStrings["SERV_KIND_CD"]+"_"+passedStrings["ACCT_NO"]);
 	}
 	
 	void OnError(string code)

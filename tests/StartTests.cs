@@ -60,6 +60,9 @@ public class StartTests
         Phone.Start("Logo");
         WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
         Assert.Contains("GT_Notice: " + Localization.MSG_NETWORK_ERROR(), Phone.Do("wait 2"));
+        Phone.Start("ZendeviaIntro");
+        WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:1");
+        Assert.EndsWith("GT_Notice: " + Localization.MSG_NETWORK_ERROR() + "\n", Phone.Do("wait 1.5"));	// not "Login..." after it
         Assert.Empty(Engine.Errors);
     }
 }
