@@ -273,7 +273,7 @@ public class AuctionDetailWindow : MonoBehaviour
 		{
 			if (_itemInfoScript._itemInfo[i].UniqueID == itemUID)
 			{
-				if (_itemInfoScript._itemInfo[i].itemType == 0)
+				if (_itemInfoScript._itemInfo[i].itemType == (int)ITEM.ITEMTYPE.WEAPON)
 				{
 					float attack;
 					float defense;

@@ -437,7 +437,7 @@ public class AuctionScene : MonoBehaviour
         int itmMaxPrice               = DBManager.instance.GetAuctionMaxPirce(i);
         string itmRegChar             = DBManager.instance.GetAuctionRegChar(i);
         // Mode 0 opens the detail window for someone else's listing, where it can be bought.
-        int mode = 0;
+        int mode = (int)AuctionDetailWindow.eMode.PURCHASE_MODE;
 
         AuctionDetailWindowOpen(mode, str, itmUID, itmEnchant, itmDDay, itmBuyPrice, itmMaxPrice, itmRegChar);
         // Return once a row button has matched, since one click matches at most one button.
@@ -456,7 +456,7 @@ public class AuctionScene : MonoBehaviour
         int itmMaxPrice               = DBManager.instance.GetAuctionMaxPirce(i);
         string itmRegChar             = DBManager.instance.GetAuctionRegChar(i);
         // Mode 1 opens the detail window for the player's own listing, where it can be cancelled.
-        int mode = 1;
+        int mode = (int)AuctionDetailWindow.eMode.CANCEL_MODE;
 
         AuctionDetailWindowOpen(mode, str, itmUID, itmEnchant, itmDDay, itmBuyPrice, itmMaxPrice, itmRegChar);
         return;

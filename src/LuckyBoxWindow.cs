@@ -103,7 +103,7 @@ public class LuckyBoxWindow : MonoBehaviour
 			// before.
 			if(type == 1) // buy gold item
 			{
-				if(Version.LANGUAGE_ID == 2)
+				if(Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
 				{
 					_price = 5000;
 				}else{
@@ -341,7 +341,7 @@ public class LuckyBoxWindow : MonoBehaviour
 		{
 			if(_itemInfoScript._itemInfo[i].UniqueID == itemUID)
 			{
-				if(_itemInfoScript._itemInfo[i].itemType == 0)
+				if(_itemInfoScript._itemInfo[i].itemType == (int)ITEM.ITEMTYPE.WEAPON)
 				{
 					if(_itemInfoScript._itemInfo[i].attack > 0)
 					{	

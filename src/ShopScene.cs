@@ -2618,7 +2618,7 @@ public class ShopScene : SceneRoot {
                     SetItemPriceInfo(i, GetItemPrice(_itemList[itemListIndex].UniqueID).ToString());
                 }
 
-                if (_itemList[itemListIndex].itemType == 2 && Version.LANGUAGE_ID == 2)
+                if (_itemList[itemListIndex].itemType == 2 && Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
                 {
                     SetItemNameInfo(i, GetItemName(itemListIndex) + "x5");
                 }
