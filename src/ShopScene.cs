@@ -2198,7 +2198,7 @@ public class ShopScene : SceneRoot {
             console.HideMsg(2.0f);
         }
 
-        _totalPageOfEnchant = _enchantItemList.Count / (int)_itemCountPerPage;
+        _totalPageOfEnchant = _enchantItemList.Count / _itemCountPerPage;
         if (_enchantItemList.Count % _itemCountPerPage > 0)
         {
             _totalPageOfEnchant++;
