@@ -301,8 +301,7 @@ public class LuckyBoxWindow : MonoBehaviour
 		{
 			if(_itemInfoScript._itemInfo[i].UniqueID == itemUID)
 			{
-				string Level = Localization.WRD_LEVEL() +":" + _itemInfoScript._itemInfo[i].level.ToString();
-				return Level;
+				return Localization.WRD_LEVEL() +":" + _itemInfoScript._itemInfo[i].level.ToString();
 			}
 		}
 		return null;
