@@ -94,11 +94,11 @@ public class AuctionScene : MonoBehaviour
           string tempMsg = string.Empty;
           int outGold = 0;
           // 본인 UID
-          int owner = CharacterScene.currentCharacterUID;
+          int buyer = CharacterScene.currentCharacterUID;
           // 구입하려는 경매 UID
           int auctionUID = DBManager.instance.GetAuctionUID(_selectedAuctionIndex);
           // 구매처리를 완료한 다음, 나머지 소지금을 패킷에서 전해 받음
-          if( DBManager.instance.PurchaseAuctionItem(auctionUID, owner, out outGold, out tempMsg) )
+          if( DBManager.instance.PurchaseAuctionItem(auctionUID, buyer, out outGold, out tempMsg) )
           {
             GameObject noticeConsole = GameObject.Find("NoticeConsole");
             NoticeConsole _noticeConsole = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
@@ -160,7 +160,7 @@ public class AuctionScene : MonoBehaviour
               InventoryWindow inventorWindow = invenWin.transform.GetComponent("InventoryWindow") as InventoryWindow;
 
               // 아이템의 이름과 유니크 UID를 구한다
-              string checkEnchant = string.Empty;
+              string enchantString = string.Empty;
 
               // 강화 단계를 구한다
               int selItemEnchantLevel = inventorWindow.GetSelectedItemEnchantLevel(i);
@@ -168,11 +168,11 @@ public class AuctionScene : MonoBehaviour
               // none.
               if(selItemEnchantLevel > 0)
               {
-                checkEnchant = " +" + selItemEnchantLevel.ToString();
+                enchantString = " +" + selItemEnchantLevel.ToString();
               }
 
               // 표시용 아이템명
-              string selItemName = FindItemName(inventorWindow.GetSelectedItemUID(i)) + checkEnchant;
+              string selItemName = FindItemName(inventorWindow.GetSelectedItemUID(i)) + enchantString;
               // 리스트 추가 시 필요한 UID들
               int selOwnedUID = inventorWindow.GetSelectedItemOwnedUID(i);
               int selItemUID = inventorWindow.GetSelectedItemUID(i);
@@ -195,11 +195,11 @@ public class AuctionScene : MonoBehaviour
           string tempMsg = string.Empty;
           int outGold = 0;
           // 본인 UID
-          int owner = CharacterScene.currentCharacterUID;
+          int buyer = CharacterScene.currentCharacterUID;
           // 구입하려는 경매 UID
           int auctionUID = DBManager.instance.GetAuctionUID(_selectedAuctionIndex);
           // 구매처리를 완료한 다음, 나머지 소지금을 패킷에서 전해 받음
-          if( DBManager.instance.PurchaseAuctionItem(auctionUID, owner, out outGold, out tempMsg) )
+          if( DBManager.instance.PurchaseAuctionItem(auctionUID, buyer, out outGold, out tempMsg) )
           {
             GameObject noticeConsole = GameObject.Find("NoticeConsole");
             NoticeConsole _noticeConsole = noticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
@@ -429,7 +429,7 @@ public class AuctionScene : MonoBehaviour
       if( IsButtonName(name, "btn_info" + i.ToString()) )
       {
         _selectedAuctionIndex = i;
-        string str = DBManager.instance.GetAuctionItemName(i);
+        string itmName = DBManager.instance.GetAuctionItemName(i);
         int itmUID                    = DBManager.instance.GetAuctionItemUID(i);
         int itmEnchant                = DBManager.instance.GetAuctionItemEnchant(i);
         int itmDDay                   = DBManager.instance.GetAuctionDday(i);
@@ -439,7 +439,7 @@ public class AuctionScene : MonoBehaviour
         // Mode 0 opens the detail window for someone else's listing, where it can be bought.
         int mode = (int)AuctionDetailWindow.eMode.PURCHASE_MODE;
 
-        AuctionDetailWindowOpen(mode, str, itmUID, itmEnchant, itmDDay, itmBuyPrice, itmMaxPrice, itmRegChar);
+        AuctionDetailWindowOpen(mode, itmName, itmUID, itmEnchant, itmDDay, itmBuyPrice, itmMaxPrice, itmRegChar);
         // Return once a row button has matched, since one click matches at most one button.
         return;
       }
@@ -448,7 +448,7 @@ public class AuctionScene : MonoBehaviour
       else if( IsButtonName(name, "btn_cancel" + i.ToString()) )
       {
         _selectedAuctionIndex = i;
-        string str = DBManager.instance.GetAuctionItemName(i);
+        string itmName = DBManager.instance.GetAuctionItemName(i);
         int itmUID                    = DBManager.instance.GetAuctionItemUID(i);
         int itmEnchant                = DBManager.instance.GetAuctionItemEnchant(i);
         int itmDDay                   = DBManager.instance.GetAuctionDday(i);
@@ -458,7 +458,7 @@ public class AuctionScene : MonoBehaviour
         // Mode 1 opens the detail window for the player's own listing, where it can be cancelled.
         int mode = (int)AuctionDetailWindow.eMode.CANCEL_MODE;
 
-        AuctionDetailWindowOpen(mode, str, itmUID, itmEnchant, itmDDay, itmBuyPrice, itmMaxPrice, itmRegChar);
+        AuctionDetailWindowOpen(mode, itmName, itmUID, itmEnchant, itmDDay, itmBuyPrice, itmMaxPrice, itmRegChar);
         return;
       }
     }
