@@ -268,7 +268,7 @@ public class AuctionDetailWindow : MonoBehaviour
 		{
 			return null;
 		}
-		string temp = string.Empty;
+		string itemOption = string.Empty;
 		for (int i = 0; i < _itemInfoScript._itemInfo.Length; ++i)
 		{
 			if (_itemInfoScript._itemInfo[i].UniqueID == itemUID)
@@ -282,14 +282,14 @@ public class AuctionDetailWindow : MonoBehaviour
 					if (_itemInfoScript._itemInfo[i].attack > 0)
 					{
 						attack = (_itemInfoScript._itemInfo[i].attack + DBManager.instance.GetEnchantAttack(enchantLevel));
-						temp += Localization.WRD_ATTACKPOWER() + " " + attack.ToString() + " ";
+						itemOption += Localization.WRD_ATTACKPOWER() + " " + attack.ToString() + " ";
 					}
 					if (_itemInfoScript._itemInfo[i].defense > 0)
 					{
 						defense = (_itemInfoScript._itemInfo[i].defense + DBManager.instance.GetEnchantDefense(enchantLevel));
-						temp += Localization.WRD_DEFENSE() + " " + defense.ToString() + " ";
+						itemOption += Localization.WRD_DEFENSE() + " " + defense.ToString() + " ";
 					}
-					return temp;
+					return itemOption;
 				}
 				else
 				{

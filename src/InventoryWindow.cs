@@ -279,11 +279,11 @@ public class InventoryWindow : MonoBehaviour
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			int start_index = GetItemIndex(i);
+			int itemIndex = GetItemIndex(i);
 
 			// Slots past the end of the list are blanked and their select button disabled, which
 			// happens on the last, partly filled page.
-			if (start_index >= DBManager.instance.MyOwnedItemList.Count)
+			if (itemIndex >= DBManager.instance.MyOwnedItemList.Count)
 			{
 				transform.FindChild("btn_select" + i).guiTexture.enabled = false;
 				MyGUIBtn guiButton = (MyGUIBtn)transform.FindChild("btn_select" + i).transform.GetComponent("MyGUIBtn");

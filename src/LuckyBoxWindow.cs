@@ -177,8 +177,8 @@ public class LuckyBoxWindow : MonoBehaviour
 	/// </summary>
 	private int GetItemIndex(int index)
 	{
-		int pageCount = (pageNumber-1)*3;
-		index += pageCount;
+		int startIndex = (pageNumber-1)*3;
+		index += startIndex;
 		return index;
 	}
 
@@ -335,7 +335,7 @@ public class LuckyBoxWindow : MonoBehaviour
 		if(itemUID == 0)
 			return Localization.WRD_GOLD_JACKPOT();
 
-		string temp = string.Empty;
+		string itemOption = string.Empty;
 		for(int i=0;i<_itemInfoScript._itemInfo.Length;i++)
 		{
 			if(_itemInfoScript._itemInfo[i].UniqueID == itemUID)
@@ -345,21 +345,21 @@ public class LuckyBoxWindow : MonoBehaviour
 					if(_itemInfoScript._itemInfo[i].attack > 0)
 					{	
 						float attackPoint = _itemInfoScript._itemInfo[i].attack + DBManager.instance.GetEnchantAttack(enchantLevel);
-						temp += Localization.WRD_ATTACKPOWER() + " " + attackPoint.ToString() + " ";
+						itemOption += Localization.WRD_ATTACKPOWER() + " " + attackPoint.ToString() + " ";
 					}
 
 					if(_itemInfoScript._itemInfo[i].defense > 0)
 					{
 						float defensePoint = _itemInfoScript._itemInfo[i].defense + DBManager.instance.GetEnchantDefense(enchantLevel);
-						temp += Localization.WRD_DEFENSE() + " " + defensePoint.ToString() + " ";
+						itemOption += Localization.WRD_DEFENSE() + " " + defensePoint.ToString() + " ";
 					}
 
-					return temp;
+					return itemOption;
 				}
 				else
 				{
-					temp = _itemInfoScript.GetItemOption(i);
-					return temp;
+					itemOption = _itemInfoScript.GetItemOption(i);
+					return itemOption;
 				}
 			}
 		}
