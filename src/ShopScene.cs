@@ -230,11 +230,11 @@ public class ShopScene : SceneRoot {
         if (Version.PLATFORM == "MOBAGE")
         {
 
-            _accumTime2 += Time.deltaTime;
-            if (_accumTime2 > 1.0f)
+            _balanceAccumTime += Time.deltaTime;
+            if (_balanceAccumTime > 1.0f)
             {
                 MobageBalanceButton.update();
-                _accumTime2 = 0.0f;
+                _balanceAccumTime = 0.0f;
             }
         }
 
@@ -2707,8 +2707,8 @@ public class ShopScene : SceneRoot {
             window.SetEnableOption();
 
             GameObject optionWindow = GameObject.Find("OptionWindow");
-            OptionWindow window2 = optionWindow.GetComponent("OptionWindow") as OptionWindow;
-            window2.SetChatOptionBtn();
+            OptionWindow optionWin = optionWindow.GetComponent("OptionWindow") as OptionWindow;
+            optionWin.SetChatOptionBtn();
         }
     }
 
@@ -3115,7 +3115,7 @@ public class ShopScene : SceneRoot {
             return count;
         }
 
-        int count2 = 0;
+        int subCategoryCount = 0;
         for (int i = 0; i < _itemList.Length; i++)
         {
             int searchClass = -1;
@@ -3128,13 +3128,13 @@ public class ShopScene : SceneRoot {
                     {
                         if (_itemList[i].subCategory == subCategory)
                         {
-                            count2++;
+                            subCategoryCount++;
                         }
                     }
                 }
             }
         }
-        return count2;
+        return subCategoryCount;
     }
 
     private string GetItemName(int item_index)
@@ -4062,7 +4062,7 @@ public class ShopScene : SceneRoot {
 
     private bool _sceneDataLoaded = false;
     private float _accumTime = 0.0f;
-    private float _accumTime2 = 0.0f;
+    private float _balanceAccumTime = 0.0f;
 
 
     private int _ownedItemIndexSelected = 0;
