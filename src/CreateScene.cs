@@ -229,7 +229,7 @@ public class CreateScene : MonoBehaviour
 			{
 				// Language 0 requires letters and digits only; this is checked before the DB name
 				// check.
-				if(Version.LANGUAGE_ID == 0 && !IsOnlyEnglish(stringToEdit))
+				if(Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH && !IsOnlyEnglish(stringToEdit))
 				{
 					GameObject _noticeConsole=GameObject.Find("NoticeConsole");
 					NoticeConsole _noticeComponent=(NoticeConsole)_noticeConsole.transform.GetComponent(typeof(NoticeConsole));
