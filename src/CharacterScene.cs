@@ -181,9 +181,9 @@ public class CharacterScene : MonoBehaviour {
 		// 캐릭터를 로딩했으면 튜토리얼을 완료한다
 		if(DBManager.instance.GetCharacterLoadedCount() > 0)
 		{
-			SetTutorialComplete(0);
-			SetTutorialComplete(1);
-			SetTutorialComplete(2);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.CHARACTER_NAME);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.COMFIRM);
 		}
 		
 		if(CharacterScene.JustCreated == true)
@@ -426,7 +426,7 @@ public class CharacterScene : MonoBehaviour {
                 }
                 else
                 {
-    			    SetTutorialComplete(3);
+    			    SetTutorialComplete((int)TutorialManager.eTutorialID.GAME_START);
     				Application.LoadLevel("Shop");
                 }
                 MainMenuWindowClose();
@@ -652,7 +652,7 @@ public class CharacterScene : MonoBehaviour {
 			}
 			else
 			{
-				SetTutorialComplete(8);
+				SetTutorialComplete((int)TutorialManager.eTutorialID.GO_SHOP);
 				Application.LoadLevel("Shop");
 			}
 			
@@ -679,7 +679,7 @@ public class CharacterScene : MonoBehaviour {
 			}
 			else
 			{
-				SetTutorialComplete(3);
+				SetTutorialComplete((int)TutorialManager.eTutorialID.GAME_START);
 				Application.LoadLevel("WorldMap");
 			}
 		}
@@ -711,19 +711,19 @@ public class CharacterScene : MonoBehaviour {
 				return;
 			}
 			ShopScene.isOpenBuyRubyListWindow = true;
-			SetTutorialComplete(8);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.GO_SHOP);
 			Application.LoadLevel("Shop");
 		}		
 		else if(IsButtonName(name, "btn_shop_plus_gold") == true)
 		{
 			ShopScene.isOpenGoldBuyCategory = true;		
-			SetTutorialComplete(8);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.GO_SHOP);
 			Application.LoadLevel("Shop");
 		}
 		else if(IsButtonName(name, "btn_shop_plus_ap") == true)
 		{
 			ShopScene.isOpenAPBuyCategory = true;
-			SetTutorialComplete(8);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.GO_SHOP);
 			Application.LoadLevel("Shop");			
 		}
 		else if(IsButtonName(name, "btn_top_icon_help") == true)

@@ -109,8 +109,8 @@ public class CreateScene : MonoBehaviour
 		// exists.
 		if(stringToEdit != string.Empty)
 		{
-			SetTutorialComplete(0);
-			SetTutorialComplete(1);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.CHARACTER_NAME);
 		}
 	}
 	
@@ -187,28 +187,28 @@ public class CreateScene : MonoBehaviour
 			_classID=0;
 			_gender=1;
 			SetPositionMySelectedCharacter(_classID,_gender);
-			SetTutorialComplete(0);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
 		}
 		else if(IsButtonName(name,"btn_knight_woman"))
 		{
 			_classID=0;
 			_gender=2;
 			SetPositionMySelectedCharacter(_classID,_gender);
-			SetTutorialComplete(0);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
 		}
 		else if(IsButtonName(name,"priest_woman"))
 		{
 			_classID=1;
 			_gender=2;
             SetPositionMySelectedCharacter(_classID, _gender);
-			SetTutorialComplete(0);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
 		}
 		else if(IsButtonName(name,"btn_archer_man"))
 		{
 			_classID=2;
 			_gender=1;
             SetPositionMySelectedCharacter(_classID, _gender);
-			SetTutorialComplete(0);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
 		}
 		else if(IsButtonName(name,"btn_back"))
 		{
@@ -242,7 +242,7 @@ public class CreateScene : MonoBehaviour
                     // before the create attempt.
                     if (DBManager.instance.GetCharacterCount() >= DBManager.instance.MAX_CHARACTER)
                     {
-                        SetTutorialComplete(2);
+                        SetTutorialComplete((int)TutorialManager.eTutorialID.COMFIRM);
                     }
 
 					//delete useless space character
@@ -250,7 +250,7 @@ public class CreateScene : MonoBehaviour
 
 					if(DBManager.instance.CreateCharacter(stringToEdit,_classID, _gender))
 					{
-                        SetTutorialComplete(2);
+                        SetTutorialComplete((int)TutorialManager.eTutorialID.COMFIRM);
                         CharacterScene.JustCreated = true;
 						Application.LoadLevel("Character");
 					}
