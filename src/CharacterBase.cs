@@ -160,7 +160,7 @@ public class CharacterBase : MonoBehaviour {
         // other class ID or part name leaves bip null.
         string[] bip = null;
 
-        if (classID == 0 || classID == 1) //기사나 사제 
+        if (classID == (int)eClassType.KNIGHT || classID == (int)eClassType.PRIEST) //기사나 사제 
         {
             if (partsName == "weapon")
             {
@@ -175,7 +175,7 @@ public class CharacterBase : MonoBehaviour {
                 bip = BipPathOfHead; 
             }
         }
-        else if (classID == 2) //궁수
+        else if (classID == (int)eClassType.ARCHER) //궁수
         {
             if (partsName == "weapon")
             {

@@ -31,7 +31,7 @@ public class CreateScene : MonoBehaviour
 	// Use this for initialization
 	void Start () 
 	{		
-		_classID = 0;
+		_classID = (int)CharacterBase.eClassType.KNIGHT;
 		_gender = 1;
 		// Preview starts as class 0 with gender 1, matching the values set just above.
 		SetPositionMySelectedCharacter(_classID,1);
@@ -157,19 +157,19 @@ public class CreateScene : MonoBehaviour
 	void SetCharacterInfoImg(int classID)
 	{
 		// Exactly one info image is shown per class ID; other IDs leave the images unchanged.
-		if(classID==0)
+		if(classID==(int)CharacterBase.eClassType.KNIGHT)
 		{
 			GameObject.Find("ch_info_priest").guiTexture.enabled=false;
 			GameObject.Find("ch_info_archer").guiTexture.enabled=false;
 			GameObject.Find("ch_info_knight").guiTexture.enabled=true;
 		}
-		else if(classID==1)
+		else if(classID==(int)CharacterBase.eClassType.PRIEST)
 		{
 			GameObject.Find("ch_info_priest").guiTexture.enabled=true;
 			GameObject.Find("ch_info_knight").guiTexture.enabled=false;
 			GameObject.Find("ch_info_archer").guiTexture.enabled=false;
 		}
-		else if(classID==2)
+		else if(classID==(int)CharacterBase.eClassType.ARCHER)
 		{
 			GameObject.Find("ch_info_priest").guiTexture.enabled=false;
 			GameObject.Find("ch_info_knight").guiTexture.enabled=false;
@@ -184,28 +184,28 @@ public class CreateScene : MonoBehaviour
 	{
 		if(IsButtonName(name,"knight_man"))
 		{
-			_classID=0;
+			_classID=(int)CharacterBase.eClassType.KNIGHT;
 			_gender=1;
 			SetPositionMySelectedCharacter(_classID,_gender);
 			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
 		}
 		else if(IsButtonName(name,"btn_knight_woman"))
 		{
-			_classID=0;
+			_classID=(int)CharacterBase.eClassType.KNIGHT;
 			_gender=2;
 			SetPositionMySelectedCharacter(_classID,_gender);
 			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
 		}
 		else if(IsButtonName(name,"priest_woman"))
 		{
-			_classID=1;
+			_classID=(int)CharacterBase.eClassType.PRIEST;
 			_gender=2;
             SetPositionMySelectedCharacter(_classID, _gender);
 			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);
 		}
 		else if(IsButtonName(name,"btn_archer_man"))
 		{
-			_classID=2;
+			_classID=(int)CharacterBase.eClassType.ARCHER;
 			_gender=1;
             SetPositionMySelectedCharacter(_classID, _gender);
 			SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_CLASS);

@@ -411,11 +411,11 @@ public class DBManager
 
 	public string GetClassName(int classID)
 	{
-		if (classID == 0)
+		if (classID == (int)CharacterBase.eClassType.KNIGHT)
 			return Localization.WRD_CLASS_KNIGHT();
-		if (classID == 1)
+		if (classID == (int)CharacterBase.eClassType.PRIEST)
 			return Localization.WRD_CLASS_PRIEST();
-		if (classID == 2)
+		if (classID == (int)CharacterBase.eClassType.ARCHER)
 			return Localization.WRD_CLASS_ARCHER();
 		return string.Empty;
 	}
