@@ -40,6 +40,6 @@ public class ShopItemList : MonoBehaviour {
 			if (_shopItemList[i].UniqueID == uID)
 				return _shopItemList[i].currencyType;
 		}
-		return 0;
+		return (int)DBManager.eItemCurrencyType.ITEM_TYPE_GOLD;
 	}
 }
