@@ -69,8 +69,8 @@ public class CharacterScene : MonoBehaviour {
 		if(Version.LANGUAGE_ID != ((int)Version.eLanguage.KOREA))
 		{
 			GameObject.Find("btn_top_icon_cafe").transform.guiTexture.enabled = false;
-			MyGUIBtn quitBtnScirpt = GameObject.Find("btn_top_icon_cafe").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-			quitBtnScirpt.SetBtnEnable(false);
+			MyGUIBtn cafeBtnScript = GameObject.Find("btn_top_icon_cafe").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+			cafeBtnScript.SetBtnEnable(false);
 		}
 		
 	}
@@ -133,12 +133,12 @@ public class CharacterScene : MonoBehaviour {
 
 		if(Input.GetTouch(0).phase == TouchPhase.Moved && _classObjectSelected != null)
 		{
-       		float vecA = TouchMoved.x;
-			float vecB = Input.GetTouch(0).position.x;
-			float vec = vecA - vecB;
+       		float prevX = TouchMoved.x;
+			float currentX = Input.GetTouch(0).position.x;
+			float deltaX = prevX - currentX;
 			_classObjectSelected.transform.Rotate(
         		Vector3.up,
-        		vec * 30 * Time.deltaTime);
+        		deltaX * 30 * Time.deltaTime);
         	 TouchMoved = Input.GetTouch(0).position;
 		}
 
@@ -223,8 +223,8 @@ public class CharacterScene : MonoBehaviour {
 		if(costumePrefab != null)
 		{
 			_classObjectSelected = (GameObject)Instantiate (costumePrefab, new Vector3(0f, 0f, 1.8f), Quaternion.identity);
-			CharacterBase equipStatus = _classObjectSelected.GetComponent("CharacterBase") as CharacterBase;
-			equipStatus.SetCostume_Enchant(selectedIndex);
+			CharacterBase costumeBody = _classObjectSelected.GetComponent("CharacterBase") as CharacterBase;
+			costumeBody.SetCostume_Enchant(selectedIndex);
 		}
 		else
 		{
@@ -234,8 +234,8 @@ public class CharacterScene : MonoBehaviour {
 				return;
 				
 			_classObjectSelected = (GameObject)Instantiate (classPrefab, new Vector3(0f, 0f, 1.8f), Quaternion.identity);
-			CharacterBase costumeBody		= _classObjectSelected.GetComponent("CharacterBase") as CharacterBase;
-			costumeBody.SetEquipment_Enchant(selectedIndex);
+			CharacterBase equipStatus		= _classObjectSelected.GetComponent("CharacterBase") as CharacterBase;
+			equipStatus.SetEquipment_Enchant(selectedIndex);
 		}
 
 		// 헤드 코스튬

@@ -81,11 +81,11 @@ public class CreateScene : MonoBehaviour
 		}
 		if(Input.GetTouch(0).phase==TouchPhase.Moved)
 		{
-			float _screenX=TouchMoved.x;
-			float i_screenX=Input.GetTouch(0).position.x;			
+			float prevX=TouchMoved.x;
+			float currentX=Input.GetTouch(0).position.x;			
 			// Swiping left gives a positive length and turns the model one way. A 10 pixel move at
 			// 60 fps rotates 10 * 30 / 60 = 5 degrees.
-			float rotlen=_screenX-i_screenX;
+			float rotlen=prevX-currentX;
 			_classObjectSelected.transform.Rotate(Vector3.up, rotlen * 30.0f * Time.deltaTime, Space.World);	
 			// The anchor is reset each frame so rotation follows the per-frame delta, not the
 			// total drag.
@@ -149,8 +149,8 @@ public class CreateScene : MonoBehaviour
 	
 	GameObject GetClassPrefab(int classID, int gender)
     {
-        ClassInfo obj = (ClassInfo)GameObject.Find("ClassInfo").GetComponent("ClassInfo");
-        return obj.GetClassPrefab(classID, gender);
+        ClassInfo classInfo = (ClassInfo)GameObject.Find("ClassInfo").GetComponent("ClassInfo");
+        return classInfo.GetClassPrefab(classID, gender);
     }
 	
 	//http://answers.unity3d.com/questions/8027/is-it-possible-to-change-texture-at-runtime.html
