@@ -37,22 +37,22 @@ public class Weapon : MonoBehaviour
 		{	
 			// Reads the hit state from the root object's CharacterWalk, but damage credit and the
 			// target go to _owner, so SetOwner must be called before any hit.
-			CharacterWalk _ownerWalk = transform.root.gameObject.GetComponent("CharacterWalk") as CharacterWalk;
-			if(_ownerWalk.IsHitting() == true)
+			CharacterWalk rootWalk = transform.root.gameObject.GetComponent("CharacterWalk") as CharacterWalk;
+			if(rootWalk.IsHitting() == true)
 			{
 				// 효과음
 				AudioPlay(_audioOfWeapon);
 				
 				// 데미지계산.
-				float damage = _ownerWalk.CalcDamage();
+				float damage = rootWalk.CalcDamage();
 				bool critical = false;
 				
 				// 크리티컬 여부
-				if(_ownerWalk.IsCritical()==true)
+				if(rootWalk.IsCritical()==true)
 				{
 					// A critical hit replaces the base damage with the critical value instead of
 					// adding to it.
-					damage = _ownerWalk.GetCriticalDamage(damage);
+					damage = rootWalk.GetCriticalDamage(damage);
 					critical = true;
 				}
 				
