@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Bridge to a Java sign-in manager, reached through JNI. The result comes back as a message to
+/// Bridge to a Java sign-in manager, reached through AndroidJNI. The result comes back as a message to
 /// this object.
 /// </summary>
 public class CallJavaCode : MonoBehaviour
@@ -48,19 +48,19 @@ public class CallJavaCode : MonoBehaviour
     bool initAuth()
     {
         // The JNI calls below need the current thread attached to the Java VM.
-        JavaVM.AttachCurrentThread();
-        nint cls_Player = JNI.FindClass("com/unity3d/player/UnityPlayer");
-        int fid_activity = JNI.GetStaticFieldID(cls_Player, "currentActivity", "Landroid/app/Activity;");
-        nint activity = JNI.GetStaticObjectField(cls_Player, fid_activity);
+        AndroidJNI.AttachCurrentThread();
+        nint cls_Player = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
+        int fid_activity = AndroidJNI.GetStaticFieldID(cls_Player, "currentActivity", "Landroid/app/Activity;");
+        nint activity = AndroidJNI.GetStaticObjectField(cls_Player, fid_activity);
 
-        nint cls_auth = JNI.FindClass("kr/co/zendevia/sdk/auth/platforms/unity/AuthManager");
-        int m_init_auth = JNI.GetMethodID(cls_auth, "<init>", "(Landroid/app/Activity;)V");
+        nint cls_auth = AndroidJNI.FindClass("kr/co/zendevia/sdk/auth/platforms/unity/AuthManager");
+        int m_init_auth = AndroidJNI.GetMethodID(cls_auth, "<init>", "(Landroid/app/Activity;)V");
 
-        nint authObject = JNI.NewObject(cls_auth, m_init_auth, activity);
+        nint authObject = AndroidJNI.NewObject(cls_auth, m_init_auth, activity);
         // A global reference keeps the Java object alive across frames. A local reference would
         // become invalid once this call returns.
-        m_AuthManager = JNI.NewGlobalRef(authObject);
-        m_nStartAuth = JNI.GetMethodID(cls_auth, "startAuth", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V");
+        m_AuthManager = AndroidJNI.NewGlobalRef(authObject);
+        m_nStartAuth = AndroidJNI.GetMethodID(cls_auth, "startAuth", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V");
 
         return true;
     }
@@ -68,17 +68,17 @@ public class CallJavaCode : MonoBehaviour
     int StartAuth(string unityObject, string serviceKind, string serviceCode, string secretKey)
     {
         int ret = -1;
-        JavaVM.AttachCurrentThread();
-        nint unitoj = JNI.NewStringUTF(unityObject);
-        nint srvKind = JNI.NewStringUTF(serviceKind);
-        nint srvCode = JNI.NewStringUTF(serviceCode);
-        nint srvKey = JNI.NewStringUTF(secretKey);
+        AndroidJNI.AttachCurrentThread();
+        nint unitoj = AndroidJNI.NewStringUTF(unityObject);
+        nint srvKind = AndroidJNI.NewStringUTF(serviceKind);
+        nint srvCode = AndroidJNI.NewStringUTF(serviceCode);
+        nint srvKey = AndroidJNI.NewStringUTF(secretKey);
 
-        JNI.CallVoidMethod(m_AuthManager, m_nStartAuth, unitoj, srvKind, srvCode, srvKey);
-        JNI.DeleteLocalRef(unitoj);
-        JNI.DeleteLocalRef(srvKind);
-        JNI.DeleteLocalRef(srvCode);
-        JNI.DeleteLocalRef(srvKey);
+        AndroidJNI.CallVoidMethod(m_AuthManager, m_nStartAuth, unitoj, srvKind, srvCode, srvKey);
+        AndroidJNI.DeleteLocalRef(unitoj);
+        AndroidJNI.DeleteLocalRef(srvKind);
+        AndroidJNI.DeleteLocalRef(srvCode);
+        AndroidJNI.DeleteLocalRef(srvKey);
         Debug.Log("startAuth result = " + ret);
 
         return ret;
@@ -86,12 +86,12 @@ public class CallJavaCode : MonoBehaviour
 
     void SetDebugMode(bool isDebugMode)
     {
-        JavaVM.AttachCurrentThread();
-        nint cls = JNI.FindClass("kr/co/zendevia/sdk/common/ZendeviaSdkConstants");
-        int fid_debug = JNI.GetStaticFieldID(cls, "DEBUG", "Z");
+        AndroidJNI.AttachCurrentThread();
+        nint cls = AndroidJNI.FindClass("kr/co/zendevia/sdk/common/ZendeviaSdkConstants");
+        int fid_debug = AndroidJNI.GetStaticFieldID(cls, "DEBUG", "Z");
 
         // Java boolean fields take 0 or 1, so the bool is mapped to those values.
-        JNI.SetStaticBooleanField(cls, fid_debug, isDebugMode == false ? 0 : 1);
+        AndroidJNI.SetStaticBooleanField(cls, fid_debug, isDebugMode == false ? 0 : 1);
     }
 
     /// <summary>

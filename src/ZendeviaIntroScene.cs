@@ -296,21 +296,21 @@ public class ZendeviaIntroScene : MonoBehaviour
 	
 	bool initAuth()
 	{
-		JavaVM.AttachCurrentThread();
+		AndroidJNI.AttachCurrentThread();
 		
 		//UnityPlayer 클래스 현재 Context 를 가져오기 위한 준비
-		IntPtr unityPlayer = JNI.FindClass("com/unity3d/player/UnityPlayer");
-		int  cpObject = JNI.GetStaticFieldID(unityPlayer, "currentActivity", "Landroid/app/Activity;");
-		IntPtr m_CurrentActivity = JNI.GetStaticObjectField(unityPlayer, cpObject);
+		IntPtr unityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
+		int  cpObject = AndroidJNI.GetStaticFieldID(unityPlayer, "currentActivity", "Landroid/app/Activity;");
+		IntPtr m_CurrentActivity = AndroidJNI.GetStaticObjectField(unityPlayer, cpObject);
 				
 		//AuthManager 클래스 객체 생성
-		IntPtr authManager = JNI.FindClass("kr/co/zendevia/sdk/auth/platforms/unity/AuthManager");
-		int nInit = JNI.GetMethodID(authManager, "<init>", "(Landroid/app/Activity;)V");
-		IntPtr local = JNI.NewObject(authManager, nInit, m_CurrentActivity);
-		m_AuthManager = JNI.NewGlobalRef(local);
+		IntPtr authManager = AndroidJNI.FindClass("kr/co/zendevia/sdk/auth/platforms/unity/AuthManager");
+		int nInit = AndroidJNI.GetMethodID(authManager, "<init>", "(Landroid/app/Activity;)V");
+		IntPtr local = AndroidJNI.NewObject(authManager, nInit, m_CurrentActivity);
+		m_AuthManager = AndroidJNI.NewGlobalRef(local);
 		
 		//SDK 인증시작 함수 준비
-		m_nStartAuth = JNI.GetMethodID(authManager,"startAuth","(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V");
+		m_nStartAuth = AndroidJNI.GetMethodID(authManager,"startAuth","(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V");
 		
 		return true;
 	}	
@@ -319,14 +319,14 @@ public class ZendeviaIntroScene : MonoBehaviour
 	{
 		int result = -1;
 				
-		JavaVM.AttachCurrentThread();
+		AndroidJNI.AttachCurrentThread();
 		
-		IntPtr param_unityObject = JNI.NewStringUTF(unityObject);
-		IntPtr param_serviceKind = JNI.NewStringUTF(serviceKind);
-		IntPtr param_serviceCode = JNI.NewStringUTF(serviceCode);
-		IntPtr param_secretKey = JNI.NewStringUTF(secretKey);
+		IntPtr param_unityObject = AndroidJNI.NewStringUTF(unityObject);
+		IntPtr param_serviceKind = AndroidJNI.NewStringUTF(serviceKind);
+		IntPtr param_serviceCode = AndroidJNI.NewStringUTF(serviceCode);
+		IntPtr param_secretKey = AndroidJNI.NewStringUTF(secretKey);
 		
-		JNI.CallVoidMethod(m_AuthManager, m_nStartAuth, param_unityObject, param_serviceKind, param_serviceCode, param_secretKey);
+		AndroidJNI.CallVoidMethod(m_AuthManager, m_nStartAuth, param_unityObject, param_serviceKind, param_serviceCode, param_secretKey);
 		Debug.Log("startAuth result = "+result);
 		
 		return result;
@@ -334,13 +334,13 @@ public class ZendeviaIntroScene : MonoBehaviour
 	
 	void SetDebugMode(bool isDebugMode)
 	{
-		JavaVM.AttachCurrentThread();
+		AndroidJNI.AttachCurrentThread();
 		
-		IntPtr exampleClass = JNI.FindClass("kr/co/zendevia/sdk/common/ZendeviaSdkConstants");
+		IntPtr exampleClass = AndroidJNI.FindClass("kr/co/zendevia/sdk/common/ZendeviaSdkConstants");
 		
-		int cobject = JNI.GetStaticFieldID(exampleClass, "DEBUG", "Z");
+		int cobject = AndroidJNI.GetStaticFieldID(exampleClass, "DEBUG", "Z");
 		
-		JNI.SetStaticBooleanField(exampleClass, cobject, isDebugMode ? (byte)1 : (byte)0);
+		AndroidJNI.SetStaticBooleanField(exampleClass, cobject, isDebugMode ? (byte)1 : (byte)0);
 	}
 
 

@@ -1,5 +1,5 @@
-// Stand-in for Unity's Android bridge: AndroidJavaClass / AndroidJavaObject and the raw JNI and
-// JavaVM classes. Java objects are the stand-ins in JavaSide.cs; a handle is an index into a table.
+// Stand-in for Unity's Android bridge: AndroidJavaClass / AndroidJavaObject and the raw AndroidJNI
+// class. Java objects are the stand-ins in JavaSide.cs; a handle is an index into a table.
 using System;
 using System.Collections.Generic;
 
@@ -22,12 +22,7 @@ namespace UnityEngine
         }
     }
 
-    public static class JavaVM
-    {
-        public static int AttachCurrentThread() { return 0; }
-    }
-
-    public static class JNI
+    public static class AndroidJNI
     {
         static readonly List<object> handles = new List<object> { null };
         static readonly List<string> ids = new List<string> { null };
@@ -36,6 +31,7 @@ namespace UnityEngine
         static object Of(IntPtr h) { return handles[h.ToInt32()]; }
         static int Id(string name) { ids.Add(name); return ids.Count - 1; }
 
+        public static int AttachCurrentThread() { return 0; }
         public static IntPtr FindClass(string name) { return Handle(new JavaSide.Class(name)); }
         public static int GetStaticFieldID(IntPtr cls, string name, string sig) { return Id(name); }
         public static int GetMethodID(IntPtr cls, string name, string sig) { return Id(name); }
