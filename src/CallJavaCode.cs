@@ -69,13 +69,13 @@ public class CallJavaCode : MonoBehaviour
     {
         int ret = -1;
         AndroidJNI.AttachCurrentThread();
-        nint unitoj = AndroidJNI.NewStringUTF(unityObject);
+        nint unityObj = AndroidJNI.NewStringUTF(unityObject);
         nint srvKind = AndroidJNI.NewStringUTF(serviceKind);
         nint srvCode = AndroidJNI.NewStringUTF(serviceCode);
         nint srvKey = AndroidJNI.NewStringUTF(secretKey);
 
-        AndroidJNI.CallVoidMethod(m_AuthManager, m_nStartAuth, unitoj, srvKind, srvCode, srvKey);
-        AndroidJNI.DeleteLocalRef(unitoj);
+        AndroidJNI.CallVoidMethod(m_AuthManager, m_nStartAuth, unityObj, srvKind, srvCode, srvKey);
+        AndroidJNI.DeleteLocalRef(unityObj);
         AndroidJNI.DeleteLocalRef(srvKind);
         AndroidJNI.DeleteLocalRef(srvCode);
         AndroidJNI.DeleteLocalRef(srvKey);

@@ -300,14 +300,14 @@ public class ZendeviaIntroScene : MonoBehaviour
 		
 		//UnityPlayer 클래스 현재 Context 를 가져오기 위한 준비
 		IntPtr unityPlayer = AndroidJNI.FindClass("com/unity3d/player/UnityPlayer");
-		int  cpObject = AndroidJNI.GetStaticFieldID(unityPlayer, "currentActivity", "Landroid/app/Activity;");
-		IntPtr m_CurrentActivity = AndroidJNI.GetStaticObjectField(unityPlayer, cpObject);
+		int  activityFieldID = AndroidJNI.GetStaticFieldID(unityPlayer, "currentActivity", "Landroid/app/Activity;");
+		IntPtr currentActivity = AndroidJNI.GetStaticObjectField(unityPlayer, activityFieldID);
 				
 		//AuthManager 클래스 객체 생성
 		IntPtr authManager = AndroidJNI.FindClass("kr/co/zendevia/sdk/auth/platforms/unity/AuthManager");
 		int nInit = AndroidJNI.GetMethodID(authManager, "<init>", "(Landroid/app/Activity;)V");
-		IntPtr local = AndroidJNI.NewObject(authManager, nInit, m_CurrentActivity);
-		m_AuthManager = AndroidJNI.NewGlobalRef(local);
+		IntPtr authObject = AndroidJNI.NewObject(authManager, nInit, currentActivity);
+		m_AuthManager = AndroidJNI.NewGlobalRef(authObject);
 		
 		//SDK 인증시작 함수 준비
 		m_nStartAuth = AndroidJNI.GetMethodID(authManager,"startAuth","(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V");
@@ -336,11 +336,11 @@ public class ZendeviaIntroScene : MonoBehaviour
 	{
 		AndroidJNI.AttachCurrentThread();
 		
-		IntPtr exampleClass = AndroidJNI.FindClass("kr/co/zendevia/sdk/common/ZendeviaSdkConstants");
+		IntPtr sdkConstants = AndroidJNI.FindClass("kr/co/zendevia/sdk/common/ZendeviaSdkConstants");
 		
-		int cobject = AndroidJNI.GetStaticFieldID(exampleClass, "DEBUG", "Z");
+		int debugFieldID = AndroidJNI.GetStaticFieldID(sdkConstants, "DEBUG", "Z");
 		
-		AndroidJNI.SetStaticBooleanField(exampleClass, cobject, isDebugMode ? (byte)1 : (byte)0);
+		AndroidJNI.SetStaticBooleanField(sdkConstants, debugFieldID, isDebugMode ? (byte)1 : (byte)0);
 	}
 
 
