@@ -538,46 +538,46 @@ public class PacketSource : NetworkClient {
         switch (recvPacket.packetType)
         {
 		case (uint)Packet.ePacket.GC_GET_CHARACTER:
-			Packet.GC_RESULT_GET_CHARACTER cg_Submit_Util_UseHeroMorpher_;
-			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher_);
-			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher_, recvPacket);
-			tempPacket = cg_Submit_Util_UseHeroMorpher_;
+			Packet.GC_RESULT_GET_CHARACTER getCharacterResult;
+			ToStruct(recvPacket.data, out getCharacterResult);
+			CopyDefaultPacketHeader(getCharacterResult, recvPacket);
+			tempPacket = getCharacterResult;
 			break;
 			
 		case (uint)Packet.ePacket.GC_CREATE_TRANSACTIONID:
-			Packet.GC_RESULT_CREATE_TRANSACTIONID cg_Submit_Util_UseHeroMorpher__;
-			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher__);
-			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher__, recvPacket);
-			tempPacket = cg_Submit_Util_UseHeroMorpher__;
+			Packet.GC_RESULT_CREATE_TRANSACTIONID createTransactionIDResult;
+			ToStruct(recvPacket.data, out createTransactionIDResult);
+			CopyDefaultPacketHeader(createTransactionIDResult, recvPacket);
+			tempPacket = createTransactionIDResult;
 			break;
 				
 				
 		case (uint)Packet.ePacket.GC_UPDATE_CHARACTERINFO:
-			Packet.GC_RESULT_UPDATE_CHARACTERINFO cg_Submit_Util_UseHeroMorpher___;
-			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher___);
-			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher___, recvPacket);
-			tempPacket = cg_Submit_Util_UseHeroMorpher___;
+			Packet.GC_RESULT_UPDATE_CHARACTERINFO updateCharacterInfoResult;
+			ToStruct(recvPacket.data, out updateCharacterInfoResult);
+			CopyDefaultPacketHeader(updateCharacterInfoResult, recvPacket);
+			tempPacket = updateCharacterInfoResult;
 			break;
 			
 		case (uint)Packet.ePacket.GC_SET_STAGE_CLEAR:
-			Packet.GC_RESULT_SET_STAGE_CLEAR cg_Submit_Util_UseHeroMorpher____;
-			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher____);
-			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher____, recvPacket);
-			tempPacket = cg_Submit_Util_UseHeroMorpher____;
+			Packet.GC_RESULT_SET_STAGE_CLEAR setStageClearResult;
+			ToStruct(recvPacket.data, out setStageClearResult);
+			CopyDefaultPacketHeader(setStageClearResult, recvPacket);
+			tempPacket = setStageClearResult;
 			break;
 			
 		case (uint)Packet.ePacket.GC_BILLING_TRANSACTIONID:
-			Packet.GC_RESULT_BILLING_TRANSACTIONID cg_Submit_Util_UseHeroMorpher_____;
-			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher_____);
-			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher_____, recvPacket);
-			tempPacket = cg_Submit_Util_UseHeroMorpher_____;
+			Packet.GC_RESULT_BILLING_TRANSACTIONID billingTransactionIDResult;
+			ToStruct(recvPacket.data, out billingTransactionIDResult);
+			CopyDefaultPacketHeader(billingTransactionIDResult, recvPacket);
+			tempPacket = billingTransactionIDResult;
 			break;
 			
 		case (uint)Packet.ePacket.GC_CONFIRM_BILLING:
-			Packet.GC_RESULT_CONFIRM_BILLING cg_Submit_Util_UseHeroMorpher______;
-			ToStruct(recvPacket.data, out cg_Submit_Util_UseHeroMorpher______);
-			CopyDefaultPacketHeader(cg_Submit_Util_UseHeroMorpher______, recvPacket);
-			tempPacket = cg_Submit_Util_UseHeroMorpher______;
+			Packet.GC_RESULT_CONFIRM_BILLING confirmBillingResult;
+			ToStruct(recvPacket.data, out confirmBillingResult);
+			CopyDefaultPacketHeader(confirmBillingResult, recvPacket);
+			tempPacket = confirmBillingResult;
 			break;
 			
         default:
