@@ -204,12 +204,12 @@ public class NetworkClient
     {
         uint size = 0;
         int recvTotal = 0;
-        int i = 5;
+        int triesLeft = 5;
         int nBytes = 0;
         
-        while (i > 0)
+        while (triesLeft > 0)
         {
-            i--;
+            triesLeft--;
             nBytes = 0;
 
             try
@@ -222,7 +222,7 @@ public class NetworkClient
                 nBytes = ns.Read(threadCommunicationData._readBuffer, recvTotal, Size.MAX_PACKET_SIZE - recvTotal);
                 recvTotal += nBytes;
                 if (nBytes > 0)
-                    i++;
+                    triesLeft++;
             }
             catch (SocketException e)
             {
@@ -394,11 +394,11 @@ public class NetworkClient
             packetSize += (uint)sendPacket.data.Length;
         }
 
-        byte[] multiple = BitConverter.GetBytes(packetSize);
+        byte[] packetSizeBytes = BitConverter.GetBytes(packetSize);
 
         int packetCopySize = 0;
 
-        Buffer.BlockCopy(multiple, 0, buff, packetCopySize, 4);
+        Buffer.BlockCopy(packetSizeBytes, 0, buff, packetCopySize, 4);
         packetCopySize += 4;
         Buffer.BlockCopy(packetType, 0, buff, packetCopySize, 4);
         packetCopySize += 4;
