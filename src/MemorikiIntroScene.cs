@@ -255,22 +255,22 @@ public class MemorikiIntroScene : MonoBehaviour {
 	{
 		public override void OnMemorikiAuthorizeComplete(string result)
 		{
-			GameObject obj = GameObject.Find("SceneMemorikiIntro");
+			GameObject sceneObj = GameObject.Find("SceneMemorikiIntro");
 			
-			MemorikiIntroScene memoText = obj.transform.GetComponent("MemorikiIntroScene") as MemorikiIntroScene; 
-			memoText.onLoginComplete(result);
+			MemorikiIntroScene introScene = sceneObj.transform.GetComponent("MemorikiIntroScene") as MemorikiIntroScene; 
+			introScene.onLoginComplete(result);
 		}
 
 		public override void OnMemorikiAuthorizeCancel(string result)
 		{
-			GameObject obj = GameObject.Find("GT_Debug");
-			obj.guiText.text = "OnMemorikiAuthorizeCancel:" + result;
+			GameObject debugObj = GameObject.Find("GT_Debug");
+			debugObj.guiText.text = "OnMemorikiAuthorizeCancel:" + result;
 		}
 		
 		public override void OnMemorikiAuthorizeError(string result)
 		{
-			GameObject obj = GameObject.Find("GT_Debug");
-			obj.guiText.text = "OnMemorikiAuthorizeError:" + result;
+			GameObject debugObj = GameObject.Find("GT_Debug");
+			debugObj.guiText.text = "OnMemorikiAuthorizeError:" + result;
 		}
 
 	}	

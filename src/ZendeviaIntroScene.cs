@@ -800,9 +800,9 @@ public class ZendeviaIntroScene : MonoBehaviour
 		this.SetOnlyMsgToPopupWindow(false, string.Empty);	
 	}
 		
-	void SetOnlyMsgToPopupWindow(bool flag, string winName = "")
+	void SetOnlyMsgToPopupWindow(bool popupWindow, string winName = "")
 	{
-		_popupWindow = flag;
+		_popupWindow = popupWindow;
 		_popupWindowName = winName;
 	}
 	
