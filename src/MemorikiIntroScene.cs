@@ -19,7 +19,7 @@ public class MemorikiIntroScene : MonoBehaviour {
 	
 	void Start() 
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		Version.PLATFORM = "MEMORIKI";
 		Version.LANGUAGE_ID = 3;

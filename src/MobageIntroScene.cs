@@ -25,7 +25,7 @@ public class MobageIntroScene : MonoBehaviour {
 	{
 		debugPrint = "MobageUnitySDK Started";
 		
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Version.PLATFORM = "MOBAGE";
 		Version.LANGUAGE_ID = 1;
 	}

@@ -286,12 +286,12 @@ public class NetworkClient
             if (packet.packetType == (uint)ePacket.None)
                 return true;
 
-            int dataSize = (int)size - (int)Size.PACKET_HEADER_SIZE;
+            int dataSize = (int)size - Size.PACKET_HEADER_SIZE;
 
             if (dataSize > 0)
             {
                 packet.data = new byte[dataSize];
-                Buffer.BlockCopy(threadCommunicationData._readBuffer, (int)Size.PACKET_HEADER_SIZE, packet.data, 0, dataSize);
+                Buffer.BlockCopy(threadCommunicationData._readBuffer, Size.PACKET_HEADER_SIZE, packet.data, 0, dataSize);
             }
             else
                 packet.data = null;

@@ -129,6 +129,6 @@ public class PrologueScene : MonoBehaviour {
 	{
 		GameObject.Find("GT_Chapter").guiText.text = (string)_prologueTitle[index];
 		GameObject.Find("GT_Comments").guiText.text = (string)_storyComments[index];
-		GameObject.Find("character").guiTexture.texture = (Texture)character[index];
+		GameObject.Find("character").guiTexture.texture = character[index];
 	}
 }
