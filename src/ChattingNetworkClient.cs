@@ -85,8 +85,7 @@ public class ChattingNetworkClient : NetworkClient
                     // truncated packet still advances it.
                     _chatLastIndex = BitConverter.ToUInt64(recvPacket.data, offset);                    
                     offset += sizeof(ulong);
-                    string test = _chatLastIndex.ToString();
-                    DebugMessage = test;
+                    DebugMessage = _chatLastIndex.ToString();
 
                     if (recvPacket.data.Length < offset + sizeof(uint))
                     {

@@ -93,21 +93,18 @@ public class IntroScene : MonoBehaviour {
 		while (reader.Read ()) {
 			if (reader.IsStartElement ()) {	
 				if(reader.IsEmptyElement) {
-					string temp = string.Format("<{0}/>", reader.Name);
-					xmlData[idx] = temp;
+					xmlData[idx] = string.Format("<{0}/>", reader.Name);
 					idx++;
 				}
 				else {
-					string temp = string.Format("<{0}> ", reader.Name);
-					xmlData[idx] = temp;
+					xmlData[idx] = string.Format("<{0}> ", reader.Name);
 					idx++;
 					
 					// Steps into the element's content; a nested start tag there takes its own
 					// slot before the text is read.
 					reader.Read ();	
 					if(reader.IsStartElement ()) {
-						string temp2 = string.Format("\r\n<{0}>", reader.Name);
-						xmlData[idx] = temp2;
+						xmlData[idx] = string.Format("\r\n<{0}>", reader.Name);
 						idx++;
 					}					
 					xmlData[idx] = reader.ReadString ();

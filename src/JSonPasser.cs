@@ -9,7 +9,6 @@ public class JSonPasser
 	/// </summary>
 	public static Dictionary<string, string> Passing(string data)
 	{
-		Dictionary<string, string> result = JsonMapper.ToObject<Dictionary<string,string>> (data);
-		return result;
+		return JsonMapper.ToObject<Dictionary<string,string>> (data);
 	}
 }

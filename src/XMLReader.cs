@@ -22,21 +22,18 @@ public class XmlReader : MonoBehaviour
 			{
 				if(reader.IsEmptyElement)
 				{		
-					string msg = String.Format("<{0}/>", reader.Name);
-					ConsoleMessage(msg);
+					ConsoleMessage(String.Format("<{0}/>", reader.Name));
 					reader.Read();
 				}
 				else
 				{		
-					string msg2 = String.Format("<{0}> ", reader.Name);
-					ConsoleMessage(msg2);	
+					ConsoleMessage(String.Format("<{0}> ", reader.Name));	
 					// Steps into the element so that a nested start tag can be shown before the
 					// text is read.
 					reader.Read();
 					if(reader.IsStartElement() && !reader.IsEmptyElement)
 					{
-						string msg3 = String.Format("\r\n<{0}>", reader.Name);
-						ConsoleMessage(msg3);
+						ConsoleMessage(String.Format("\r\n<{0}>", reader.Name));
 					}
 					ConsoleMessage(reader.ReadString());
 					
