@@ -22,7 +22,7 @@ public class MemorikiIntroScene : MonoBehaviour {
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		Version.PLATFORM = "MEMORIKI";
-		Version.LANGUAGE_ID = 3;
+		Version.LANGUAGE_ID = (int)Version.eLanguage.HK;
 		
 	  #if UNITY_ANDROID
 		AndroidManager.GetInstance().SetMemorikiHander(_handler);

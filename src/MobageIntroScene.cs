@@ -27,7 +27,7 @@ public class MobageIntroScene : MonoBehaviour {
 		
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Version.PLATFORM = "MOBAGE";
-		Version.LANGUAGE_ID = 1;
+		Version.LANGUAGE_ID = (int)Version.eLanguage.KOREA;
 	}
 	
 	public void onLoginComplete(string userID)

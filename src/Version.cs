@@ -20,7 +20,7 @@ public class Version {
 	/// Compared against eLanguage. The value 1 is KOREA, so the English-only chat check and the
 	/// auction level gate are off.
 	/// </summary>
-	public static int LANGUAGE_ID = 1;
+	public static int LANGUAGE_ID = (int)eLanguage.KOREA;
 	public enum eLanguage
 	{	
 		ENGLISH = 0,

@@ -129,15 +129,15 @@ public class ZendeviaIntroScene : MonoBehaviour
 			{
 				if(IsButtonName(name, "btn_clause"))
 				{
-					if(Version.LANGUAGE_ID == 2)
+					if(Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
 					{
 						Application.OpenURL("http://game.example/jp/clause.asp");
 					}
-					else if(Version.LANGUAGE_ID == 0)
+					else if(Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
 					{
 						Application.OpenURL("http://game.example/en/clause.asp");
 					}
-					else if(Version.LANGUAGE_ID == 1)
+					else if(Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
 					{
 						Application.OpenURL("http://game.example/kr/clause.asp");
 					}
