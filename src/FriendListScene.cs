@@ -235,7 +235,7 @@ public class FriendListScene : MonoBehaviour
 			{
 				// Help opens a Mobage document and does nothing on other platforms.
 				if(Version.PLATFORM == "MOBAGE")
-					openDocument(2);
+					openDocument((int)Mobage.Common.Dialog.DocumentType.HELP);
 			}
 			else if(IsButtonName(name, "btn_menu_ranking"))
 			{

@@ -137,19 +137,19 @@ public class Localization : MonoBehaviour
         // rather than an exception.
         string result = string.Empty;
 
-        if (Version.LANGUAGE_ID == 0)
+        if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
         {
             result = "above Lv" + level_limit;
         }
-        else if (Version.LANGUAGE_ID == 1)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
         {
             result = level_limit + "레벨이상";
         }
-        else if (Version.LANGUAGE_ID == 2)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
         {
             result = level_limit + "Lv.以上";
         }
-        else if (Version.LANGUAGE_ID == 3)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.HK)
         {
             // Slot 3 reuses the English wording rather than a Chinese one.
             result = "above Lv" + level_limit;
@@ -241,19 +241,19 @@ public class Localization : MonoBehaviour
     {
         string result = string.Empty;
 
-        if (Version.LANGUAGE_ID == 0)
+        if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
         {
             result = "You Obtained " + box_reward_gold + " Gold";
         }
-        else if (Version.LANGUAGE_ID == 1)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
         {
             result = "보물 상자에서 " + box_reward_gold + "골드를 획득하셨습니다.";
         }
-        else if (Version.LANGUAGE_ID == 2)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
         {
             result = box_reward_gold + "ゴールドを獲得しました。";
         }
-        else if (Version.LANGUAGE_ID == 3)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.HK)
         {
             result = "你獲得了" + box_reward_gold + "黃金。";
         }
@@ -796,19 +796,19 @@ public class Localization : MonoBehaviour
     {
         string result = string.Empty;
 
-        if (Version.LANGUAGE_ID == 0)
+        if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
         {
             result = "Will you purchase this item?\n(US$ " + price + " will be charged)";
         }
-        else if (Version.LANGUAGE_ID == 1)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
         {
             result = "이 아이템을 구매하시겠습니까?\n(현금:" + price + "원이 결제됩니다)";
         }
-        else if (Version.LANGUAGE_ID == 2)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
         {
             result = "このアイテムを購入しますか？\n(" + price + "円が決済されます。)";
         }
-        else if (Version.LANGUAGE_ID == 3)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.HK)
         {
             result = "你要購買此物品嗎？\n（將會花費$" + price + "美金）";
         }
@@ -823,20 +823,20 @@ public class Localization : MonoBehaviour
     {
         string result = string.Empty;
 
-        if (Version.LANGUAGE_ID == 0)
+        if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
         {
             result = " Upgrade successful (" + itemName + "+" + grade.ToString() + ")";
         }
-        else if (Version.LANGUAGE_ID == 1)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
         {
             result = "님이  " + itemName + " +" + grade.ToString() + " 강화에 성공하였습니다.";
         }
-        else if (Version.LANGUAGE_ID == 2)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
         {
             // itemName is not part of this string.
             result = "様が+" + grade.ToString() + "強化に成功しました。";
         }
-        else if (Version.LANGUAGE_ID == 3)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.HK)
         {
            result = " Upgrade successful (" + itemName  + "+" + grade.ToString() +  ")";
         }
@@ -1226,21 +1226,21 @@ public class Localization : MonoBehaviour
     {
         string result = string.Empty;
 
-        if (Version.LANGUAGE_ID == 0)
+        if (Version.LANGUAGE_ID == (int)Version.eLanguage.ENGLISH)
         {
             // The total comes first and the extra amount second here, which is the reverse of the
             // Korean and Japanese order.
             result = "Receive \n " + (exp * 2).ToString() + " with additional EXP " + exp.ToString() + "?";
         }
-        else if (Version.LANGUAGE_ID == 1)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.KOREA)
         {
             result = "경험치 " + exp.ToString() + "를 추가로 획득하여 \n총 경험치 " + (exp * 2).ToString() + "를 획득하시겠습니까? ";
         }
-        else if (Version.LANGUAGE_ID == 2)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
         {
             result = "経験値 " + exp.ToString() + "を追加獲得し、 \n" + (exp * 2).ToString() + "を獲得しますか？ ";
         }
-        else if (Version.LANGUAGE_ID == 3)
+        else if (Version.LANGUAGE_ID == (int)Version.eLanguage.HK)
         {
             result = "獲得[" + (exp * 2).ToString() + "]和額外經驗值嗎？";
         }

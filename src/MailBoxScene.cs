@@ -204,7 +204,7 @@ public class MailBoxScene : MonoBehaviour
                 } else if (IsButtonName (name, "btn_menu_help") == true) {	
                     // Help opens a platform document, so it does nothing off Mobage.
                     if (Version.PLATFORM == "MOBAGE") {
-                        openDocument (2);
+                        openDocument ((int)Mobage.Common.Dialog.DocumentType.HELP);
                     }
                 } else if (IsButtonName (name, "btn_menu_ranking") == true) {
                     RankingScene.prevScene = "MailBox";

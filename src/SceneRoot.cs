@@ -193,7 +193,7 @@ public class SceneRoot : MonoBehaviour {
 		for (int i = 0; i < _itemInfoScript._itemInfo.Length; i++) {
 			if(_itemInfoScript._itemInfo[i].UniqueID == itemUID){
 				// itemType 2 marks a consumable.
-				if(_itemInfoScript._itemInfo[i].itemType == 2)		// 소모품이면
+				if(_itemInfoScript._itemInfo[i].itemType == (int)ITEM.ITEMTYPE.POTION)		// 소모품이면
 					return true;
 				else
 					return false;
