@@ -121,8 +121,8 @@ public class ItemList : MonoBehaviour {
 		pixelInset.y *= DBManager.instance.GetScreenPixelExpandRate();
 
 		Vector2 offset = new Vector2(
-		   (float)(pixelInset.x / Screen.width),
-		   (float)(pixelInset.y / Screen.height));
+		   pixelInset.x / Screen.width,
+		   pixelInset.y / Screen.height);
 
 		return (GameObject)Instantiate(prefab, new Vector3(pos.x + offset.x, pos.y + offset.y, z), Quaternion.identity);
 	}
@@ -139,8 +139,8 @@ public class ItemList : MonoBehaviour {
 		offset.height *= factor;
 
 		Vector2 newOffset = new Vector2(
-		   (float)(offset.x / Screen.width),
-		   (float)(offset.y / Screen.height));
+		   offset.x / Screen.width,
+		   offset.y / Screen.height);
 
 		img.ImgObject = (GameObject)Instantiate( 
 		                              prefab,
