@@ -123,9 +123,9 @@ public class FriendListScene : MonoBehaviour
 		{
 			// Horizontal drag rotates the preview about Y, scaled by frame time. The last position
 			// is stored so each frame rotates by that frame's movement alone.
-			float eventPosition = TouchMoved.x;
-	        float cameraPosition =  Input.GetTouch(0).position.x;
-			float subValue = eventPosition - cameraPosition;
+			float beforeTouchXPos = TouchMoved.x;
+	        float afterTouchXPos =  Input.GetTouch(0).position.x;
+			float subValue = beforeTouchXPos - afterTouchXPos;
 
 	        if(_classObject != null)
 	        	_classObject.transform.Rotate(Vector3.up * subValue * 30 * Time.deltaTime);
@@ -890,13 +890,13 @@ public class FriendListScene : MonoBehaviour
 		window.FindChild("GT_Name").guiText.text = DBManager.instance.GetName(_selectedCharacterIndex);
 		// This value is the level. It is shown as the level and times 1000 as the price, the same
 		// formula the hire button charges.
-		int price = DBManager.instance.GetLevel(_selectedCharacterIndex);
-		window.FindChild("GT_Level").guiText.text = price.ToString();
+		int level = DBManager.instance.GetLevel(_selectedCharacterIndex);
+		window.FindChild("GT_Level").guiText.text = level.ToString();
 		
 		// The use count shown is fixed at 10.
 		window.FindChild("GT_UseCount").guiText.text = "10";
 		window.FindChild("GT_CurrentGold").guiText.text = CharacterScene.currentCharacterGold.ToString();
-		window.FindChild("GT_Price").guiText.text = (price*1000).ToString();
+		window.FindChild("GT_Price").guiText.text = (level*1000).ToString();
 		
 		window.FindChild("GT_Attack").guiText.text = _damageOfCharacter.ToString();
 		window.FindChild("GT_Defense").guiText.text = _defenseOfCharacter.ToString();

@@ -728,20 +728,20 @@ public class MailBoxScene : MonoBehaviour
         readMailWindow.guiTexture.enabled = true;
 	
         readMailWindow.transform.FindChild ("btn_close").guiTexture.enabled = true;
-        MyGUIBtn btnClose = readMailWindow.transform.FindChild ("btn_close").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (true);
+        MyGUIBtn myGUIBtn = readMailWindow.transform.FindChild ("btn_close").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (true);
 	
         readMailWindow.transform.FindChild ("btn_delete").guiTexture.enabled = true;
-        btnClose = readMailWindow.transform.FindChild ("btn_delete").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (true);
+        myGUIBtn = readMailWindow.transform.FindChild ("btn_delete").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (true);
 	
         readMailWindow.transform.FindChild ("btn_reply").guiTexture.enabled = true;
-        btnClose = readMailWindow.transform.FindChild ("btn_reply").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (true);
+        myGUIBtn = readMailWindow.transform.FindChild ("btn_reply").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (true);
 
         readMailWindow.transform.FindChild ("btn_get_item").guiTexture.enabled = true;
-        btnClose = readMailWindow.transform.FindChild ("btn_get_item").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (true);
+        myGUIBtn = readMailWindow.transform.FindChild ("btn_get_item").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (true);
 	
         readMailWindow.transform.FindChild ("text_title").guiTexture.enabled = true;
         readMailWindow.transform.FindChild ("text_addresser").guiTexture.enabled = true;
@@ -780,20 +780,20 @@ public class MailBoxScene : MonoBehaviour
         readMailWindow.guiTexture.enabled = false;
 	
         readMailWindow.transform.FindChild ("btn_close").guiTexture.enabled = false;
-        MyGUIBtn btnClose = readMailWindow.transform.FindChild ("btn_close").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (false);
+        MyGUIBtn myGUIBtn = readMailWindow.transform.FindChild ("btn_close").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (false);
 	
         readMailWindow.transform.FindChild ("btn_delete").guiTexture.enabled = false;
-        btnClose = readMailWindow.transform.FindChild ("btn_delete").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (false);
+        myGUIBtn = readMailWindow.transform.FindChild ("btn_delete").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (false);
 	
         readMailWindow.transform.FindChild ("btn_reply").guiTexture.enabled = false;
-        btnClose = readMailWindow.transform.FindChild ("btn_reply").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (false);
+        myGUIBtn = readMailWindow.transform.FindChild ("btn_reply").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (false);
 	
         readMailWindow.transform.FindChild ("btn_get_item").guiTexture.enabled = false;
-        btnClose = readMailWindow.transform.FindChild ("btn_get_item").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
-        btnClose.SetBtnEnable (false);
+        myGUIBtn = readMailWindow.transform.FindChild ("btn_get_item").transform.GetComponent ("MyGUIBtn") as MyGUIBtn;
+        myGUIBtn.SetBtnEnable (false);
 	
         readMailWindow.transform.FindChild ("text_title").guiTexture.enabled = false;
         readMailWindow.transform.FindChild ("text_addresser").guiTexture.enabled = false;

@@ -483,12 +483,12 @@ public class RankingScene : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Sends the displayed name of the selected character as the memo, so that label must be set
+	/// Sends the displayed name of the selected character, so that label must be set
 	/// before this runs.
 	/// </summary>
 	private void AddFriendCharacter() {
-		string memo = GameObject.Find("GT_NameSelected").guiText.text;
-		if (DBManager.instance.SetFriend(_myCharacterUID, memo)) {
+		string selectedName = GameObject.Find("GT_NameSelected").guiText.text;
+		if (DBManager.instance.SetFriend(_myCharacterUID, selectedName)) {
         	GameObject NoticeConsole = GameObject.Find("NoticeConsole");
         	NoticeConsole script = NoticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
 			script.ShowMsg(Localization.MSG_ADD_FRIEND_SUCCESS());
@@ -506,9 +506,9 @@ public class RankingScene : MonoBehaviour {
 	/// On failure, the server's returned text is shown directly as the message.
 	/// </summary>
 	private void RequestFriend() {
-		string memo = GameObject.Find("GT_NameSelected").guiText.text;
+		string selectedName = GameObject.Find("GT_NameSelected").guiText.text;
 		string rtnData = string.Empty;
-		if (DBManager.instance.RequestFriend(_myCharacterUID, memo, out rtnData)) {
+		if (DBManager.instance.RequestFriend(_myCharacterUID, selectedName, out rtnData)) {
         	GameObject NoticeConsole = GameObject.Find("NoticeConsole");
         	NoticeConsole script = NoticeConsole.transform.GetComponent("NoticeConsole") as NoticeConsole;
 			script.ShowMsg(Localization.MSG_SENT_REQ_FRIEND());

@@ -220,8 +220,8 @@ public class SceneRoot : MonoBehaviour {
 
 	// MainMenuWindow Open
 	public void MainMenuWindowOpen(){
-		GameObject _curItemBase = GameObject.Find("MainMenuWindow");
-		MainMenuWindow _script = _curItemBase.GetComponent("MainMenuWindow") as MainMenuWindow;
+		GameObject _window = GameObject.Find("MainMenuWindow");
+		MainMenuWindow _script = _window.GetComponent("MainMenuWindow") as MainMenuWindow;
 		_script.Open();
 
         SetOnlyMsgToPopupWindow(true);		// only Message to popup window
@@ -229,16 +229,16 @@ public class SceneRoot : MonoBehaviour {
 
 	// MainMenuWindow Close
 	public void MainMenuWindowClose(){
-		GameObject _curItemBase = GameObject.Find("MainMenuWindow");
-		MainMenuWindow _script = _curItemBase.GetComponent("MainMenuWindow") as MainMenuWindow;
+		GameObject _window = GameObject.Find("MainMenuWindow");
+		MainMenuWindow _script = _window.GetComponent("MainMenuWindow") as MainMenuWindow;
 		_script.Close();
 		SetOnlyMsgToPopupWindow(false);
 	}
 
 	// OptionWindow Open
 	public void OptionWindowOpen(){
-		GameObject _curItemBase = GameObject.Find("OptionWindow");
-		OptionWindow _script = _curItemBase.GetComponent("OptionWindow") as OptionWindow;
+		GameObject _window = GameObject.Find("OptionWindow");
+		OptionWindow _script = _window.GetComponent("OptionWindow") as OptionWindow;
 		_script.Open();
 
 		SetOnlyMsgToPopupWindow(true, "OptionWindow");		// only Message to popup window
@@ -246,8 +246,8 @@ public class SceneRoot : MonoBehaviour {
 
 	// OptionWindow Close
 	public void OptionWindowClose(){
-		GameObject _curItemBase = GameObject.Find("OptionWindow");
-		OptionWindow _script = _curItemBase.GetComponent("OptionWindow") as OptionWindow;
+		GameObject _window = GameObject.Find("OptionWindow");
+		OptionWindow _script = _window.GetComponent("OptionWindow") as OptionWindow;
 		_script.Close();
 		SetOnlyMsgToPopupWindow(false);
 	}
