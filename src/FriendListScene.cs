@@ -632,14 +632,14 @@ public class FriendListScene : MonoBehaviour
 		
 		// A head costume is applied on top of whichever body was chosen, and only when a matching
 		// prefab exists.
-		int costumeHeadUID2 = DBManager.instance.GetCostumeHeadUID(selectedIndex);
+		int costumeHeadUID = DBManager.instance.GetCostumeHeadUID(selectedIndex);
 		
-		GameObject costumePrefab2 = GetCostumePrefab(costumeHeadUID2, classID);
+		GameObject costumeHeadPrefab = GetCostumePrefab(costumeHeadUID, classID);
 		
-		if(costumePrefab2 != null)
+		if(costumeHeadPrefab != null)
 		{
 			CharacterBase script = _classObject.GetComponent("CharacterBase") as CharacterBase;
-			script.SetCostumeHead(costumePrefab2);
+			script.SetCostumeHead(costumeHeadPrefab);
 		}
 		
 		Vector3 vectorDest = new Vector3(0.0f, 0.0f, -1.0f);

@@ -95,8 +95,8 @@ public class MailBoxScene : MonoBehaviour
     {
         // The Mobage button only works on the Mobage platform, so it is disabled everywhere else.
         if(Version.PLATFORM != "MOBAGE") {
-            Behaviour getbtn = GameObject.Find ("MobageCallback").transform.GetComponent ("MobageButton") as MobageButton;
-            getbtn.enabled = false;
+            Behaviour mobageBtn = GameObject.Find ("MobageCallback").transform.GetComponent ("MobageButton") as MobageButton;
+            mobageBtn.enabled = false;
         }
         
         // Both mail windows are closed first so the scene opens with no mail window shown and the
@@ -274,13 +274,13 @@ public class MailBoxScene : MonoBehaviour
                     GameObject writeMailWindow = GameObject.Find ("Win_WriteMail");
 					// An enchant level above 0 is shown as a suffix, for example level 3 gives "
 					// +3".
-					int tempEnchant = inventoryWindowCS.GetSelectedItemEnchantLevel(0);
-					string tempPlus = string.Empty;
-					if(tempEnchant > 0)
+					int enchantLevel = inventoryWindowCS.GetSelectedItemEnchantLevel(0);
+					string enchantText = string.Empty;
+					if(enchantLevel > 0)
 					{
-						tempPlus = " +"+ tempEnchant.ToString();
+						enchantText = " +"+ enchantLevel.ToString();
 					}
-                    writeMailWindow.transform.FindChild ("GT_Item").guiText.text = FindItemName (inventoryWindowCS.GetSelectedItemUID (0)) + tempPlus;
+                    writeMailWindow.transform.FindChild ("GT_Item").guiText.text = FindItemName (inventoryWindowCS.GetSelectedItemUID (0)) + enchantText;
                     _attachedItemOwnedUID = inventoryWindowCS.GetSelectedItemOwnedUID (0);
                     _attachedItemUID = inventoryWindowCS.GetSelectedItemUID (0);
                     // An item replaces any gold attached earlier.
@@ -300,13 +300,13 @@ public class MailBoxScene : MonoBehaviour
 					
                     //+write mail system 1. 선택한 아이템 이름과 정보를 표시한다
                     GameObject writeMailWindow = GameObject.Find ("Win_WriteMail");
-					int tempEnchant = inventoryWindowCS.GetSelectedItemEnchantLevel(1);
-					string tempPlus = string.Empty;
-					if(tempEnchant > 0)
+					int enchantLevel = inventoryWindowCS.GetSelectedItemEnchantLevel(1);
+					string enchantText = string.Empty;
+					if(enchantLevel > 0)
 					{
-						tempPlus = " +"+ tempEnchant.ToString();
+						enchantText = " +"+ enchantLevel.ToString();
 					}
-                    writeMailWindow.transform.FindChild ("GT_Item").guiText.text = FindItemName (inventoryWindowCS.GetSelectedItemUID (1))+ tempPlus;
+                    writeMailWindow.transform.FindChild ("GT_Item").guiText.text = FindItemName (inventoryWindowCS.GetSelectedItemUID (1))+ enchantText;
                     _attachedItemOwnedUID = inventoryWindowCS.GetSelectedItemOwnedUID (1);
                     _attachedItemUID = inventoryWindowCS.GetSelectedItemUID (1);
                     _attachedGold = 0;
@@ -324,13 +324,13 @@ public class MailBoxScene : MonoBehaviour
 					
                     //+write mail system 1. 선택한 아이템 이름과 정보를 표시한다
                     GameObject writeMailWindow = GameObject.Find ("Win_WriteMail");
-					int tempEnchant = inventoryWindowCS.GetSelectedItemEnchantLevel(2);
-					string tempPlus = string.Empty;
-					if(tempEnchant > 0)
+					int enchantLevel = inventoryWindowCS.GetSelectedItemEnchantLevel(2);
+					string enchantText = string.Empty;
+					if(enchantLevel > 0)
 					{
-						tempPlus = " +"+ tempEnchant.ToString();
+						enchantText = " +"+ enchantLevel.ToString();
 					}
-                    writeMailWindow.transform.FindChild ("GT_Item").guiText.text = FindItemName (inventoryWindowCS.GetSelectedItemUID (2))+ tempPlus;
+                    writeMailWindow.transform.FindChild ("GT_Item").guiText.text = FindItemName (inventoryWindowCS.GetSelectedItemUID (2))+ enchantText;
                     _attachedItemOwnedUID = inventoryWindowCS.GetSelectedItemOwnedUID (2);
                     _attachedItemUID = inventoryWindowCS.GetSelectedItemUID (2);
                     _attachedGold = 0;

@@ -28,16 +28,16 @@ public class OptionWindow : MonoBehaviour {
 	/// </summary>
 	public void Open()
 	{
-		GameObject obj = GameObject.Find("OptionWindow");
+		GameObject window = GameObject.Find("OptionWindow");
 		
 		//윈도우 이미지
-		obj.guiTexture.enabled = true;
+		window.guiTexture.enabled = true;
 		
 		//사운드체크버튼
-		obj.transform.FindChild("btn_check_bgm").guiTexture.enabled = true;
+		window.transform.FindChild("btn_check_bgm").guiTexture.enabled = true;
 		// The toggle state is refreshed from PlayerPrefs each time the window opens, so it shows
 		// the current saved setting.
-		MyGUIBtn script = (MyGUIBtn)obj.transform.FindChild("btn_check_bgm").transform.GetComponent("MyGUIBtn");
+		MyGUIBtn script = (MyGUIBtn)window.transform.FindChild("btn_check_bgm").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(true);
 		
 		if(IsSoundOn())
@@ -49,8 +49,8 @@ public class OptionWindow : MonoBehaviour {
 			script.SetCheckedButton(false);
 		}
 		
-		obj.transform.FindChild("btn_check_chat").guiTexture.enabled = true;
-		script = (MyGUIBtn)obj.transform.FindChild("btn_check_chat").transform.GetComponent("MyGUIBtn");
+		window.transform.FindChild("btn_check_chat").guiTexture.enabled = true;
+		script = (MyGUIBtn)window.transform.FindChild("btn_check_chat").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(true);
 		
 		if(IsChattingOn())
@@ -62,8 +62,8 @@ public class OptionWindow : MonoBehaviour {
 			script.SetCheckedButton(false);
 		}
 		
-		obj.transform.FindChild("btn_check_eff_sound").guiTexture.enabled = true;
-		script = (MyGUIBtn)obj.transform.FindChild("btn_check_eff_sound").transform.GetComponent("MyGUIBtn");
+		window.transform.FindChild("btn_check_eff_sound").guiTexture.enabled = true;
+		script = (MyGUIBtn)window.transform.FindChild("btn_check_eff_sound").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(true);
 		
 		if(IsEffSoundOn())
@@ -76,8 +76,8 @@ public class OptionWindow : MonoBehaviour {
 		}
 		
 		//컨펌버튼
-		obj.transform.FindChild("btn_confirm").guiTexture.enabled = true;
-		script = (MyGUIBtn)obj.transform.FindChild("btn_confirm").transform.GetComponent("MyGUIBtn");
+		window.transform.FindChild("btn_confirm").guiTexture.enabled = true;
+		script = (MyGUIBtn)window.transform.FindChild("btn_confirm").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(true);
 	}
 	
@@ -87,27 +87,27 @@ public class OptionWindow : MonoBehaviour {
 	/// </summary>
 	public void Close()
 	{
-		GameObject obj = GameObject.Find("OptionWindow");
+		GameObject window = GameObject.Find("OptionWindow");
 		
 		//윈도우 이미지
-		obj.guiTexture.enabled = false;
+		window.guiTexture.enabled = false;
 		
 		//사운드버튼
-		obj.transform.FindChild("btn_check_bgm").guiTexture.enabled = false;
-		MyGUIBtn script = (MyGUIBtn)obj.transform.FindChild("btn_check_bgm").transform.GetComponent("MyGUIBtn");
+		window.transform.FindChild("btn_check_bgm").guiTexture.enabled = false;
+		MyGUIBtn script = (MyGUIBtn)window.transform.FindChild("btn_check_bgm").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(false);
 		
-		obj.transform.FindChild("btn_check_chat").guiTexture.enabled = false;
-		script = (MyGUIBtn)obj.transform.FindChild("btn_check_chat").transform.GetComponent("MyGUIBtn");
+		window.transform.FindChild("btn_check_chat").guiTexture.enabled = false;
+		script = (MyGUIBtn)window.transform.FindChild("btn_check_chat").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(false);
 		
-		obj.transform.FindChild("btn_check_eff_sound").guiTexture.enabled = false;
-		script = (MyGUIBtn)obj.transform.FindChild("btn_check_eff_sound").transform.GetComponent("MyGUIBtn");
+		window.transform.FindChild("btn_check_eff_sound").guiTexture.enabled = false;
+		script = (MyGUIBtn)window.transform.FindChild("btn_check_eff_sound").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(false);
 		
 		//컨펌버튼
-		obj.transform.FindChild("btn_confirm").guiTexture.enabled = false;
-		script = (MyGUIBtn)obj.transform.FindChild("btn_confirm").transform.GetComponent("MyGUIBtn");
+		window.transform.FindChild("btn_confirm").guiTexture.enabled = false;
+		script = (MyGUIBtn)window.transform.FindChild("btn_confirm").transform.GetComponent("MyGUIBtn");
 		script.SetBtnEnable(false);
 	}
 	
@@ -155,10 +155,10 @@ public class OptionWindow : MonoBehaviour {
 	/// </summary>
 	public void SetSoundOptionBtn()
 	{
-		GameObject obj = GameObject.Find("OptionWindow");
+		GameObject window = GameObject.Find("OptionWindow");
 		
 		//사운드버튼
-		MyGUIBtn script = (MyGUIBtn)obj.transform.FindChild("btn_check_bgm").transform.GetComponent("MyGUIBtn");
+		MyGUIBtn script = (MyGUIBtn)window.transform.FindChild("btn_check_bgm").transform.GetComponent("MyGUIBtn");
 
 		if(IsSoundOn())
 		{
@@ -172,10 +172,10 @@ public class OptionWindow : MonoBehaviour {
 	
 	public void SetEffSoundOptionBtn()
 	{
-		GameObject obj = GameObject.Find("OptionWindow");
+		GameObject window = GameObject.Find("OptionWindow");
 		
 		//사운드버튼
-		MyGUIBtn script = (MyGUIBtn)obj.transform.FindChild("btn_check_eff_sound").transform.GetComponent("MyGUIBtn");
+		MyGUIBtn script = (MyGUIBtn)window.transform.FindChild("btn_check_eff_sound").transform.GetComponent("MyGUIBtn");
 
 		if(IsEffSoundOn())
 		{
@@ -189,10 +189,10 @@ public class OptionWindow : MonoBehaviour {
 	
 	public void SetChatOptionBtn()
 	{
-		GameObject obj = GameObject.Find("OptionWindow");
+		GameObject window = GameObject.Find("OptionWindow");
 		
 		//채팅버튼
-		MyGUIBtn script = (MyGUIBtn)obj.transform.FindChild("btn_check_chat").transform.GetComponent("MyGUIBtn");
+		MyGUIBtn script = (MyGUIBtn)window.transform.FindChild("btn_check_chat").transform.GetComponent("MyGUIBtn");
 
 		if(IsChattingOn())
 		{

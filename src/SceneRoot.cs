@@ -105,11 +105,11 @@ public class SceneRoot : MonoBehaviour {
 		_classObject.transform.rotation = rot;
 
 		// 캐릭터 숨기기용이라서, 일단 HPBar는 안쓰도록 삭제.
-		CharacterWalk cs = _classObject.transform.GetComponent("CharacterWalk") as CharacterWalk;
+		CharacterWalk characterWalk = _classObject.transform.GetComponent("CharacterWalk") as CharacterWalk;
 		// Walking and HP bar behaviour are removed so the preview stays still and shows no bar.
-		Destroy(cs);
-		PlayerHPBar ss = _classObject.transform.GetComponent("PlayerHPBar") as PlayerHPBar;
-		Destroy(ss);
+		Destroy(characterWalk);
+		PlayerHPBar hpBar = _classObject.transform.GetComponent("PlayerHPBar") as PlayerHPBar;
+		Destroy(hpBar);
 
         // 쉐도우 제거 - 요구사항 : 캐릭터 최초 생성 시 발에 그림자 보이지 않도록
         Destroy(_classObject.transform.FindChild("Shadow").gameObject);

@@ -110,7 +110,7 @@ public class SceneUI : MonoBehaviour {
 	public	void	CheckButton(Vector2 touch){
 
 		// Negative, so a pressed button shrinks by 1.5 base pixels scaled, e.g. -3 at rate 2.
-		float sc = -(1.5f * GetScreenPixelExpandRate());
+		float border = -(1.5f * GetScreenPixelExpandRate());
 		for(int i = 0 ; i < _myButtons.Count ; i++){
 			MyGUIButton btn = (MyGUIButton)_myButtons[i];
 			Vector3 pos = btn.ImgObject.transform.position;
@@ -129,8 +129,8 @@ public class SceneUI : MonoBehaviour {
 				&& touch.y < y+h){
 					btn.ImgObject.guiTexture.pixelInset = new Rect( btn.ImgObject.guiTexture.pixelInset.x
 					                                                   , btn.ImgObject.guiTexture.pixelInset.y
-					                                                   , btn.ImgObject.guiTexture.pixelInset.width+sc
-					                                                   , btn.ImgObject.guiTexture.pixelInset.height+sc);
+					                                                   , btn.ImgObject.guiTexture.pixelInset.width+border
+					                                                   , btn.ImgObject.guiTexture.pixelInset.height+border);
 					// If hit boxes overlap, every hit button shrinks but only the last index is
 					// kept, so only that one fires.
 					_touchBeginBtnIdx = i;
