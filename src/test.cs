@@ -247,18 +247,18 @@ public class test : MonoBehaviour
 	{
 		for( int i =0; i < chat.Length; ++i)
 		{
-			int num = (int)chat[i];
+			int code = (int)chat[i];
 		
 			// number
-			if( num >= 48 && num <= 57)
+			if( code >= 48 && code <= 57)
 				continue;
 			
 			// capital
-			if( num >= 65 && num <= 90)
+			if( code >= 65 && code <= 90)
 				continue;
 			
 			// low capital
-			if( num >= 97 && num <= 122)
+			if( code >= 97 && code <= 122)
 				continue;
 			
 			// @ . _ - 
