@@ -48,7 +48,7 @@ public class AIBlade : MonoBehaviour
 	/// <summary>
 	/// These are the cooldowns for skill slots 0 and 1. Any slot index other than 0 or 1 throws.
 	/// </summary>
-	float[] _skillCoolTimeRemained2 = new float[2];
+	float[] _skillCoolTimeRemained = new float[2];
 	
 	Vector3 _curDir = Vector3.forward;
 	
@@ -111,20 +111,20 @@ public class AIBlade : MonoBehaviour
 		}
 		
 		// CoolTime
-		if(_skillCoolTimeRemained2[0] != 0.0f)
+		if(_skillCoolTimeRemained[0] != 0.0f)
 		{
-			_skillCoolTimeRemained2[0] -= Time.deltaTime;
-			if(_skillCoolTimeRemained2[0] < Time.deltaTime)
+			_skillCoolTimeRemained[0] -= Time.deltaTime;
+			if(_skillCoolTimeRemained[0] < Time.deltaTime)
 			{
-				_skillCoolTimeRemained2[0] = 0.0f;
+				_skillCoolTimeRemained[0] = 0.0f;
 			}
 		}
-		if(_skillCoolTimeRemained2[1] != 0.0f)
+		if(_skillCoolTimeRemained[1] != 0.0f)
 		{
-			_skillCoolTimeRemained2[1] -= Time.deltaTime;
-			if(_skillCoolTimeRemained2[1] < Time.deltaTime)
+			_skillCoolTimeRemained[1] -= Time.deltaTime;
+			if(_skillCoolTimeRemained[1] < Time.deltaTime)
 			{
-				_skillCoolTimeRemained2[1] = 0.0f;
+				_skillCoolTimeRemained[1] = 0.0f;
 			}
 		}
 
@@ -256,7 +256,7 @@ public class AIBlade : MonoBehaviour
 	// 각각 다른슬롯의 스킬을 사용했을 경우 global cool time을 하나씩 돌려준다.
 	public bool IsCooltime(int skillSlot)
 	{
-		if(_skillCoolTimeRemained2[skillSlot] > 0.0f)
+		if(_skillCoolTimeRemained[skillSlot] > 0.0f)
 		{
 			return true;
 		}
@@ -270,7 +270,7 @@ public class AIBlade : MonoBehaviour
 	/// </summary>
 	public void AttackSkillPlay(int skillID, int skillSlot)
 	{
-		if(_skillCoolTimeRemained2[skillSlot] > 0.0f)
+		if(_skillCoolTimeRemained[skillSlot] > 0.0f)
 		{
 			return;
 		}
@@ -282,15 +282,15 @@ public class AIBlade : MonoBehaviour
 		}
 		
 		// skillID indexes _equipSkill and must be in range.
-		_skillCoolTimeRemained2[skillSlot] = _equipSkill[skillID].coolTime;
+		_skillCoolTimeRemained[skillSlot] = _equipSkill[skillID].coolTime;
 		
-		if(skillSlot == 0 && _skillCoolTimeRemained2[1] == 0.0f)
+		if(skillSlot == 0 && _skillCoolTimeRemained[1] == 0.0f)
 		{
-			_skillCoolTimeRemained2[1] = _equipSkill[skillID].globalCoolTime;
+			_skillCoolTimeRemained[1] = _equipSkill[skillID].globalCoolTime;
 		}
-		else if(skillSlot == 1 && _skillCoolTimeRemained2[0] == 0.0f)
+		else if(skillSlot == 1 && _skillCoolTimeRemained[0] == 0.0f)
 		{
-			_skillCoolTimeRemained2[0] = _equipSkill[skillID].globalCoolTime;
+			_skillCoolTimeRemained[0] = _equipSkill[skillID].globalCoolTime;
 		}
 		
 		// 쿨타임이 없다.

@@ -28,7 +28,7 @@ public class AIShooter : MonoBehaviour
 	/// <summary>
 	/// Remaining cooldown per skill slot; only slots 0 and 1 exist, so any other slot index throws.
 	/// </summary>
-	private float[] _skillCoolTimeRemained2 = new float[2];
+	private float[] _skillCoolTimeRemained = new float[2];
 
 	public enum eSkillType
 	{
@@ -91,24 +91,24 @@ public class AIShooter : MonoBehaviour
 		
 		// Counts down like the hit timer and snaps to exactly 0 so the != 0 checks and the
 		// global-cooldown test (== 0) work.
-		if(_skillCoolTimeRemained2[0] != 0)
+		if(_skillCoolTimeRemained[0] != 0)
 		{
-			_skillCoolTimeRemained2[0] -= Time.deltaTime;
+			_skillCoolTimeRemained[0] -= Time.deltaTime;
 			
-			if(_skillCoolTimeRemained2[0] < Time.deltaTime)
+			if(_skillCoolTimeRemained[0] < Time.deltaTime)
 			{
-				_skillCoolTimeRemained2[0] = 0;
+				_skillCoolTimeRemained[0] = 0;
 			}
 			
 		}
 		
-		if(_skillCoolTimeRemained2[1] != 0)
+		if(_skillCoolTimeRemained[1] != 0)
 		{
-			_skillCoolTimeRemained2[1] -= Time.deltaTime;
+			_skillCoolTimeRemained[1] -= Time.deltaTime;
 			
-			if(_skillCoolTimeRemained2[1] < Time.deltaTime)
+			if(_skillCoolTimeRemained[1] < Time.deltaTime)
 			{
-				_skillCoolTimeRemained2[1] =  0;
+				_skillCoolTimeRemained[1] =  0;
 			}
 			
 		}
@@ -338,7 +338,7 @@ public class AIShooter : MonoBehaviour
 	
 	public bool IsCooltime(int skillSlot)
 	{
-		if(_skillCoolTimeRemained2[skillSlot] > 0.0f)
+		if(_skillCoolTimeRemained[skillSlot] > 0.0f)
 			return true;
 		return false;
 		
@@ -350,23 +350,23 @@ public class AIShooter : MonoBehaviour
 	/// </summary>
 	public void AttackSkillPlay(int skillID, int skillSlot)
 	{
-		if(_skillCoolTimeRemained2[skillSlot] > 0.0f)
+		if(_skillCoolTimeRemained[skillSlot] > 0.0f)
 			return;
 		
 		if(_equipSkill.Length <= 0)
 			return;
 		
 		// 스킬 쿨타임 세팅,
-		_skillCoolTimeRemained2[skillSlot] = _equipSkill[skillID].coolTime;
+		_skillCoolTimeRemained[skillSlot] = _equipSkill[skillID].coolTime;
 		
 		// 글로벌 쿨타임 세팅.
-		if(skillSlot == 0 && _skillCoolTimeRemained2[1] == 0.0f)
+		if(skillSlot == 0 && _skillCoolTimeRemained[1] == 0.0f)
 		{
-			_skillCoolTimeRemained2[1] = 2.0f;
+			_skillCoolTimeRemained[1] = 2.0f;
 		}
-		else if(skillSlot == 1 && _skillCoolTimeRemained2[0] == 0.0f)
+		else if(skillSlot == 1 && _skillCoolTimeRemained[0] == 0.0f)
 		{
-			_skillCoolTimeRemained2[0] = 2.0f;	
+			_skillCoolTimeRemained[0] = 2.0f;	
 		}
 		
 		AttackSkillPlay(skillID);
