@@ -555,14 +555,12 @@ public class GameScene : MonoBehaviour {
 		GameObject _noticeWindow = GameObject.Find(windowName);
 		_noticeWindow.guiTexture.enabled = true;
 		_noticeWindow.transform.FindChild("btn_no").guiTexture.enabled = true;
-		// The variable names have yes and no swapped, but each button is still enabled on its own
-		// object.
-		MyGUIBtn yesBtnScript = _noticeWindow.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		yesBtnScript.SetBtnEnable(true);
+		MyGUIBtn noBtnScript = _noticeWindow.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		noBtnScript.SetBtnEnable(true);
 		
 		_noticeWindow.transform.FindChild("btn_yes").guiTexture.enabled = true;
-		MyGUIBtn noBtnScript = _noticeWindow.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		noBtnScript.SetBtnEnable(true);
+		MyGUIBtn yesBtnScript = _noticeWindow.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		yesBtnScript.SetBtnEnable(true);
 		
 		_noticeWindow.transform.FindChild("GT_Notice").guiText.text = msg;
 		
@@ -575,12 +573,12 @@ public class GameScene : MonoBehaviour {
 		GameObject _noticeWindow = GameObject.Find(windowName);
 		_noticeWindow.guiTexture.enabled = false;
 		_noticeWindow.transform.FindChild("btn_no").guiTexture.enabled = false;
-		MyGUIBtn yesBtnScript = _noticeWindow.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		yesBtnScript.SetBtnEnable(false);
+		MyGUIBtn noBtnScript = _noticeWindow.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		noBtnScript.SetBtnEnable(false);
 		
 		_noticeWindow.transform.FindChild("btn_yes").guiTexture.enabled = false;
-		MyGUIBtn noBtnScript = _noticeWindow.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		noBtnScript.SetBtnEnable(false);
+		MyGUIBtn yesBtnScript = _noticeWindow.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		yesBtnScript.SetBtnEnable(false);
 		
 		_noticeWindow.transform.FindChild("GT_Notice").guiText.text = string.Empty;
 		
