@@ -42,7 +42,7 @@ public class GameScene : MonoBehaviour {
 	// Play Time
 	float _playTime;
 	float missionTime;	
-	string _semicolon = ":";
+	string _timeSeparator = ":";
 	
 	bool _popupWindow;
 	
@@ -439,12 +439,12 @@ public class GameScene : MonoBehaviour {
 		int sec = (int)(timer % 60);
 		
 		// Zero padding of seconds
-		_semicolon = ":";
+		_timeSeparator = ":";
 		if(sec < 10){
-			_semicolon = ":0";
+			_timeSeparator = ":0";
 		}
 		
-		transform.FindChild("GT_Time").guiText.text = min.ToString() + _semicolon +sec.ToString();
+		transform.FindChild("GT_Time").guiText.text = min.ToString() + _timeSeparator +sec.ToString();
 		
 		// 49 second to 1part, 48 to 2pary, 47 to 1part, 46 to 2part, .........
 		if(timer < 30){
@@ -502,12 +502,12 @@ public class GameScene : MonoBehaviour {
 		// Divides by the level gap when the character outlevels the stage: level 8 on stage 3
 		// keeps 1/5, so 60 gold becomes 12; integer division rounds down.
 		if(currentLevel > stageID){
-			int value = (currentLevel - stageID) ;
-			ResultScene.obtainedGold = obtainedGold / value;
+			int levelGap = (currentLevel - stageID) ;
+			ResultScene.obtainedGold = obtainedGold / levelGap;
 			
 			if(ResultScene.obtainedGold < 0) ResultScene.obtainedGold = 0;
 			
-			ResultScene.obtainedExp = obtainedExp / value;
+			ResultScene.obtainedExp = obtainedExp / levelGap;
 			
 			if(ResultScene.obtainedExp < 0) ResultScene.obtainedExp = 0;
 		}
