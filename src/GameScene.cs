@@ -74,10 +74,10 @@ public class GameScene : MonoBehaviour {
 			CreateFellow();
 		}
 		
-		if(WorldMapScene._mode == 0){
+		if(WorldMapScene._mode == (int)WorldMapScene.eMode.NORMAL){
 			CreateMonsterNormalMode(stageID);
 		}
-		else if(WorldMapScene._mode == 1){
+		else if(WorldMapScene._mode == (int)WorldMapScene.eMode.HARD){
 			// Hard mode shifts stageID by 50 before spawning, so monster level and every reward
 			// formula later use the shifted value.
 			stageID += 50;

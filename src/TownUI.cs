@@ -236,7 +236,7 @@ public class TownUI : MonoBehaviour {
 			if(IsEnable_ControlPlayer()) {
 				// This marks CHARACTER_MOVE done. TutorialManager ignores it unless that step is
 				// the current one.
-				SetTutorialComplete(5);//CHARACTER_MOVE;
+				SetTutorialComplete((int)TutorialManager.eTutorialID.CHARACTER_MOVE);
 				script0.SetDirAndRun(dir);
 			}
 		}

@@ -392,7 +392,7 @@ public class UI : MonoBehaviour
 			}
 			
 			// 튜토리얼 체크
-			SetTutorialComplete(6);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.ATTACK);
 					
 			return true;
 		}
@@ -644,7 +644,7 @@ public class UI : MonoBehaviour
 			if(IsEnable_ControlPlayer())
 			{
 				// 튜토리얼 체크
-				SetTutorialComplete(5);
+				SetTutorialComplete((int)TutorialManager.eTutorialID.CHARACTER_MOVE);
 				
 				// 캐릭터 이동 제어.
 				_scriptCharacterWalk.SetDirAndRun(dir);	// 방향셋팅.

@@ -56,7 +56,7 @@ public class WorldMapScene : MonoBehaviour
 			}
 		// All popups are closed first, so the scene starts with no window open and _popupWindow
 		// false. Each close leaves _windowJustClosed true until the first loaded frame clears it.
-		SetTutorialComplete(4);
+		SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_STAGE);
 		MainMenuWindowClose();
 		StageInfoWindowClose();
 		NoticeWindowClose("NW_FellowDelete");
@@ -338,7 +338,7 @@ public class WorldMapScene : MonoBehaviour
 					// can use it afterwards.
 					CreateStageTransactionID();
 					ConsoleMsg(enterMsg);
-					SetTutorialComplete(4);
+					SetTutorialComplete((int)TutorialManager.eTutorialID.SELECT_STAGE);
 					Application.LoadLevel(_selectedStageName);
 				}
 				else {
@@ -402,17 +402,17 @@ public class WorldMapScene : MonoBehaviour
 		}
 		else if ( IsButtonName(name, "btn_shop_plus_ruby") ) {
 			ShopScene.isOpenBuyRubyListWindow = true;
-			SetTutorialComplete(8);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.GO_SHOP);
 			Application.LoadLevel( "Shop" );
 		}
 		else if ( IsButtonName(name, "btn_shop_plus_gold") ) {
 			ShopScene.isOpenGoldBuyCategory = true;
-			SetTutorialComplete(8);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.GO_SHOP);
 			Application.LoadLevel( "Shop" );
 		}
 		else if ( IsButtonName(name, "btn_shop_plus_ap") ) {
 			ShopScene.isOpenAPBuyCategory = true;
-			SetTutorialComplete(8);
+			SetTutorialComplete((int)TutorialManager.eTutorialID.GO_SHOP);
 			Application.LoadLevel( "Shop" );
 		}
 		
@@ -505,8 +505,8 @@ public class WorldMapScene : MonoBehaviour
 		go.transform.FindChild("GT_FellowDefense").guiText.enabled = true;
 		go.transform.FindChild("GT_FellowUseCount").guiText.enabled = true;
 		
-		// AP cost is shown only for language ID 2. Otherwise the field is hidden and emptied.
-		if( Version.LANGUAGE_ID == 2)
+		// AP cost is shown only in Japanese. Otherwise the field is hidden and emptied.
+		if( Version.LANGUAGE_ID == (int)Version.eLanguage.JAPAN)
 		{
 			go.transform.FindChild("GT_AP").guiText.enabled = true;
 			go.transform.FindChild("GT_AP").guiText.text = StageMaps[_selectedStageIndex].activePoint.ToString();
