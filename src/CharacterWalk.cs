@@ -243,7 +243,7 @@ public class CharacterWalk : MonoBehaviour
         CharacterBase characterBase = transform.GetComponent("CharacterBase") as CharacterBase; 
         // Class 0 uses AIBlade, classes 1 and 2 use AIShooter; any other class ID always reports
         // the button as enabled.
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             AIBlade script = transform.GetComponent("AIBlade") as AIBlade;
             if (script.IsCooltime(skillSlot))
@@ -253,7 +253,7 @@ public class CharacterWalk : MonoBehaviour
 
             return true;
         }
-        else if (characterBase._classID == 1 || characterBase._classID == 2)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.PRIEST || characterBase._classID == (int)CharacterBase.eClassType.ARCHER)
         {
             AIShooter script = transform.GetComponent("AIShooter") as AIShooter;
             if (script.IsCooltime(skillSlot))
@@ -289,7 +289,7 @@ public class CharacterWalk : MonoBehaviour
     public void SetMode_Attack(bool skill, int skillSlot)
     {        
         CharacterBase characterBase = transform.GetComponent("CharacterBase") as CharacterBase; 
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             _mode = (int)eState.ATTACK;
 
@@ -319,7 +319,7 @@ public class CharacterWalk : MonoBehaviour
                 script.AttackBasicPlay();
             }            
         }
-        else if (characterBase._classID == 1 || characterBase._classID == 2)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.PRIEST || characterBase._classID == (int)CharacterBase.eClassType.ARCHER)
         {
             _mode = (int)eState.ATTACK;
 
@@ -360,7 +360,7 @@ public class CharacterWalk : MonoBehaviour
     public bool IsHitting()
     {
         CharacterBase characterBase = transform.GetComponent("CharacterBase") as CharacterBase; 
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             AIBlade script = transform.GetComponent("AIBlade") as AIBlade;
             return script.IsHitting();
@@ -444,7 +444,7 @@ public class CharacterWalk : MonoBehaviour
         float buffDamage = 0.0f;
 
         CharacterBase characterBase = transform.GetComponent("CharacterBase") as CharacterBase; 
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             AIBlade script = transform.GetComponent("AIBlade") as AIBlade;
 
@@ -453,12 +453,12 @@ public class CharacterWalk : MonoBehaviour
             buffDamage = characterBase.CalcAttackDamage() + script.GetCurrentSkillDamage();
             return buffDamage;
         }
-        else if (characterBase._classID == 1)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.PRIEST)
         {
             buffDamage = characterBase.CalcAttackDamage();
             return buffDamage;
         }
-        else if (characterBase._classID == 2)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.ARCHER)
         {
             buffDamage = characterBase.CalcAttackDamage();
             return buffDamage;
@@ -608,17 +608,17 @@ public class CharacterWalk : MonoBehaviour
     bool IsAttacking()
     {
         CharacterBase characterBase = transform.GetComponent("CharacterBase") as CharacterBase; 
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             AIBlade script = transform.GetComponent("AIBlade") as AIBlade;
             return script.IsAttacking();
         }
-        else if (characterBase._classID == 1)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.PRIEST)
         {
             AIShooter script = transform.GetComponent("AIShooter") as AIShooter;
             return script.IsAttacking();
         }
-        else if (characterBase._classID == 2)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.ARCHER)
         {
             AIShooter script = transform.GetComponent("AIShooter") as AIShooter;
             return script.IsAttacking();
@@ -688,7 +688,7 @@ public class CharacterWalk : MonoBehaviour
     void FixedUpdate_AttackMode()
     {
         CharacterBase characterBase = transform.GetComponent("CharacterBase") as CharacterBase; 
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             AIBlade script = transform.GetComponent("AIBlade") as AIBlade; 
             script.FixedUpdate_AttackMode(_curDir);
@@ -806,14 +806,14 @@ public class CharacterWalk : MonoBehaviour
     public float GetManaForEquipedSkill(int skillSlot)
     {
         CharacterBase characterBase = transform.GetComponent("CharacterBase") as CharacterBase; 
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             AIBlade skillScript = transform.GetComponent("AIBlade") as AIBlade;
 
             float equipedMana = skillScript.ManaForSkill(DBManager.instance.GetEquipedSkillID(skillSlot));
             return equipedMana;
         }
-        else if (characterBase._classID == 1)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.PRIEST)
         {
             AIShooter skillScript = transform.GetComponent("AIShooter") as AIShooter;
 
@@ -821,7 +821,7 @@ public class CharacterWalk : MonoBehaviour
             return equipedMana;
 
         }
-        else if (characterBase._classID == 2)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.ARCHER)
         {
             AIShooter skillScript = transform.GetComponent("AIShooter") as AIShooter;
 
@@ -846,16 +846,16 @@ public class CharacterWalk : MonoBehaviour
     {
         CharacterBase characterBase = GetComponent("CharacterBase") as CharacterBase;
         float attackRange = 0.0f;
-        if (characterBase._classID == 0)
+        if (characterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
         {
             attackRange = 1.0f;
         }
-        else if (characterBase._classID == 1)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.PRIEST)
         {
             AIShooter script = GetComponent("AIShooter") as AIShooter;
             attackRange = script._shootingRange;
         }
-        else if (characterBase._classID == 2)
+        else if (characterBase._classID == (int)CharacterBase.eClassType.ARCHER)
         {
             AIShooter script = GetComponent("AIShooter") as AIShooter;
             attackRange = script._shootingRange;

@@ -123,7 +123,7 @@ public class PlayerHPBar : MonoBehaviour {
 	private void SetClassIcon(int classID, int gender)
 	{
 		// 클래스 변경
-		if(classID == 0)	// Knight
+		if(classID == (int)CharacterBase.eClassType.KNIGHT)
 		{
 			if(gender == 1)
 			{
@@ -140,14 +140,14 @@ public class PlayerHPBar : MonoBehaviour {
 				HPBarObject.transform.FindChild("ch_bg_priest").guiTexture.enabled = false;
 			}
 		}
-		else if(classID == 1)	// Priest	
+		else if(classID == (int)CharacterBase.eClassType.PRIEST)
 		{
 			HPBarObject.transform.FindChild("ch_bg_knight").guiTexture.enabled = false;
 			HPBarObject.transform.FindChild("ch_bg_knight_fe").guiTexture.enabled = false;
 			HPBarObject.transform.FindChild("ch_bg_archer").guiTexture.enabled = false;
 			HPBarObject.transform.FindChild("ch_bg_priest").guiTexture.enabled = true;					
 		}
-		else if(classID == 2)	// Archer
+		else if(classID == (int)CharacterBase.eClassType.ARCHER)
 		{
 			HPBarObject.transform.FindChild("ch_bg_knight").guiTexture.enabled = false;
 			HPBarObject.transform.FindChild("ch_bg_knight_fe").guiTexture.enabled = false;

@@ -385,8 +385,8 @@ public class UI : MonoBehaviour
 
 			// 일반공격때는 콤보공격 모드로함.
 			CharacterBase _scriptCharacterBase = GetCharacterBaseScript();
-			// Combo attack is turned on only for class 0.
-			if(_scriptCharacterBase._classID == 0)
+			// Combo attack is turned on only for the knight.
+			if(_scriptCharacterBase._classID == (int)CharacterBase.eClassType.KNIGHT)
 			{
 				_scriptCharacterWalk.SetComboAttack(true);
 			}
