@@ -197,10 +197,9 @@ public class UI : MonoBehaviour
 		{
 			return;
 		}
-		Touch touch = Input.GetTouch(0);
 		// Only touch 0 is tracked for the stick and buttons on this branch; touch 1 follows the
 		// same pattern below and also drives zoom.
-		if(touch.phase == TouchPhase.Began)
+		if(Input.GetTouch(0).phase == TouchPhase.Began)
 		{
 			touchBegan = Input.GetTouch(0).position;
 			_touch0 = Input.GetTouch(0).position;
@@ -217,8 +216,7 @@ public class UI : MonoBehaviour
 				OnCheckPotion2(touchBegan);
 			}
 		}
-		Touch touch2 = Input.GetTouch(0);
-		if(touch2.phase == TouchPhase.Ended)
+		if(Input.GetTouch(0).phase == TouchPhase.Ended)
 		{
 			if(_stickBegan0)
 			{
@@ -238,8 +236,7 @@ public class UI : MonoBehaviour
 			_stickBegan0 = false;
 			_isTouchedAttackBtn = false;
 		}
-		Touch touch3 = Input.GetTouch(0);
-		if(touch3.phase == TouchPhase.Moved)
+		if(Input.GetTouch(0).phase == TouchPhase.Moved)
 		{
 			touchMoved = Input.GetTouch(0).position;
 			_touch0 = Input.GetTouch(0).position;
@@ -252,10 +249,9 @@ public class UI : MonoBehaviour
 		{
 			return;
 		}
-		Touch touch01 = Input.GetTouch(1);
 		// The starting distance between the fingers is stored so that each Moved frame zooms by
 		// the change, not by the absolute distance.
-		if(touch01.phase == TouchPhase.Began)
+		if(Input.GetTouch(1).phase == TouchPhase.Began)
 		{
 			touchAttack = Input.GetTouch(1).position;
 			_touch1 = Input.GetTouch(1).position;
