@@ -572,9 +572,9 @@ public class CharacterWalk : MonoBehaviour
         Vector3 guiPos = Camera.main.WorldToViewportPoint(Pos);
         for (int i = 0; i < goldText.Length; i++)
         {
-            int aNum = goldText[i] - 48;
+            int digit = goldText[i] - 48;
 
-            GameObject goldTextinst = (GameObject)Instantiate(_textEffectScript._goldText[aNum], guiPos, transform.rotation);
+            GameObject goldTextinst = (GameObject)Instantiate(_textEffectScript._goldText[digit], guiPos, transform.rotation);
             Rect pixelPos = goldTextinst.guiTexture.pixelInset;            
             // Each digit is shifted 15 px right of the previous one and all are raised 20 px; e.g.
             // 305 places digits at x+0, x+15, x+30.
@@ -595,8 +595,8 @@ public class CharacterWalk : MonoBehaviour
         for (int i = 0; i < damageText.Length; i++)
         {
             
-            int aNum = damageText[i] - 48;
-            GameObject damageTextinst = (GameObject)Instantiate(_textEffectScript._hitText[aNum], guiPos, transform.rotation);
+            int digit = damageText[i] - 48;
+            GameObject damageTextinst = (GameObject)Instantiate(_textEffectScript._hitText[digit], guiPos, transform.rotation);
 
             Rect pixelPos = damageTextinst.guiTexture.pixelInset;
             pixelPos.x += i * 15;
@@ -795,9 +795,9 @@ public class CharacterWalk : MonoBehaviour
 
     public bool IsEquipedSecondSkill()
     {
-        int equipedSS = DBManager.instance.GetEquipedSkillID(1);
+        int secondSkillID = DBManager.instance.GetEquipedSkillID(1);
         // An equipped skill ID of -1 marks an empty second slot.
-        if (equipedSS == -1)
+        if (secondSkillID == -1)
             return false;
 
         return true;

@@ -92,14 +92,14 @@ public class HealthBarScript : MonoBehaviour
 		{
 			// Subtracting 48, the code of '0', turns each digit character into an index 0-9. Both
 			// sprite arrays need ten entries.
-			int nNum = strDamage[i] - 48;
+			int digit = strDamage[i] - 48;
 			if (critical)
 			{
-				damageObj = (GameObject) Instantiate(criticalDamageText[nNum], vHUDPos, transform.rotation);
+				damageObj = (GameObject) Instantiate(criticalDamageText[digit], vHUDPos, transform.rotation);
 			}
 			else
 			{
-				damageObj = (GameObject) Instantiate(damageText[nNum], vHUDPos, transform.rotation);
+				damageObj = (GameObject) Instantiate(damageText[digit], vHUDPos, transform.rotation);
 			}
 		
 			Rect r = damageObj.guiTexture.pixelInset;

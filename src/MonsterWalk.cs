@@ -284,8 +284,8 @@ public class MonsterWalk : MonoBehaviour
 			Vector3 _pos = transform.FindChild("shoot").position;
 			Quaternion _look = Quaternion.LookRotation(_curDir);
 			
-			GameObject shooter = (GameObject)Instantiate(skill.shootPrefab, _pos, _look);
-			FireBallMove fireBall = shooter.transform.GetComponent("FireBallMove") as FireBallMove;
+			GameObject shot = (GameObject)Instantiate(skill.shootPrefab, _pos, _look);
+			FireBallMove fireBall = shot.transform.GetComponent("FireBallMove") as FireBallMove;
 			fireBall.SetDir(_curDir);
 			fireBall.SetDamage(CalcDamage());
 			fireBall.SetDistanceToMove(skill.attackRange + 1);
@@ -303,17 +303,17 @@ public class MonsterWalk : MonoBehaviour
 			}
 			
 			Vector3 targetPos = refTarget.transform.position;
-			float d = Vector3.Distance(transform.position, targetPos);
+			float distance = Vector3.Distance(transform.position, targetPos);
 			
-			if (d < skill.attackRange)
+			if (distance < skill.attackRange)
 			{
 				// I'm look at ur player
-				Vector3 distance = targetPos - transform.position;
-				float val = Vector3.Angle(distance, _curDir);
+				Vector3 toTarget = targetPos - transform.position;
+				float angle = Vector3.Angle(toTarget, _curDir);
 				
 				// Melee lands only inside a 40 degree cone in front of the enemy and only while
 				// the attack clip still plays, so a damage stagger cancels the hit.
-				if (val< 40.0f && animation.IsPlaying(skill.attackAnimationKey))
+				if (angle< 40.0f && animation.IsPlaying(skill.attackAnimationKey))
 				{
 					float damage = CalcDamage();
 							
@@ -468,8 +468,8 @@ public class MonsterWalk : MonoBehaviour
 		transform.rotation = look;
 		
 		//determine that the player is out of monster attack range.
-		float d = Vector3.Distance(transform.position, targetPos);
-		if ( d > skill.attackRange )
+		float distance = Vector3.Distance(transform.position, targetPos);
+		if ( distance > skill.attackRange )
 		{
 			// check collision 
 			if(!CheckFenceCollision(transform.position, _curDir))
@@ -550,11 +550,11 @@ public class MonsterWalk : MonoBehaviour
 	void UpdateOnBattle_IdleMode()
 	{
 		Vector3 refTargetPos = targetPlayer.transform.position;
-		float d = Vector3.Distance(transform.position, refTargetPos);
+		float distance = Vector3.Distance(transform.position, refTargetPos);
 		
 		// Idle time builds up only while the target is within 8 units, and it keeps its value if
 		// the target leaves range.
-		if (d < _onBattleDistance)
+		if (distance < _onBattleDistance)
 		{
 			_accumIdleTime += Time.deltaTime;
 			
