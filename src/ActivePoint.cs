@@ -59,7 +59,7 @@ public class ActivePoint : MonoBehaviour
 
 	public static void UpdateActivePoint ()
 	{
-		float temp = (float)_RECHARGE_TIME_SEC;
+		float rechargeTime = (float)_RECHARGE_TIME_SEC;
 		string output = string.Empty;
 		if (currentActivePoint < _MAX_ACTIVE_POINT)
 		{
@@ -72,7 +72,7 @@ public class ActivePoint : MonoBehaviour
 			}
 
 			_restTimeSec += Time.deltaTime;
-			float remain = temp - _restTimeSec;
+			float remain = rechargeTime - _restTimeSec;
 			if (remain <= 0)
 			{
 				remain = 0;

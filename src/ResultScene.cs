@@ -348,11 +348,11 @@ public class ResultScene : MonoBehaviour {
 			}
 
 			// 골드가 최소치 이상이어야 오픈 가능
-			int selectedCharacterIndex1 = DBManager.instance.GetSelectedCharacterIndex ();
-			int currentGold1 = DBManager.instance.GetCurrentGold(selectedCharacterIndex1);			
+			int selectedCharacterIndex = DBManager.instance.GetSelectedCharacterIndex ();
+			int currentGold = DBManager.instance.GetCurrentGold(selectedCharacterIndex);			
 			// Box 1 can be opened with any positive gold balance; it has a gold requirement of 1.
 			int opendGold = 1;
-			if (currentGold1 >= opendGold)
+			if (currentGold >= opendGold)
 			{
 				GameObject.Find ("treasure_box_slot1").guiTexture.texture = goldRewardTexture;
 
@@ -407,8 +407,8 @@ public class ResultScene : MonoBehaviour {
 			}
 
 			// 캐쉬가 최소치 이상이어야 오픈 가능
-			int selectedCharacterIndex2 = DBManager.instance.GetSelectedCharacterIndex ();
-			int currentCash = DBManager.instance.GetCurrentCash(selectedCharacterIndex2);
+			int selectedCharacterIndex = DBManager.instance.GetSelectedCharacterIndex ();
+			int currentCash = DBManager.instance.GetCurrentCash(selectedCharacterIndex);
 			// Box 2 needs 2 premium-currency points in the English, Thai and Philippine builds and
 			// 5 elsewhere.
 			int vedio_opend_cash = 0;
@@ -605,30 +605,30 @@ public class ResultScene : MonoBehaviour {
 
 	private void NoticeWindowOpen(string windowName, string msg)
 	{
-		GameObject goExpDouble = GameObject.Find(windowName);
-		goExpDouble.guiTexture.enabled = true;
-		goExpDouble.transform.FindChild("btn_no").guiTexture.enabled = true;
-		MyGUIBtn gui_btn_ExpDoubleNo = goExpDouble.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		gui_btn_ExpDoubleNo.SetBtnEnable(true);
-		goExpDouble.transform.FindChild("btn_yes").guiTexture.enabled = true;
-		MyGUIBtn gui_btn_ExpDoubleYes = goExpDouble.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		gui_btn_ExpDoubleYes.SetBtnEnable(true);
-		goExpDouble.transform.FindChild("GT_Notice").guiText.text = msg;
+		GameObject noticeWindow = GameObject.Find(windowName);
+		noticeWindow.guiTexture.enabled = true;
+		noticeWindow.transform.FindChild("btn_no").guiTexture.enabled = true;
+		MyGUIBtn gui_btn_No = noticeWindow.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		gui_btn_No.SetBtnEnable(true);
+		noticeWindow.transform.FindChild("btn_yes").guiTexture.enabled = true;
+		MyGUIBtn gui_btn_Yes = noticeWindow.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		gui_btn_Yes.SetBtnEnable(true);
+		noticeWindow.transform.FindChild("GT_Notice").guiText.text = msg;
 		SetOnlyMsgToPopupWindow(true);
 	}
 
 	private void NoticeWindowClose(string windowName)
 	{
-		GameObject goExpDouble = GameObject.Find(windowName);
-		goExpDouble.guiTexture.enabled = false;
-		goExpDouble.transform.FindChild("btn_no").guiTexture.enabled = false;
-		MyGUIBtn gui_btn_ExpDoubleNo = goExpDouble.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		gui_btn_ExpDoubleNo.SetBtnEnable(false);
-		goExpDouble.transform.FindChild("btn_yes").guiTexture.enabled = false;
-		MyGUIBtn gui_btn_ExpDoubleYes = goExpDouble.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
-		gui_btn_ExpDoubleYes.SetBtnEnable(false);
+		GameObject noticeWindow = GameObject.Find(windowName);
+		noticeWindow.guiTexture.enabled = false;
+		noticeWindow.transform.FindChild("btn_no").guiTexture.enabled = false;
+		MyGUIBtn gui_btn_No = noticeWindow.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		gui_btn_No.SetBtnEnable(false);
+		noticeWindow.transform.FindChild("btn_yes").guiTexture.enabled = false;
+		MyGUIBtn gui_btn_Yes = noticeWindow.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn") as MyGUIBtn;
+		gui_btn_Yes.SetBtnEnable(false);
 		
-		goExpDouble.transform.FindChild("GT_Notice").guiText.text = string.Empty;
+		noticeWindow.transform.FindChild("GT_Notice").guiText.text = string.Empty;
 		SetOnlyMsgToPopupWindow(false);
 	}
 	
@@ -682,9 +682,9 @@ public class ResultScene : MonoBehaviour {
 			_boxRewardGold[0] = 10;
 		}
 
-		int tempMaxExp = DBManager.instance.GetMaxEXP (stageID);
+		int maxExp = DBManager.instance.GetMaxEXP (stageID);
 
-		if (obtainedExp > tempMaxExp)
+		if (obtainedExp > maxExp)
 		{
 			obtainedExp = 10;
 		}

@@ -130,15 +130,15 @@ public class TownScene : MonoBehaviour {
 	}
 	
 	private void MainMenuWindowOpen(){
-		GameObject robj = GameObject.Find("MainMenuWindow");
-		MainMenuWindow mmw = robj.GetComponent("MainMenuWindow") as MainMenuWindow;
+		GameObject menuWindowObject = GameObject.Find("MainMenuWindow");
+		MainMenuWindow mmw = menuWindowObject.GetComponent("MainMenuWindow") as MainMenuWindow;
 		mmw.Open();
 		SetOnlyMsgToPopupWindow(true);
 	}
 	
 	private void MainMenuWindowClose(){
-		GameObject robj = GameObject.Find("MainMenuWindow");
-		MainMenuWindow mmw = robj.GetComponent("MainMenuWindow") as MainMenuWindow;	
+		GameObject menuWindowObject = GameObject.Find("MainMenuWindow");
+		MainMenuWindow mmw = menuWindowObject.GetComponent("MainMenuWindow") as MainMenuWindow;	
 		mmw.Close();	
 		SetOnlyMsgToPopupWindow(false);
 	}

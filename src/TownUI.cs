@@ -211,9 +211,9 @@ public class TownUI : MonoBehaviour {
 	}
 
 	private void OnTouchMoved(Vector2 touch, bool stickBegan) {
-		CharacterWalk script0 = GetCharacterWalkScript();
-		if(script0.IsMode_Attack()) {
-			script0.SetComboAttack(false);
+		CharacterWalk script = GetCharacterWalkScript();
+		if(script.IsMode_Attack()) {
+			script.SetComboAttack(false);
 		}
 		
 		float initX = _stickInitX * Screen.width;
@@ -237,7 +237,7 @@ public class TownUI : MonoBehaviour {
 				// This marks CHARACTER_MOVE done. TutorialManager ignores it unless that step is
 				// the current one.
 				SetTutorialComplete((int)TutorialManager.eTutorialID.CHARACTER_MOVE);
-				script0.SetDirAndRun(dir);
+				script.SetDirAndRun(dir);
 			}
 		}
 		

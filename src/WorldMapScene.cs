@@ -132,9 +132,9 @@ public class WorldMapScene : MonoBehaviour
 	{
 		DBManager.instance.LoadCharacter();
 		int index = DBManager.instance.GetSelectedCharacterIndex();
-		int friendUID = DBManager.instance.GetCharacterUID( index );
+		int characterUID = DBManager.instance.GetCharacterUID( index );
 		string msg = string.Empty;
-		if (DBManager.instance.LoadStageList(friendUID, out msg) == true) {
+		if (DBManager.instance.LoadStageList(characterUID, out msg) == true) {
 			// The "NULL" string marks that no stage transaction is active.
 			// CreateStageTransactionID replaces it when a stage is entered.
 			ResultScene.stageTransID = "NULL";
@@ -699,8 +699,8 @@ public class WorldMapScene : MonoBehaviour
 		MyGUIBtn scriptBtn = (MyGUIBtn)go.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn");
 		scriptBtn.SetBtnEnable(true);
 		go.transform.FindChild("btn_yes").guiTexture.enabled = true;
-		MyGUIBtn scriptBtn2 = (MyGUIBtn)go.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn");
-		scriptBtn2.SetBtnEnable(true);
+		MyGUIBtn scriptBtnYes = (MyGUIBtn)go.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn");
+		scriptBtnYes.SetBtnEnable(true);
 		go.transform.FindChild("GT_Notice").guiText.text = msg;
 		SetOnlyMsgToPopupWindow(true);
 	}
@@ -712,8 +712,8 @@ public class WorldMapScene : MonoBehaviour
 		MyGUIBtn scriptBtn = (MyGUIBtn)go.transform.FindChild("btn_no").transform.GetComponent("MyGUIBtn");
 		scriptBtn.SetBtnEnable(false);
 		go.transform.FindChild("btn_yes").guiTexture.enabled = false;
-		MyGUIBtn scriptBtn2 = (MyGUIBtn)go.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn");
-		scriptBtn2.SetBtnEnable(false);
+		MyGUIBtn scriptBtnYes = (MyGUIBtn)go.transform.FindChild("btn_yes").transform.GetComponent("MyGUIBtn");
+		scriptBtnYes.SetBtnEnable(false);
 		go.transform.FindChild("GT_Notice").guiText.text = string.Empty;
 		SetOnlyMsgToPopupWindow(false);
 	}
