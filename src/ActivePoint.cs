@@ -144,8 +144,7 @@ public class ActivePoint : MonoBehaviour
 	private static int GetTime(string type)
 	{
 		DateTime koreaTime = DateTime.UtcNow.AddHours(9.0);
-		string temp = koreaTime.ToString(type);
-		return int.Parse(temp);
+		return int.Parse(koreaTime.ToString(type));
 	}
 
 }

@@ -85,7 +85,7 @@ public class HealthBarScript : MonoBehaviour
 
 		Vector3 rootPos = transform.FindChild("head").position;
 		Vector3 vHUDPos = Camera.main.WorldToViewportPoint(rootPos);
-		vHUDPos.z = (float)1.0;
+		vHUDPos.z = 1f;
 		
 		GameObject damageObj = null;
 		for (int i = 0; i < strDamage.Length; i++)

@@ -242,7 +242,7 @@ public class MonsterWalk : MonoBehaviour
 			if (_hitTimeRemained < Time.deltaTime)
 			{
 				OnCheckHitTime();
-				SetHitTime(0.000000f);
+				SetHitTime(0f);
 			}
 		}
 	}
@@ -330,7 +330,7 @@ public class MonsterWalk : MonoBehaviour
 	public bool IsDead()
 	{
 		HealthBarScript hp = GetComponent("HealthBarScript") as HealthBarScript;
-		if (hp._GetCurrentHP() <= 0.000000f)
+		if (hp._GetCurrentHP() <= 0f)
 		{
 			return true;
 		}

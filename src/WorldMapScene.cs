@@ -45,7 +45,7 @@ public class WorldMapScene : MonoBehaviour
 		// The y coordinate below which a touch counts as a touch on the map rather than on the top
 		// menu bar. It is 26 units scaled by the screen expand rate, measured down from the top.
 		// For example, with an 800 px screen and a rate of 2, the limit is 800 - 52 = 748.
-		_topMenuBarLimit = (float)Screen.height - (float)26 * DBManager.instance.GetScreenPixelExpandRate();
+		_topMenuBarLimit = (float)Screen.height - 26f * DBManager.instance.GetScreenPixelExpandRate();
 	}
 	private void Start()
 	{
@@ -108,7 +108,7 @@ public class WorldMapScene : MonoBehaviour
 				float Damp = 0.0f;
 				// The swipe is turned into a fraction of the screen height. For example, a 200 px
 				// drag on an 800 px screen moves the map by 0.25.
-				float MoveFactor = (float)Swipe_Y / Screen.height;
+				float MoveFactor = Swipe_Y / Screen.height;
 				// The map's y position is kept between 0.1 and 0.8. A frame whose move would cross
 				// either bound does not move at all, rather than being clamped to the bound.
 				if (_worldMapBG.transform.position.y + MoveFactor > 0.8f){
