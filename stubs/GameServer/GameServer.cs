@@ -146,8 +146,10 @@ public partial class GameServer
 				body = string.Empty;
 			}
 			byte[] content = Encoding.UTF8.GetBytes(body);
+			// A client that reached this server as its proxy reads Proxy-Connection: without it, it may send
+			// its next request on this connection while it closes.
 			byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: "
-				+ content.Length + "\r\nConnection: close\r\n\r\n");
+				+ content.Length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
 			stream.Write(head, 0, head.Length);
 			stream.Write(content, 0, content.Length);
 		}
