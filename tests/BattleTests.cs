@@ -41,10 +41,9 @@ public class BattleTests
 
 	static GameScene Stage { get { return Engine.FindAll<GameScene>().First(); } }
 
-	/// Taps attack until the stage is won (or 40 taps).
-	string FightToTheEnd()
+	/// Taps attack until the stage is won (or 40 taps); screen is what the stage has shown so far.
+	string FightToTheEnd(string screen = "")
 	{
-		string screen = string.Empty;
 		for (int i = 0; i < 40 && !screen.Contains("GT_KillCount: 2 / 2"); i++)
 			screen += Phone.Do("touch btn_attack", "wait 0.5");
 		return screen;
@@ -118,11 +117,12 @@ public class BattleTests
 		float mana = bar.GetCurrentMP();
 		string screen = Phone.Do("wait 1", "touch " + skillButton, "wait 1");
 		Assert.True(bar.GetCurrentMP() < mana);
-		screen += FightToTheEnd();
+		screen = FightToTheEnd(screen);
 		Assert.Contains("GT_KillCount: 2 / 2", screen);
-		Phone.Do("wait 2.5");
+		for (int i = 0; i < 25 && !Engine.FindAll<GUITexture>().Any(g => g.name.StartsWith("gold_digit")); i++)
+			Phone.Do("wait 0.1");	// the last gold flies to the player; the scene ends 3 s after the win
 		Assert.Contains(Engine.FindAll<GUITexture>(), g => g.name.StartsWith("gold_digit"));
-		Assert.Contains("Scene: Result", Phone.Do("wait 1"));
+		Assert.Contains("Scene: Result", Phone.Do("wait 3"));
 		Assert.True(ResultScene.IsMissionComplete);
 		Assert.Empty(Engine.Errors);
 	}
