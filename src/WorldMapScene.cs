@@ -290,7 +290,7 @@ public class WorldMapScene : MonoBehaviour
 				script.SetChatOptionBtn();
 			}			
 			else if ( IsButtonName(name, "btn_menu_help") ) {
-				if(Version.PLATFORM == "MOBAGE")openDocument(2);
+				if(Version.PLATFORM == "MOBAGE")openDocument((int)Mobage.Common.Dialog.DocumentType.HELP);
 			}
 			else if ( IsButtonName(name, "btn_menu_ranking") ) {
 				RankingScene.prevScene = "WorldMap";
