@@ -1625,7 +1625,7 @@ public class ShopScene : SceneRoot {
             {
                 if (Version.PLATFORM == "MOBAGE")
                 {
-                    openDocument(2);
+                    openDocument((int)Mobage.Common.Dialog.DocumentType.HELP);
                 }
                 else
                 {
